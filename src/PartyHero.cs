@@ -1,0 +1,749 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using System.Collections.Generic;
+
+
+
+/// <summary>
+/// One hero entry in the roster. A short tap adds the hero to the current party page or removes it,
+/// and a long hold shows its guild and jumps to the page that holds it.
+/// </summary>
+public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler {
+
+	public bool _pressed { get; private set; }
+	
+	public bool _callEventFirstPress = false;
+	
+	public UnityEvent _onLongPress = new UnityEvent();
+
+	public float _intervalAction = 0.2f;
+
+	float _nextTime = 0;
+
+	RectTransform prefab;
+
+	int GuildNumCount;
+
+	List<string> GuildNames = new List<string>();
+
+	List<int> GuildCount = new List<int>();
+
+	public RectTransform Pup;
+
+	float _chargePower = 0f;
+	
+	int LongTouchFlg = 0;
+	float LongTouchTime = 5f;
+
+	bool btnChar = false;
+
+	void Start ()
+	{
+		
+	}
+	
+	void Update ()
+	{
+		
+		if(LongTouchFlg == 0 )
+		{
+			// _nextTime starts at 0 and grows by _intervalAction per firing. The firings catch up
+			// to real time, so the hold state is set to 1 once about 5 seconds have passed since
+			// startup, not since the press.
+			if (_pressed && _nextTime < Time.realtimeSinceStartup)
+			{
+				_onLongPress.Invoke();
+				
+				_nextTime += _intervalAction;
+
+				if(_nextTime >= LongTouchTime){
+					
+					LongTouchFlg = 1;
+					
+				}
+			}
+		}
+		
+
+		// Hold state: 0 means counting, 1 means show the guild once, 2 means already shown until
+		// release. This keeps the panel and the page jump from repeating every frame.
+		if(LongTouchFlg == 1)
+		{
+
+			string MsgPrefabNum =  gameObject.transform.parent.name;
+			// The parent's name is the 1-based hero id, as set in PartyHeroContent.
+			int MsgPrefabNumInt = int.Parse(MsgPrefabNum);
+			
+			GameObject MsgPrefab = GameObject.Find("Canvas 1/HeroDesc");
+			MsgPrefab.GetComponent<Image>().color = new Color(231f, 255f, 255f, 240f);
+			MsgPrefab.transform.FindChild ("Text").GetComponent<Text>().text = "所属ギルド [" + General.guildName [MsgPrefabNumInt - 1 ] +  "]";
+			MsgPrefab.transform.FindChild ("Text").GetComponent<Text>().color = new Color(0, 0, 0, 255f);
+
+			// An empty Pt label means the hero is in no party, so there is no page to jump to.
+			if( gameObject.transform.parent.FindChild("Pt").GetComponent<Text>().text == string.Empty ){
+
+			}else{
+
+				float width,moveto;
+				float width_value = GameObject.Find("Canvas/ScrollView/content/0").transform.position.x;
+				float width_value2 = GameObject.Find("Canvas/ScrollView/content/1").transform.position.x;
+				width = width_value - width_value2;
+				moveto = -(width/2) + (width)*(General.partyID[MsgPrefabNumInt - 1] + 1);
+
+				GameObject content = GameObject.Find("Canvas/ScrollView/content");
+				iTween.MoveTo(content, iTween.Hash("x", moveto , "time" , 0.5f, "oncomplete", "OnCompleteHandler", "oncompletetarget", gameObject));
+
+				Party.PageCnt = General.partyID[MsgPrefabNumInt - 1];
+				
+			}
+			LongTouchFlg = 2;
+			
+		}
+
+
+		// GuildNames is filled by GuildCheck(1) after an add. It is shown and cleared on the next
+		// frame, so the message appears once.
+		if(GuildNames.Count > 0){
+
+			ViewGuildName();
+			GuildNames.Clear();
+
+		}
+	}
+
+
+	public void OnPointerDown(PointerEventData _eventData)
+	{  
+		if( Party.onCondition == 0 ){
+
+			_pressed = true;
+
+			if (_callEventFirstPress)
+			{ 
+				_onLongPress.Invoke();
+			}
+		}
+	}
+	
+	public void OnPointerUp(PointerEventData _eventData)
+	{
+		_pressed = false;
+		_chargePower = 0f;
+		LongTouchFlg = 0;
+
+		int onquest = 0;
+
+
+		GameObject MsgPrefabDel = GameObject.Find("Canvas 1/HeroDesc");
+		MsgPrefabDel.GetComponent<Image>().color = new Color(231f, 255f, 255f, 0f);
+		MsgPrefabDel.transform.FindChild ("Text").GetComponent<Text>().color = new Color(0, 0, 0, 0f);
+
+
+		Text PartyCond = GameObject.Find ("Canvas/ScrollView/content/" + Party.PageCnt + "/MSG").GetComponent<Text>();
+
+		if(PartyCond.text == "クエスト出発中"){
+
+			onquest = 1;
+
+		}
+
+		// A press counts as a tap only if the hold stayed under LongTouchTime.
+		if ( _nextTime < LongTouchTime )
+		{
+
+
+
+			int PartyHeroNum = 0;
+			int PartyHeroPage = 0;
+			int PartyHeroPagePc = 0;
+
+
+			string PartyHeroNum2 =  gameObject.transform.parent.name;
+			int PartyHeroNumInt = int.Parse(PartyHeroNum2);
+			
+			SqliteDatabase sqlDB = new SqliteDatabase("GameMaster.db");
+			
+
+
+			int PartyExist = 0;
+			
+			DataTable dtex = sqlDB.ExecuteQuery("select count(id) as ct from Party where id=" + Party.PageCnt);
+			
+			foreach (DataRow row in dtex.Rows) {
+				PartyExist = (int)row["ct"];
+			}
+			
+			// Creates an empty row for this page if none exists, so the read and update below
+			// always find one.
+			if(PartyExist == 0)
+			{
+				
+				sqlDB.ExecuteQuery("insert into Party values(" + Party.PageCnt + ",'',0,0,0,0,0)");
+				
+			}
+
+			string query2 = "select * from Party";
+			
+			DataTable dt2 = sqlDB.ExecuteQuery(query2);
+			
+			int PartyIDNum = 0;		
+			int PartyInCheck = 0;
+			
+			
+			// Scans every party. PartyHeroNum is reset after each match, so PartyHeroPage ends as
+			// the last party that holds this hero.
+			foreach (DataRow row in dt2.Rows) {	
+
+				PartyIDNum = (int)row["id"];
+				
+				if ( PartyHeroNumInt == (int)row["p1"] ){
+					PartyHeroNum = 1;
+				}
+				if ( PartyHeroNumInt == (int)row["p2"] ){
+					PartyHeroNum = 2;
+				}
+				if ( PartyHeroNumInt == (int)row["p3"] ){
+					PartyHeroNum = 3;
+				}
+				if ( PartyHeroNumInt == (int)row["p4"] ){
+					PartyHeroNum = 4;
+				}
+				if ( PartyHeroNumInt == (int)row["p5"] ){
+					PartyHeroNum = 5;
+				}
+				if ( PartyHeroNum >= 1){
+					PartyHeroPage = PartyIDNum;
+					PartyInCheck = 1;
+					PartyHeroNum = 0;
+				}
+			}
+
+
+			// A page marked as on a quest cannot change. A hero already in another party is left
+			// alone.
+			if(onquest == 0){
+
+				if(PartyInCheck == 0){
+					
+					PartyIn();
+					
+				}else{
+					
+					if(PartyHeroPage == Party.PageCnt){
+						PartyOut(PartyHeroNumInt);
+						
+					}else{
+						
+					}
+
+				}
+
+			}
+
+
+		}
+
+		_nextTime = 0f;
+	}
+	
+	void PartyIn()
+	{
+		GameObject PartyChk = GameObject.Find ("Canvas/ScrollView/content/" + Party.PageCnt + "/Heros" );
+	
+		int PartyNum = PartyChk.transform.childCount;
+
+		// Adds the hero only while the page has fewer heroes than PartyNumMax.
+		if(PartyNum < Party.PartyNumMax){
+
+			GameObject prefab = (GameObject) Resources.Load("Prefab/pAnimHero");
+			
+			RectTransform rectTransform = prefab.GetComponent<RectTransform>();
+
+
+			SpriteRenderer spriteRenderer = rectTransform.GetComponent<SpriteRenderer> ();
+
+
+			string PartyHeroNum =  gameObject.transform.parent.name;
+			int PartyHeroNumInt = int.Parse(PartyHeroNum);
+
+			General.partyID[PartyHeroNumInt - 1] = Party.PageCnt;
+
+			// SE
+			SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("se_equip");
+
+
+
+			SpriteAnimation component = rectTransform.GetComponent<SpriteAnimation> ();
+			component.clips.Clear ();
+			component.clips = new List<Sprite>();
+			// Walk cycle frames 9, 10, 11, 10, the same order PartyHeroAnimation uses.
+			component.clips.Add (General.heros[PartyHeroNumInt - 1 , 9]);
+			component.clips.Add (General.heros[PartyHeroNumInt - 1 , 10]);
+			component.clips.Add (General.heros[PartyHeroNumInt - 1 , 11]);
+			component.clips.Add (General.heros[PartyHeroNumInt - 1 , 10]);
+			component.isLoop = true;
+
+
+			PartyChk = GameObject.Find ("Canvas/ScrollView/content/" + Party.PageCnt + "/Heros" ).gameObject;
+			
+
+
+			RectTransform clone_rectTransform = UnityEngine.Object.Instantiate (rectTransform) as RectTransform;
+			
+			// The negative x scale mirrors the sprite horizontally.
+			clone_rectTransform.transform.localScale = new Vector3(-103f, 103f);
+			
+			clone_rectTransform.name = "" + PartyHeroNumInt;
+				
+			clone_rectTransform.SetParent (PartyChk.transform,false);
+			
+
+			
+			Text PartyCond = GameObject.Find ("Canvas 1/ScrollView/Content/" + PartyHeroNum + "/Pt").GetComponent<Text>();
+			PartyCond.text = "使用中";
+
+			
+			
+			// The results include PartyChk itself, whose name "Heros" fails to parse and is
+			// skipped by the catch. Only hero children named by id are collected.
+			Transform[] ary = PartyChk.transform.GetComponentsInChildren<Transform>();
+			
+			List <int> ary2 = new List<int>();
+			
+			int aryMax = 0;
+			foreach(Transform node in ary)
+			{
+				try {
+					ary2.Add(int.Parse (node.name));
+					aryMax++;
+				} catch(System.Exception exception)
+				{
+					Debug.Log("error : " +  exception);
+				}
+				
+			}
+			
+			
+			// Pads the list with zeros so all of p1 to p5 get a value. Positions follow child
+			// order, so the party stays packed at the front.
+			for( int i=ary2.Count; i<Party.PartyNumMax; i++){
+				
+				ary2.Add(0);
+				
+			}
+			
+			
+			SqliteDatabase sqlDB = new SqliteDatabase("GameMaster.db");
+			
+			// Assumes PartyNumMax is at least 5. Otherwise indexing ary2[4] throws.
+			string DataSend1 = "p1=" + ary2[0] + ",p2=" + ary2[1] + ",p3=" + ary2[2] + ",p4=" + ary2[3] + ",p5=" + ary2[4] +"";
+			
+			DataSend1 = "update Party set " + DataSend1 + " where id=" + Party.PageCnt;
+			
+			sqlDB.ExecuteQuery(DataSend1);
+			
+			GuildCheck(1);
+
+		}
+		
+	}
+	
+	public void PartyOut(int num)
+	{
+	
+		GameObject TargetParty;
+	
+		TargetParty = GameObject.Find ("Canvas/ScrollView/content/" + Party.PageCnt + "/Heros/" + num );
+		
+
+		Destroy (TargetParty);
+		
+		
+		
+		string query = "select * from Party where id=" + Party.PageCnt;
+		
+		SqliteDatabase sqlDB = new SqliteDatabase("GameMaster.db");
+		
+		
+		DataTable dt = sqlDB.ExecuteQuery(query);
+		
+		List <int> ary = new List<int>();
+		
+		foreach (DataRow row in dt.Rows) {
+			
+			ary.Add((int)row["p1"]);
+			ary.Add((int)row["p2"]);
+			ary.Add((int)row["p3"]);
+			ary.Add((int)row["p4"]);
+			ary.Add((int)row["p5"]);
+		}
+		
+		SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("poyo");
+		
+		foreach(int val in ary)
+		{
+			if(val == num)
+			{
+				// Removes the first slot equal to num and leaves the rest in order. Zero padding
+				// goes back on the end, so the other heroes shift forward.
+				ary.Remove(val);
+				break;
+			}
+			
+		}
+
+		Text PartyCond = GameObject.Find ("Canvas 1/ScrollView/Content/" + num + "/Pt").GetComponent<Text>();
+		PartyCond.text = "";
+		
+
+		string DataSend = "";
+		
+		for( int i=ary.Count; i<Party.PartyNumMax; i++){
+			
+			ary.Add(0);
+			
+		}
+		
+		
+		DataSend = "p1=" + ary[0] + ",p2=" + ary[1] + ",p3=" + ary[2] + ",p4=" + ary[3] + ",p5=" + ary[4] +"";
+		
+		DataSend = "update Party set " + DataSend + " where id=" + Party.PageCnt;
+
+
+		sqlDB.ExecuteQuery(DataSend);
+
+		GuildCheck (0);
+
+		// idlist still holds the zero padding, so only real members can match a hero id.
+		string idlist = "";
+
+		for( int i = 0; i < ary.Count ;i++){
+
+			if( i != ary.Count-1 ){
+				idlist = idlist + "guild_hero_master.id=" + ary[i] + " Or ";
+			}else{
+				idlist = idlist + "guild_hero_master.id=" + ary[i];
+			}
+
+		}
+
+		DataSend = "select * from guild_hero_master where id=" + num;
+	
+		dt = sqlDB.ExecuteQuery(DataSend);
+	
+		int DataGetId = 0;
+	
+		foreach (DataRow row in dt.Rows) {
+	
+			DataGetId = (int)row["guildid"];
+		
+		}
+	
+
+		DataSend = "select * from guild_hero_master where guildid=" + DataGetId;
+	
+		dt = sqlDB.ExecuteQuery(DataSend);
+
+		ary.Clear();
+
+		foreach (DataRow row in dt.Rows) {
+			ary.Add((int)row["id"]);
+		}
+
+
+		// Counts the remaining members that share the removed hero's guild.
+		DataSend = "select count(id) as ct , guildid from guild_hero_master where "+ idlist +" group by guildid HAVING (((guild_hero_master.guildid)=" + DataGetId + "))";
+		dt = sqlDB.ExecuteQuery(DataSend);
+
+		int DataGetId2 = 0;
+
+		foreach (DataRow row in dt.Rows) {
+			DataGetId2 = (int)row["ct"];
+		}
+
+
+		// Clears the bonus effect from every remaining guildmate on this page. It is added back
+		// only if at least two of them are still in the party.
+		for( int i = 0; i < ary.Count; i++){
+
+			GameObject Obj = GameObject.Find("Canvas/ScrollView/content/" + Party.PageCnt + "/Heros/" + ary[i]);
+			if(Obj != null){
+
+				Transform oldeffect = Obj.transform.FindChild("effect_up");
+
+				if(oldeffect != null){
+
+					DestroyObject(oldeffect.gameObject);
+
+				}
+
+				if(Obj != null && DataGetId2 > 1){
+
+					Vector3 newp = new Vector3(-0.05f,-0.08f);
+					RectTransform clone_rectTransformPup = UnityEngine.Object.Instantiate (Pup, newp, Quaternion.identity) as RectTransform;
+					clone_rectTransformPup.name = "effect_up";
+					clone_rectTransformPup.SetParent (Obj.transform,false);
+
+				}
+
+			}
+
+		}
+
+	}
+
+	/// <summary>
+	/// arg is 1 after an add. Only then are the names of guilds with two or more members collected
+	/// for the message.
+	/// </summary>
+	public void GuildCheck (int arg){
+
+
+		SqliteDatabase sqlDB = new SqliteDatabase("GameMaster.db");
+
+		string query = "select * from Party where id=" + Party.PageCnt;
+		DataTable dt = sqlDB.ExecuteQuery(query);
+
+		List <int> ary = new List<int>();
+
+		foreach (DataRow row in dt.Rows) {
+			if((int)row["p1"] != 0 && row["p1"] != null){ ary.Add((int)row["p1"]); }
+			if((int)row["p2"] != 0 && row["p2"] != null){ ary.Add((int)row["p2"]); }
+			if((int)row["p3"] != 0 && row["p3"] != null){ ary.Add((int)row["p3"]); }
+			if((int)row["p4"] != 0 && row["p4"] != null){ ary.Add((int)row["p4"]); }
+			if((int)row["p5"] != 0 && row["p5"] != null){ ary.Add((int)row["p5"]); }
+		}
+
+
+		if(ary.Count > 0){
+
+			// The last non-zero slot is the hero just added, since the list is packed.
+			int ListTarget = ary[ary.Count - 1];
+
+			string insertlist1 = "";
+			string DataSend2 = "SELECT guild_Name_master.name FROM guild_Name_master INNER JOIN guild_hero_master ON guild_Name_master.id = guild_hero_master.guildid WHERE guild_hero_master.id=" + ListTarget;
+			dt = sqlDB.ExecuteQuery(DataSend2);
+
+			foreach (DataRow row in dt.Rows) {
+
+				insertlist1 = (string) row["name"];
+
+			}
+
+
+			string idlist = "";
+
+			for( int i = 0; i < ary.Count ;i++){
+				
+				if( i != ary.Count-1 ){
+					idlist = idlist + "guild_hero_master.id=" + ary[i] + " Or ";
+				}else{
+					idlist = idlist + "guild_hero_master.id=" + ary[i];
+				}
+				
+			}
+			
+			query = "SELECT guild_Name_master.name, Count(guild_Name_master.name) AS cnt FROM guild_Name_master INNER JOIN guild_hero_master ON guild_Name_master.id = guild_hero_master.guildid WHERE "+ idlist +" GROUP BY guild_Name_master.name;";
+			dt = sqlDB.ExecuteQuery(query);
+			
+			int DataGetId3 = 0;
+			
+			foreach (DataRow row in dt.Rows) {
+				
+				DataGetId3 = (int)row["cnt"];
+
+				if( DataGetId3 > 1 && arg == 1){
+					GuildNames.Add((string)row["name"]);
+				}
+			}
+
+
+
+			// Keeps the message only when the newest bonus guild is the added hero's own guild.
+			// Adding an unrelated hero shows nothing.
+			if(GuildNames.Count > 0 && GuildNames[(GuildNames.Count) -1] != insertlist1){
+				GuildNames.Clear();
+			}
+
+
+		}
+
+	}
+
+
+
+	/// <summary>
+	/// Replaces any open message panel with one showing the newest guild name. It then refreshes
+	/// the bonus effects.
+	/// </summary>
+	void ViewGuildName(){
+		
+		GameObject GuildMsgActive = GameObject.Find ("PanelCanvas/MsgPanel");
+		if (GuildMsgActive != null) {
+			
+			Destroy (GuildMsgActive);
+			
+		} 
+		
+		GameObject Prefab = (GameObject) Resources.Load("Prefab/MsgPanel");
+		
+		GameObject Canvas = GameObject.Find("PanelCanvas");
+		
+		RectTransform rectTransformPrefab = Prefab.GetComponent<RectTransform>();
+		
+		RectTransform clone_rectTransformPrefab = UnityEngine.Object.Instantiate (rectTransformPrefab) as RectTransform;
+		
+		clone_rectTransformPrefab.name = "MsgPanel";
+		
+		clone_rectTransformPrefab.transform.localPosition = new Vector3(0, 480f);
+		
+		clone_rectTransformPrefab.SetParent (Canvas.transform,false);
+		
+		Text Msg = clone_rectTransformPrefab.FindChild("Text").GetComponent<Text>();
+		
+		Msg.text = GuildNames[GuildNames.Count - 1];
+
+		GuildCheck ();
+
+
+	}
+
+
+	void GuildCheck (){
+		
+		
+		SqliteDatabase sqlDB = new SqliteDatabase("GameMaster.db");
+		
+		string query = "select * from Party where id=" + Party.PageCnt;
+		DataTable dt = sqlDB.ExecuteQuery(query);
+		
+		List <int> ary = new List<int>();
+		
+		foreach (DataRow row in dt.Rows) {
+			if((int)row["p1"] != 0 && row["p1"] != null){ ary.Add((int)row["p1"]); }
+			if((int)row["p2"] != 0 && row["p2"] != null){ ary.Add((int)row["p2"]); }
+			if((int)row["p3"] != 0 && row["p3"] != null){ ary.Add((int)row["p3"]); }
+			if((int)row["p4"] != 0 && row["p4"] != null){ ary.Add((int)row["p4"]); }
+			if((int)row["p5"] != 0 && row["p5"] != null){ ary.Add((int)row["p5"]); }
+		}
+		
+		
+		if(ary.Count == 0){
+			return;
+		}
+		
+		
+		string idlist = "";
+		for( int i = 0; i < ary.Count ;i++){
+			
+			if( i != ary.Count-1 ){
+				idlist = idlist + "guild_hero_master.id=" + ary[i] + " Or ";
+			}else{
+				idlist = idlist + "guild_hero_master.id=" + ary[i];
+			}
+			
+		}
+		
+		// HAVING limits the result to guilds with more than one member in this party.
+		query = "SELECT guild_Name_master.name, guild_hero_master.guildid, Count(guild_Name_master.name) AS cnt FROM guild_Name_master INNER JOIN guild_hero_master ON guild_Name_master.id = guild_hero_master.guildid WHERE "+ idlist +" GROUP BY guild_Name_master.name, guild_hero_master.guildid HAVING (((Count(guild_Name_master.name))>1))";
+		dt = General.sqlDB.ExecuteQuery(query);
+		
+		List <int> guildnamecount = new List<int>();
+
+		
+		foreach (DataRow row in dt.Rows) {
+			
+			guildnamecount.Add((int)row["guildid"]);
+
+		}
+		
+		List <int> PartyMemberIdVal = new List<int>();
+		for( int j = 0; j < guildnamecount.Count; j++){
+			
+			query = "select * from guild_hero_master where guildid=" + guildnamecount[j];
+			
+			dt = General.sqlDB.ExecuteQuery(query);
+			foreach (DataRow row in dt.Rows) {
+				
+				PartyMemberIdVal.Add((int)row["id"]);
+				
+			}
+			
+		}
+
+		Vector3 newp = new Vector3(-0.05f,-0.08f);
+		Vector3 neww = new Vector3(1,1);
+
+
+		for( int i = 0; i < PartyMemberIdVal.Count; i++){
+			
+			GameObject hero_obj;
+			
+			hero_obj = GameObject.Find("Canvas/ScrollView/content/" + Party.PageCnt + "/Heros/" + PartyMemberIdVal[i]);
+			
+			if(hero_obj != null){
+				
+				GameObject effObj;
+				SpriteAnimation SpriteAnimationScript;
+				
+				effObj = GameObject.Find("Canvas/ScrollView/content/" + Party.PageCnt + "/Heros/" + PartyMemberIdVal[i] + "/effect_up");
+
+
+				SpriteAnimationScript =  hero_obj.GetComponent<SpriteAnimation>();
+
+			
+				SpriteAnimationScript.clips.Clear();
+				SpriteAnimationScript.clips = new List<Sprite>();
+				// Plays bonus frames 24, 25, 26 once and then holds 26. This is the same set as
+				// the win sequence in PartyHeroAnimation.
+				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero_obj.name) - 1, 24]);
+				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero_obj.name) - 1, 25]);
+				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero_obj.name) - 1, 26]);
+				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero_obj.name) - 1, 26]);
+				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero_obj.name) - 1, 26]);
+				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero_obj.name) - 1, 26]);
+				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero_obj.name) - 1, 26]);
+				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero_obj.name) - 1, 26]);
+				SpriteAnimationScript.isLoop = false;
+
+
+				// Checks by name so a hero never gets a second effect_up.
+				if(effObj == null){
+			
+					RectTransform clone_rectTransformPup = UnityEngine.Object.Instantiate (Pup, newp, Quaternion.identity) as RectTransform;
+					clone_rectTransformPup.transform.SetParent (hero_obj.transform,false);
+					clone_rectTransformPup.name = "effect_up";
+					
+				}
+
+
+				
+
+			}
+			
+		}
+		
+		
+		
+		
+	}
+
+
+	public void HeroClick()
+	{
+
+		btnChar = true;
+		
+		LongPress();
+		
+	}
+
+
+	public void LongPress()
+	{
+		_chargePower += 3f;
+	}
+	
+}

@@ -1,0 +1,90 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PartyListContent : MonoBehaviour {
+
+	public RectTransform PartyList;
+
+	/// <summary>
+	/// Awake builds one frame per party row, so quest and main-party state is set before any Start
+	/// runs.
+	/// </summary>
+	void Awake () {
+		SqliteDatabase sqlDB = new SqliteDatabase("GameMaster.db");
+		string query = "select * from quest";
+		DataTable dt=sqlDB.ExecuteQuery(query);
+		foreach (DataRow row in dt.Rows) {
+			// Holds the ids of parties that are out on quests.
+			PartyListCreate.QuestGO.Add((int)row["GoParty"]);
+		}
+
+		dt=null;
+
+		query = "select * from party";
+		dt = sqlDB.ExecuteQuery(query);
+		int pardy_id = 0;
+		foreach (DataRow row in dt.Rows) {
+			RectTransform obj2 = (RectTransform)Instantiate(PartyList);
+
+			pardy_id=(int)row["id"];
+			obj2.name=string.Empty+pardy_id;
+			obj2.transform.SetParent(gameObject.transform);
+			if((string)row["name"]==string.Empty){
+				obj2.gameObject.transform.FindChild("PartyName").GetComponent<Text>().text="Party"+pardy_id;
+			} else {
+				obj2.gameObject.transform.FindChild("PartyName").GetComponent<Text>().text=(string)row["name"];
+			}
+			// Party id 0 is the main party; it never gets a quest departure button.
+			if(pardy_id==0){
+				obj2.gameObject.transform.FindChild("MSG").GetComponent<Text>().text="Main Party";
+			}
+			obj2.transform.localScale=new Vector3(1f,1f,1f);
+
+			//Party Frame Vis
+			obj2.gameObject.SetActive(true);
+			// The flag is consumed on the first row, so the button setup applies to every party in
+			// this pass.
+			if (General.QuestToParty) {
+				PartyListCreate.FromQuest = true;
+				General.QuestToParty = false;
+			}
+			//during quest check
+			int isQuesting = 0;
+			for (int i = 0; i < PartyListCreate.QuestGO.Count; i++) {
+				if (pardy_id == PartyListCreate.QuestGO [i]) {
+					isQuesting = pardy_id;
+					break;
+				}
+			}
+
+
+			if (PartyListCreate.FromQuest) {
+				obj2.gameObject.transform.FindChild("QuestGoButton").gameObject.SetActive(true);
+				//during quest
+				if (isQuesting > 0) {
+					obj2.gameObject.transform.FindChild("QuestGoButton").GetComponent<Button>().interactable=false;
+					obj2.gameObject.transform.FindChild("QuestGoButton").gameObject.transform.FindChild("Text").GetComponent<Text>().text="During Quest\nstarting";
+				} else if(pardy_id > 0){
+					obj2.gameObject.transform.FindChild("QuestGoButton").GetComponent<Button>().interactable=true;
+					obj2.gameObject.transform.FindChild("QuestGoButton").gameObject.transform.FindChild("Text").GetComponent<Text>().text="Quest\nDeparture";
+				} else{
+					//party 0 is main party
+					obj2.gameObject.transform.FindChild("QuestGoButton").gameObject.SetActive(false);
+				}
+				//from quest off
+			} else {
+				obj2.gameObject.transform.FindChild("QuestGoButton").gameObject.SetActive(false);
+			}
+
+			//during quest
+			if (isQuesting > 0) {
+				obj2.gameObject.transform.FindChild("MSG").GetComponent<Text>().text="During Quest starting";
+			}		
+		}
+
+	}//Awake
+	
+	void Update () {
+
+	}
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <summary>
+/// Moves the sparkle to a random local spot each time the animation timer returns to 0.
+/// </summary>
+public class RareKira : MonoBehaviour {
+
+    SpriteAnimation spa;
+    bool sw;
+	// Use this for initialization
+	void Start () {
+        spa = this.GetComponent<SpriteAnimation>();
+        sw = false;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+        
+        // sw makes the jump happen once per timer reset. It switches back off on the next frame,
+        // so a timer that stays at 0 moves the sparkle every other frame.
+        if(spa.AnimTimer == 0 && sw == false){
+            sw = true;
+            // The integer overload is used, so x is -16..28 and y is -1..39, both as whole
+            // numbers.
+            float x = Random.Range(-16, 29);
+            float y = Random.Range(-1, 40);
+            transform.localPosition = new Vector3(x, y);
+        } else {
+            sw = false;
+        }
+	}
+}
