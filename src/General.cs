@@ -743,14 +743,15 @@ public class General : MonoBehaviour {
 
     /// <summary>
     /// This multiplies a by b a total of loop-1 times, with b kept to two decimals: a=1000, loop=3,
-    /// b=1.5 gives 1000*150/100*150/100=2250. A loop of 1 or less returns a unchanged. b*100 must
-    /// print as a whole number for the BigInteger parse to succeed.
+    /// b=1.5 gives 1000*150/100*150/100=2250. A loop of 1 or less returns a unchanged. b*100 is
+    /// printed to seven digits, as Unity's runtime printed a float (1.2f*100 is "120", not
+    /// "120.00001"), and must print as a whole number for the BigInteger parse to succeed.
     /// </summary>
     public static BigInteger roop (BigInteger a, int loop,float b){
 		BigInteger temp = (int)0;
 
 		b *= 100;
-		BigInteger br =new BigInteger(string.Empty +b);
+		BigInteger br =new BigInteger(b.ToString("G7"));
 
 		temp = a;
 
