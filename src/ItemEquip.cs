@@ -87,8 +87,8 @@ public class ItemEquip : MonoBehaviour {
     }
 
     /// <summary>
-    /// Opens a confirmation dialog to sell the single item on this row; the actual sale runs
-    /// elsewhere, driven by ItemControllerLimited.sellIds.
+    /// Opens a confirmation dialog to sell the single item on this row; sellOK sells the items of
+    /// ItemControllerLimited.sellIds.
     /// </summary>
     public void ItemSell()
     {
@@ -124,12 +124,25 @@ public class ItemEquip : MonoBehaviour {
 
     public void sellCancel()
     {
-
+        Destroy(GameObject.Find("Canvas/sellDialog"));
     }
 
+    /// <summary>
+    /// Removes the items of ItemControllerLimited.sellIds, pays the dialog's sellMoney, saves, closes
+    /// the dialog and reloads the list.
+    /// </summary>
     public void sellOK()
     {
-
+        GameObject dialog = GameObject.Find("Canvas/sellDialog");
+        SqliteDatabase sql = new SqliteDatabase("GameMaster.db");
+        foreach (int id in ItemControllerLimited.sellIds)
+        {
+            sql.ExecuteQuery("delete from item where id=?", id);
+        }
+        General.AddMoney(new BigInteger(dialog.transform.FindChild("sellMoney").GetComponent<Text>().text));
+        General.SavePrefs();
+        Destroy(dialog);
+        FadeManager.Instance.LoadLevel_nonAdd("itemList", 0f);
     }
 
     /// <summary>

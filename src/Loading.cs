@@ -114,9 +114,14 @@ public class Loading : MonoBehaviour
     public static void EnemyLoad()
     {
 
-        // Only the sprite list is cleared; the other enemy lists keep earlier entries if this runs
-        // twice.
         General.EnemySprite.Clear();
+        General.EnemyHP.Clear();
+        General.EnemyPrise.Clear();
+        General.EnemyPay.Clear();
+        General.EnemyAttack.Clear();
+        General.EnemyDown.Clear();
+        General.EnemyOpen.Clear();
+        General.EnemyRank.Clear();
 
         string sqlQuery = string.Empty;
         SqliteDatabase sql = new SqliteDatabase("GameMaster.db");

@@ -143,7 +143,7 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 
 		Text PartyCond = GameObject.Find ("Canvas/ScrollView/content/" + Party.PageCnt + "/MSG").GetComponent<Text>();
 
-		if(PartyCond.text == "クエスト出発中"){
+		if(PartyCond.text == "During Quest starting"){
 
 			onquest = 1;
 

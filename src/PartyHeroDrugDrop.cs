@@ -133,7 +133,7 @@ public class PartyHeroDrugDrop : MonoBehaviour {
 		if (DragObject != null) {
 
 					//Drag Hero Check
-					if (PartyFrameContent.DragHeroId > 0 && PartyFrameContent.DragFrameId >= 0 && (GameObject.Find("PartyCanvas/Scroll/content/" + PartyFrameContent.DragFrameId + "/MSG").GetComponent<Text> ().text != "クエスト出発中") ) {
+					if (PartyFrameContent.DragHeroId > 0 && PartyFrameContent.DragFrameId >= 0 && (GameObject.Find("PartyCanvas/Scroll/content/" + PartyFrameContent.DragFrameId + "/MSG").GetComponent<Text> ().text != "During Quest starting") ) {
 						//DataBase initialize
 						SqliteDatabase sqlDB = new SqliteDatabase("GameMaster.db");
 						//Drag Frame Status

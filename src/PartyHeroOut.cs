@@ -27,7 +27,7 @@ public class PartyHeroOut :MonoBehaviour{
 				Text status=GameObject.Find( "Canvas/ScrollView/content/"+Party.PageCnt+"/MSG").GetComponent<Text>();
 				Debug.Log(string.Empty+status.text);
 				// A party that is out on a quest cannot be changed.
-				if(status.text=="クエスト出発中"){
+				if(status.text=="During Quest starting"){
 						//process stop
 
 				} else {

@@ -15,6 +15,7 @@ public class PartyScrollController : MonoBehaviour
 	{
 		General.partyName.Clear();
 		General.guildName.Clear();
+		General.partyID.Clear();
 		
 		//ギルドの情報を取得
 		string query = "SELECT Hero.*, guild_Name_master.name as gname FROM Hero INNER JOIN (guild_hero_master INNER JOIN guild_Name_master ON guild_hero_master.guildid = guild_Name_master.id) ON Hero.id = guild_hero_master.id where lv>0;";
@@ -67,6 +68,9 @@ public class PartyScrollController : MonoBehaviour
 					break;
 				}
 			}
+
+			General.guildName.Add((string)row["gname"]);
+			General.partyID.Add(partyID);
 
 			if (member == 1) {
 				obj.transform.FindChild("Pt").GetComponent<Text>().text = "Using"; 

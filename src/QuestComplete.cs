@@ -132,9 +132,7 @@ public class QuestComplete : MonoBehaviour {
 		
 		//クエストランクによって箱のランクがつく
 		if(questID <= 5){
-			// This compares the exp multiplier, which is 80 or more, never 30 or less, so tier 1
-			// cannot come from this branch; the same holds for the two lower branches.
-			if(randWR <= 30){ 
+			if(itemRand <= 30){ 
 				num = 1;
 			}else if(itemRand > 30 && itemRand <= 75){
 				num = 2;
@@ -142,7 +140,7 @@ public class QuestComplete : MonoBehaviour {
 				num = 3;
 			}
 		}else if(questID > 5 && questID <= 9){
-			if(randWR <= 25){ 
+			if(itemRand <= 25){ 
 				num = 1;
 			}else if(itemRand > 25 && itemRand <= 60){
 				num = 2;
@@ -152,7 +150,7 @@ public class QuestComplete : MonoBehaviour {
 				num = 4;
 			}
 		}else{
-			if(randWR <= 15){ 
+			if(itemRand <= 15){ 
 				num = 1;
 			}else if(itemRand > 15 && itemRand <= 40){
 				num = 2;

@@ -3,6 +3,7 @@ using System; //DateTimeを使うのに必要
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using UnityEngine.UI;
 
 /// <summary>
@@ -64,6 +65,13 @@ public class QuestMenuBase : MonoBehaviour {
     IEnumerator nowTime() {
         Text t = GameObject.Find("Canvas/Text").GetComponent<Text>();
         t.text = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm");
+        // A dispatched quest (1) whose return time has passed is finished (2).
+        for (int i = 0; i < go.Count; i++) {
+            if (go[i] == 1 && DateTime.ParseExact(rt[i], "yyyy/MM/dd HH:mm", CultureInfo.InvariantCulture) <= DateTime.Now) {
+                go[i] = 2;
+                new SqliteDatabase("GameMaster.db").ExecuteQuery("update Quest set Go=2 where id=?", id[i]);
+            }
+        }
         yield return new WaitForSeconds(1);
     }
 }

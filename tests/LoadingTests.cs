@@ -41,6 +41,24 @@ public class LoadingTests {
 	}
 
 	[Fact]
+	public void LoadingAgainKeepsOneEntryPerEnemy () {
+		Scene.Start("Loading");
+		Scene.Sql("insert into enemyMasterN values(1, 'slime.png', '1', '2', '3', '4', 5, 6, 7)");
+		LoadingScene();
+		Scene.Run(1);
+		Host.Reset("Loading");
+		LoadingScene();
+
+		Scene.Run(1);
+
+		Assert.Single(General.EnemySprite);
+		Assert.Equal(new BigInteger[] { 1 }, General.EnemyHP);
+		Assert.Equal(new BigInteger[] { 2 }, General.EnemyPrise);
+		Assert.Equal(new BigInteger[] { 3 }, General.EnemyPay);
+		Assert.Equal(new[] { 6 }, General.EnemyOpen);
+	}
+
+	[Fact]
 	public void DimensionMoveResetsProgressOnce () {
 		Scene.Start("Loading");
 		Scene.Sql("insert into Hero_master(id, Lv) values(1, 1)");

@@ -4,6 +4,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -93,6 +95,11 @@ static class Scene {
 		General.HeroLoad();
 	}
 
+	/// <summary>Sets a script's [SerializeField] field, as the inspector does.</summary>
+	public static void Set (object script, string field, object value) {
+		script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(script, value);
+	}
+
 	public static void Run (int frames) {
 		for (int i = 0; i < frames; i++) {
 			Host.Frame();
@@ -101,6 +108,6 @@ static class Scene {
 
 	/// <summary>The exceptions the scripts threw, which the host logs and goes on.</summary>
 	public static string[] Errors () {
-		return Host.Log.Where(l => l.Contains("Exception")).ToArray();
+		return Host.Log.Where(l => Regex.IsMatch(l, @"^[\w.]+Exception:")).ToArray();
 	}
 }
