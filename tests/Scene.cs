@@ -5,7 +5,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -108,6 +107,6 @@ static class Scene {
 
 	/// <summary>The exceptions the scripts threw, which the host logs and goes on.</summary>
 	public static string[] Errors () {
-		return Host.Log.Where(l => Regex.IsMatch(l, @"^[\w.]+Exception:")).ToArray();
+		return Host.Log.Where(l => l.StartsWith("Exception in ")).ToArray();
 	}
 }
