@@ -172,4 +172,129 @@ public class ItemTests {
 		Assert.NotNull(GameObject.Find("Canvas/Panel/Panel/Scroll Content/0"));
 		Assert.Empty(Scene.Errors());
 	}
+
+	static string[] Nodes (string child) {
+		return GameObject.Find("Canvas/View/content/LvUpContents/ItemUpGrade/Content").transform.Cast<Transform>()
+			.Select(t => t.Find(child).GetComponent<Text>().text).ToArray();
+	}
+
+	[Fact]
+	public void UpgradeListShowsEachItemAndRebuildsForAnotherPageOrOrder () {
+		Scene.Start("LvUp");
+		Weapons();
+		GameObject node = Scene.Prefab("Prefab/ItemLevelUpNode");
+		foreach (string label in new[] { "Text", "TextDesc", "TextRank", "LvlGold", "TextGold", "textEquip" }) {
+			Scene.Text(node, label);
+		}
+		Scene.Add<Image>(node, "Image");
+		Scene.Add<Image>(node, "EquipHero");
+		Scene.Add<ItemLevelupScrollContoroller>("Canvas/View/content/LvUpContents/ItemUpGrade/Content");
+		Scene.Text("Canvas/View/Page/PageCount");
+		Scene.Add<ItemUpGradePageSelect>("Canvas/View/Page/Select").comboBox = Scene.Add<ComboBox_Upgrade>("Canvas/View/Page/Select");
+		Scene.Add<ItemUpGradeTypeSelect>("Canvas/View/Sort").comboBox = Scene.Add<ComboBox_Upgrade>("Canvas/View/Sort");
+
+		Scene.Run(1);
+
+		Assert.Equal(new[] { "Bow Lv9", "Sword Lv5", "Axe Lv2", "Club Lv1" }, Nodes("Text"));
+		Assert.Equal(new[] { "Attack:30", "Attack:10", "Attack:20", "Attack:5" }, Nodes("TextDesc"));
+		Assert.Equal(new[] { "★2", "★1", "★3", "★1" }, Nodes("TextRank"));
+		// 500 raised by 20% for each level after the first: 2146 at level 9.
+		Assert.Equal("Gold:2k146", Nodes("LvlGold")[0]);
+		Assert.Equal("2146", Nodes("TextGold")[0]);
+		Assert.Equal(new[] { "", "", "Equip", "" }, Nodes("textEquip"));
+		Assert.Equal("/1", Label("Canvas/View/Page/PageCount"));
+
+		GameObject.Find("Canvas/View/Sort").GetComponent<ComboBox_Upgrade>().SelectedIndex = 2;
+		Scene.Run(1);
+		Assert.Equal(new[] { "Club Lv1", "Axe Lv2", "Sword Lv5", "Bow Lv9" }, Nodes("Text"));
+		GameObject.Find("Canvas/View/Page/Select").GetComponent<ComboBox_Upgrade>().SelectedIndex = 2;
+		Scene.Run(1);
+		Assert.Empty(Nodes("Text"));
+		Assert.Empty(Scene.Errors());
+	}
+
+	[Fact]
+	public void HeroStatusShowsStatsSkillsGuildAndEquipment () {
+		Scene.Start("hero");
+		Scene.Sql("insert into Hero_master(id, heroName, Lv, Atk, Def, Sch, Weapon, Helm, Accesory, Skill1id, Skill2id) values(1, 'Alan', 3, 5, 3, 2, 1, 2, 3, 1, 2)");
+		Scene.Sql("insert into hero_skill values(1, 1, 2), (1, 2, 0)");
+		Scene.Sql("insert into skill_master values(1, 'Slash', 'cuts', 10, 0, 0), (2, 'Guard', 'holds', 4, 0, 0), (3, 'Luck', 'finds', 6, 0, 0)");
+		Scene.Sql("insert into weapon_master(id, name, src, attack, wtype) values(1, 'Sword', 'sword.png', 20, 1)");
+		Scene.Sql("insert into wtype values(1, 'Blade')");
+		Scene.Sql("insert into helm_master(id, name, src, defence) values(1, 'Helmet', 'helmet.png', 10)");
+		Scene.Sql("insert into accesory_master(id, name, src) values(1, 'Ring', 'ring.png')");
+		Scene.Sql("insert into item_master(id, type, typeid, lv, skillid, skilllv) values(1, 7, 1, 3, 0, 0), (2, 1, 1, 1, 0, 0), (3, 6, 1, 1, 3, 1)");
+		Scene.Sql("insert into guild_Name_master values(1, 'Red')");
+		Scene.Sql("insert into guild_hero_master values(1, 1)");
+		Scene.Tables();
+		Scene.Heroes(1);
+		General.SelectedHero = 1;
+		General.Dimengeion = 0;
+		GameObject status = Scene.Make("Canvas/View/content/StatusContents");
+		foreach (string label in new[] { "Level", "Attack", "Defence", "Search", "Hard", "HeroName", "Guild" }) {
+			Scene.Text(status, label);
+		}
+		for (int i = 1; i <= 3; i++) {
+			Scene.Text(status, "Skills/SkillName" + i);
+			Scene.Text(status, "Skills/SkillDesc" + i);
+		}
+		Scene.Add<SpriteRenderer>(status, "1_0");
+		Scene.Add<SpriteAnimation>(status, "1_0");
+		foreach (string slot in new[] { "Weapon", "Head", "Armor", "Shield", "Shoes", "Globe", "Accesory" }) {
+			Scene.Add<SpriteRenderer>(status, "Equip/" + slot + "/110");
+			Scene.Text(status, "Equip/" + slot + "/itenName");
+			Scene.Text(status, "Equip/" + slot + "/itemNum");
+		}
+		Scene.Add<ViewHeroStatus>("Status");
+
+		Scene.Run(1);
+
+		string Show (string path) { return Label("Canvas/View/content/StatusContents/" + path); }
+		Assert.Equal("Alan", Show("HeroName"));
+		Assert.Equal("Lv:3", Show("Level"));
+		// Atk 5: weapon +20%, skills 25 + 4 and the ring's 11 (+40%): 500 * 1.2 * 1.4 = 840.
+		Assert.Equal("Attack:840", Show("Attack"));
+		Assert.Equal("Defence:330", Show("Defence"));
+		Assert.Equal("Search:200", Show("Search"));
+		Assert.Equal(new[] { "Slash Lv2", "Guard Lv0", "Luck Lv1" }, new[] { 1, 2, 3 }.Select(i => Show("Skills/SkillName" + i)));
+		Assert.Equal("finds", Show("Skills/SkillDesc3"));
+		Assert.Equal("Red", Show("Guild"));
+		Assert.Equal("SwordLv:3", Show("Equip/Weapon/itenName"));
+		Assert.Equal("Attack:+20%", Show("Equip/Weapon/itemNum"));
+		Assert.Equal("HelmetLv:1", Show("Equip/Head/itenName"));
+		Assert.Equal("Defence:+10%", Show("Equip/Head/itemNum"));
+		Assert.Equal("Skill:Luck Lv:1", Show("Equip/Accesory/itemNum"));
+		Assert.Equal("None", Show("Equip/Armor/itenName"));
+		Assert.Empty(Scene.Errors());
+	}
+
+	[Fact]
+	public void HiringTakesThePriceAndOpensTheNextHero () {
+		Scene.Start("hero");
+		Scene.Sql("insert into Hero_master(id, Lv) values(1, 1), (2, 0), (3, 0)");
+		Scene.Sql("insert into achievement values(1, 'm1.png', 0, 'Two heroes')");
+		Scene.Tables();
+		Scene.Prefab("Prefab/msgCanvas");
+		Text label = Scene.Text("Hire/Text");
+		Button button = Scene.Add<Button>("Hire");
+		NewHero hire = Scene.Add<NewHero>("Hire");
+		General.Money = 199;
+
+		Scene.Run(1);
+
+		Assert.Equal("Hire a new Hero- 200G", label.text);
+		Assert.False(button.interactable);
+
+		General.Money = 1000;
+		Scene.Run(1);
+		Assert.True(button.interactable);
+		hire.addNewHero();
+		Assert.Equal(1, Scene.Int("select Lv from Hero where id=2"));
+		Assert.Equal(800, General.Money);
+		Assert.Equal("800", PlayerPrefs.GetString("Money"));
+		Assert.Equal(1, Scene.Int("select get from achievement where id=1"));
+		Assert.NotNull(GameObject.Find("msgCanvas(Clone)"));
+		Scene.Run(2);
+		Assert.Equal("hero", Application.loadedLevelName);
+	}
 }
