@@ -8,7 +8,7 @@ public class HeroMoving : MonoBehaviour {
 	public enum Hero_State { Move, MoveFromout, Wait }
 
 	public Hero_State state;
-	public float speed = 600f;
+	private float speed = 600f;
 
 	void Update () {
 		if (state != Hero_State.MoveFromout) {

@@ -9,7 +9,7 @@ public class fade : MonoBehaviour {
 
 	public FADE_STATE fadeState;
 	public bool finish;
-	public float speed = 1f;
+	private float speed = 1f;
 
 	void Update () {
 		if (fadeState != FADE_STATE.FADE_IN || finish) {

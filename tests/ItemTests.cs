@@ -7,10 +7,6 @@ using Xunit;
 
 public class ItemTests {
 
-	static string Label (string path) {
-		return GameObject.Find(path).GetComponent<Text>().text;
-	}
-
 	// Weapons: item 1 Sword lv 5 rank 1, item 2 Axe lv 2 rank 3 (worn by hero 1), item 3 Bow lv 9
 	// rank 2, item 4 Club lv 1 rank 1.
 	static void Weapons () {
@@ -68,7 +64,7 @@ public class ItemTests {
 	}
 
 	static string Row (int row, string child) {
-		return Label("Canvas/Panel/Panel/Scroll Content/" + row + "/" + child);
+		return Scene.Label("Canvas/Panel/Panel/Scroll Content/" + row + "/" + child);
 	}
 
 	static ItemEquip Button (int row, string button) {
@@ -91,7 +87,7 @@ public class ItemTests {
 		Assert.Equal("★2", Row(0, "rank"));
 		Assert.Equal("Equip", Row(2, "equip"));
 		Assert.Equal("", Row(0, "equip"));
-		Assert.Equal("/1", Label("Canvas/Panel/PageCount"));
+		Assert.Equal("/1", Scene.Label("Canvas/Panel/PageCount"));
 		Assert.False(GameObject.Find("Canvas/Panel/Panel/Scroll Content/0/ToggleSell"));
 
 		Button(1, "btn").Equip();
@@ -132,7 +128,7 @@ public class ItemTests {
 		Assert.Equal("Atk:30  Amount sold：1k172", Row(0, "Num"));
 
 		Button(0, "btnSell").ItemSell();
-		Assert.Equal("1172", Label("Canvas/sellDialog/sellMoney"));
+		Assert.Equal("1172", Scene.Label("Canvas/sellDialog/sellMoney"));
 		GameObject.Find("Canvas/sellDialog/OK").GetComponent<ItemEquip>().sellCancel();
 		Scene.Run(1);
 		Assert.Null(GameObject.Find("Canvas/sellDialog"));
@@ -153,10 +149,10 @@ public class ItemTests {
 		GameObject.Find("Canvas/Panel/Panel/Scroll Content/0/ToggleSell").GetComponent<Toggle>().isOn = true;
 		GameObject.Find("Canvas/Panel/Panel/Scroll Content/2/ToggleSell").GetComponent<Toggle>().isOn = true;
 		Scene.Run(1);
-		Assert.Equal("Sell the selected item", Label("Canvas/Panel/btnSell_All/Text"));
+		Assert.Equal("Sell the selected item", Scene.Label("Canvas/Panel/btnSell_All/Text"));
 		GameObject.Find("Canvas/Panel/btnSell_All").GetComponent<ItemEquip>().sell_All();
-		Assert.Equal("Select 2 Items", Label("Canvas/sellDialog/sellName"));
-		Assert.Equal("868", Label("Canvas/sellDialog/sellMoney"));
+		Assert.Equal("Select 2 Items", Scene.Label("Canvas/sellDialog/sellName"));
+		Assert.Equal("868", Scene.Label("Canvas/sellDialog/sellMoney"));
 		GameObject.Find("Canvas/sellDialog/OK").GetComponent<ItemEquip>().sellOK();
 		Scene.Run(2);
 		Assert.Equal(new[] { 2 }, Scene.Sql("select id from item").Rows.Select(r => (int)r["id"]));
@@ -202,7 +198,7 @@ public class ItemTests {
 		Assert.Equal("Gold:2k146", Nodes("LvlGold")[0]);
 		Assert.Equal("2146", Nodes("TextGold")[0]);
 		Assert.Equal(new[] { "", "", "Equip", "" }, Nodes("textEquip"));
-		Assert.Equal("/1", Label("Canvas/View/Page/PageCount"));
+		Assert.Equal("/1", Scene.Label("Canvas/View/Page/PageCount"));
 
 		GameObject.Find("Canvas/View/Sort").GetComponent<ComboBox_Upgrade>().SelectedIndex = 2;
 		Scene.Run(1);
@@ -249,7 +245,7 @@ public class ItemTests {
 
 		Scene.Run(1);
 
-		string Show (string path) { return Label("Canvas/View/content/StatusContents/" + path); }
+		string Show (string path) { return Scene.Label("Canvas/View/content/StatusContents/" + path); }
 		Assert.Equal("Alan", Show("HeroName"));
 		Assert.Equal("Lv:3", Show("Level"));
 		// Atk 5: weapon +20%, skills 25 + 4 and the ring's 11 (+40%): 500 * 1.2 * 1.4 = 840.

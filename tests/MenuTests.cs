@@ -7,17 +7,6 @@ using Xunit;
 
 public class MenuTests {
 
-	static string Label (string path) {
-		return GameObject.Find(path).GetComponent<Text>().text;
-	}
-
-	static void Tap (float x, float y) {
-		Host.Mouse(x, y, true);
-		Host.Frame();
-		Host.Mouse(x, y, false);
-		Host.Frame();
-	}
-
 	[Fact]
 	public void AchievementsListMedalsAndAnEarnedOnePopsUp () {
 		Scene.Start("achievement");
@@ -39,12 +28,12 @@ public class MenuTests {
 		Assert.Equal(new Color(1, 1, 1), GameObject.Find("Canvas/List/0").GetComponent<Image>().color);
 		Assert.Equal(new Color(0, 0, 0), GameObject.Find("Canvas/List/1").GetComponent<Image>().color);
 		Assert.NotNull(GameObject.Find("Canvas/List/0").GetComponent<Image>().sprite);
-		Assert.Equal("1/48", Label("Canvas/TextNum"));
+		Assert.Equal("1/48", Scene.Label("Canvas/TextNum"));
 
 		General.achievement(2);
 		Scene.Run(1);
 		Assert.Equal(1, Scene.Int("select get from achievement where id=2"));
-		Assert.Equal("Earn new achievements ", Label("msgCanvas(Clone)/MsgPanel/Text"));
+		Assert.Equal("Earn new achievements ", Scene.Label("msgCanvas(Clone)/MsgPanel/Text"));
 		Assert.Equal(Camera.main, GameObject.Find("msgCanvas(Clone)").GetComponent<Canvas>().worldCamera);
 		Object.Destroy(GameObject.Find("msgCanvas(Clone)/MsgPanel"));
 		Scene.Run(2);
@@ -148,14 +137,14 @@ public class MenuTests {
 
 		Scene.Run(1);
 
-		Assert.Equal("I hero, came each well!", Label("Canvas/MsgWindow/Text"));
+		Assert.Equal("I hero, came each well!", Scene.Label("Canvas/MsgWindow/Text"));
 		Assert.False(GameObject.Find("MenuIcons").GetComponent<Canvas>().enabled);
 		Assert.True(General.Event_Run);
 		Assert.Equal(HeroMoving.Hero_State.MoveFromout, GameObject.Find("BattleCanvas/MoveHero").GetComponent<HeroMoving>().state);
-		Tap(0, 0);
-		Assert.Equal("It is none other than was asked to come to you.", Label("Canvas/MsgWindow/Text"));
+		Scene.Click(0, 0);
+		Assert.Equal("It is none other than was asked to come to you.", Scene.Label("Canvas/MsgWindow/Text"));
 		for (int i = 0; i < 4; i++) {
-			Tap(0, 0);
+			Scene.Click(0, 0);
 		}
 		Host.Mouse(0, 0, true);
 		Host.Frame();
@@ -176,16 +165,16 @@ public class MenuTests {
 		Scene.Run(1);
 
 		for (int i = 0; i < 7; i++) {
-			Tap(0, 0);
+			Scene.Click(0, 0);
 		}
 		Assert.Equal(4, General._EventScene);
 		Assert.Equal(4, PlayerPrefs.GetInt("Event"));
 		Assert.NotNull(GameObject.Find("BattleCanvas/BattleScroll/content/Event"));
-		Assert.Equal("", Label("Canvas/MsgWindow/Text"));
-		Tap(0, 0);
-		Assert.Equal("Thanks for coming back! So, please show me the ■■■■■■■■!", Label("Canvas/MsgWindow/Text"));
+		Assert.Equal("", Scene.Label("Canvas/MsgWindow/Text"));
+		Scene.Click(0, 0);
+		Assert.Equal("Thanks for coming back! So, please show me the ■■■■■■■■!", Scene.Label("Canvas/MsgWindow/Text"));
 		for (int i = 0; i < 8; i++) {
-			Tap(0, 0);
+			Scene.Click(0, 0);
 		}
 		Assert.Equal(2, General.Dimengeion);
 		Assert.Equal(2, PlayerPrefs.GetInt("Dimengeion"));

@@ -7,19 +7,8 @@ using Xunit;
 
 public class PartyTests {
 
-	static string Label (string path) {
-		return GameObject.Find(path).GetComponent<Text>().text;
-	}
-
 	static string Members (int party) {
 		return string.Join(",", Scene.Sql("select p1, p2, p3, p4, p5 from Party where id=?", party).Rows[0].Values);
-	}
-
-	static void Click (float x, float y) {
-		Host.Mouse(x, y, true);
-		Host.Frame();
-		Host.Mouse(x, y, false);
-		Host.Frame();
 	}
 
 	// Heroes 1..4: 1 and 3 of guild Red, 2 and 4 of guild Blue, Atk 10, 30, 20, 5.
@@ -90,8 +79,8 @@ public class PartyTests {
 		Assert.NotNull(GameObject.Find("Canvas/ScrollView/content/0/Heros/1"));
 		Assert.NotNull(GameObject.Find("Canvas/ScrollView/content/1/Heros/2"));
 		Assert.NotNull(GameObject.Find("Canvas/ScrollView/content/2/Heros/4"));
-		Assert.Equal("During Quest starting", Label("Canvas/ScrollView/content/2/MSG"));
-		Assert.Equal(new[] { "Using", "Using", "", "Using" }, new[] { 1, 2, 3, 4 }.Select(h => Label("Canvas 1/ScrollView/Content/" + h + "/Pt")));
+		Assert.Equal("During Quest starting", Scene.Label("Canvas/ScrollView/content/2/MSG"));
+		Assert.Equal(new[] { "Using", "Using", "", "Using" }, new[] { 1, 2, 3, 4 }.Select(h => Scene.Label("Canvas 1/ScrollView/Content/" + h + "/Pt")));
 
 		// A tap adds hero 3 to page 0, beside its guild mate hero 1; a second tap takes it out.
 		Party.PageCnt = 0;
@@ -101,25 +90,25 @@ public class PartyTests {
 		Scene.Run(1);
 		Assert.Equal("1,3,0,0,0", Members(0));
 		Assert.Equal(0, General.partyID[2]);
-		Assert.Equal("Red", Label("PanelCanvas/MsgPanel/Text"));
+		Assert.Equal("Red", Scene.Label("PanelCanvas/MsgPanel/Text"));
 		Assert.NotNull(GameObject.Find("Canvas/ScrollView/content/0/Heros/1/effect_up"));
 		Assert.NotNull(GameObject.Find("Canvas/ScrollView/content/0/Heros/3/effect_up"));
 		hero3.OnPointerDown(null);
 		hero3.OnPointerUp(null);
 		Scene.Run(1);
 		Assert.Equal("1,0,0,0,0", Members(0));
-		Assert.Equal("", Label("Canvas 1/ScrollView/Content/3/Pt"));
+		Assert.Equal("", Scene.Label("Canvas 1/ScrollView/Content/3/Pt"));
 
 		// A party on a quest can't be changed, by a tap or by a click on its hero.
 		Party.PageCnt = 2;
 		hero3.OnPointerDown(null);
 		hero3.OnPointerUp(null);
 		GameObject.Find("Canvas/ScrollView/content/2").transform.position = new Vector3(4000, 0);
-		Click(4000, 0);
+		Scene.Click(4000, 0);
 		Assert.Equal("4,0,0,0,0", Members(2));
 		Party.PageCnt = 1;
 		GameObject.Find("Canvas/ScrollView/content/1").transform.position = new Vector3(2000, 0);
-		Click(2000, 0);
+		Scene.Click(2000, 0);
 		Assert.Equal("0,0,0,0,0", Members(1));
 
 		// A long press shows hero 4's guild and jumps to its page.
@@ -127,7 +116,7 @@ public class PartyTests {
 		PartyHero hero4 = GameObject.Find("Canvas 1/ScrollView/Content/4/ButtonHero").GetComponent<PartyHero>();
 		hero4.OnPointerDown(null);
 		Scene.Run(60);
-		Assert.Equal("所属ギルド [Blue]", Label("Canvas 1/HeroDesc/Text"));
+		Assert.Equal("所属ギルド [Blue]", Scene.Label("Canvas 1/HeroDesc/Text"));
 		Assert.Equal(2, Party.PageCnt);
 		hero4.OnPointerUp(null);
 
@@ -241,31 +230,31 @@ public class PartyTests {
 
 		Scene.Run(2);
 
-		Assert.Equal("Party0", Label("PartyCanvas/Scroll/content/0/PartyName"));
-		Assert.Equal("Main Party", Label("PartyCanvas/Scroll/content/0/MSG"));
-		Assert.Equal("Scouts", Label("PartyCanvas/Scroll/content/1/PartyName"));
-		Assert.Equal("Quest\nDeparture", Label("PartyCanvas/Scroll/content/1/QuestGoButton/Text"));
-		Assert.Equal("During Quest starting", Label("PartyCanvas/Scroll/content/2/MSG"));
-		Assert.Equal("A:1000", Label("PartyCanvas/Scroll/content/0/StatusInfo/Atk"));
-		Assert.Equal("Red", Label("HeroCanvas/Scroll/content/3/GuildNamePanel/GuildName"));
+		Assert.Equal("Party0", Scene.Label("PartyCanvas/Scroll/content/0/PartyName"));
+		Assert.Equal("Main Party", Scene.Label("PartyCanvas/Scroll/content/0/MSG"));
+		Assert.Equal("Scouts", Scene.Label("PartyCanvas/Scroll/content/1/PartyName"));
+		Assert.Equal("Quest\nDeparture", Scene.Label("PartyCanvas/Scroll/content/1/QuestGoButton/Text"));
+		Assert.Equal("During Quest starting", Scene.Label("PartyCanvas/Scroll/content/2/MSG"));
+		Assert.Equal("A:1000", Scene.Label("PartyCanvas/Scroll/content/0/StatusInfo/Atk"));
+		Assert.Equal("Red", Scene.Label("HeroCanvas/Scroll/content/3/GuildNamePanel/GuildName"));
 
 		// Hero 3 joins its guild mate hero 1: both get the effect and the party the guild bonus.
 		Drag(3, 0);
 		Assert.Equal("1,3,0,0,0", Members(0));
-		Assert.Equal("攻:3240", Label("PartyCanvas/Scroll/content/0/StatusInfo/Atk"));
-		Assert.Equal("Red", Label("PanelCanvas/MsgPanel/Text"));
+		Assert.Equal("攻:3240", Scene.Label("PartyCanvas/Scroll/content/0/StatusInfo/Atk"));
+		Assert.Equal("Red", Scene.Label("PanelCanvas/MsgPanel/Text"));
 		Assert.NotNull(GameObject.Find("PartyCanvas/Scroll/content/0/Heros/1/Image/effects/effect_up"));
 		Assert.NotNull(GameObject.Find("PartyCanvas/Scroll/content/0/Heros/2/Image/effects/effect_up"));
-		Assert.Equal("Using", Label("HeroCanvas/Scroll/content/3/GuildID"));
+		Assert.Equal("Using", Scene.Label("HeroCanvas/Scroll/content/3/GuildID"));
 
 		// A party on a quest takes no one.
 		Drag(4, 2);
 		Assert.Equal("2,0,0,0,0", Members(2));
 
 		// A click on slot 1 takes hero 1 out and packs hero 3 forward.
-		Click(1000 * 0 + 100, 1000);
+		Scene.Click(1000 * 0 + 100, 1000);
 		Assert.Equal("3,0,0,0,0", Members(0));
-		Assert.Equal("A:2000", Label("PartyCanvas/Scroll/content/0/StatusInfo/Atk"));
+		Assert.Equal("A:2000", Scene.Label("PartyCanvas/Scroll/content/0/StatusInfo/Atk"));
 		Assert.Null(GameObject.Find("PartyCanvas/Scroll/content/0/Heros/1/Image/effects/effect_up"));
 		Assert.DoesNotContain(1, PartyListCreate.PartyInHeros);
 
@@ -274,7 +263,7 @@ public class PartyTests {
 		GameObject.Find("PartyCanvas/Scroll/content/1/InputField").GetComponent<InputField>().text = "Bob's";
 		rename.EndPartyNameChange();
 		Assert.Equal("Bob's", Scene.Sql("select name from Party where id=1").Rows[0]["name"]);
-		Assert.Equal("Bob's", Label("PartyCanvas/Scroll/content/1/PartyName"));
+		Assert.Equal("Bob's", Scene.Label("PartyCanvas/Scroll/content/1/PartyName"));
 
 		ComboBox sort = GameObject.Find("Sort").GetComponent<ComboBox>();
 		sort.SelectedIndex = 2;

@@ -9,10 +9,6 @@ using Xunit;
 
 public class QuestTests {
 
-	static string Label (string path) {
-		return GameObject.Find(path).GetComponent<Text>().text;
-	}
-
 	static void QuestBoard () {
 		Scene.Add<QuestMenuBase>("QuestMenu");
 		Scene.Text("Canvas/Text");
@@ -42,15 +38,15 @@ public class QuestTests {
 
 		Scene.Run(2);
 
-		Assert.Equal("Cave", Label("Canvas/Scroll/Content/1/QuestTitle"));
-		Assert.Equal("Time required:00:10:00", Label("Canvas/Scroll/Content/1/QuestTime"));
-		Assert.Equal("QUEST RANK ☆1", Label("Canvas/Scroll/Content/1/QuestRANK"));
-		Assert.Equal("", Label("Canvas/Scroll/Content/1/QuestAction"));
-		Assert.Equal("Return time:2020/01/01 00:00", Label("Canvas/Scroll/Content/2/QuestTime"));
+		Assert.Equal("Cave", Scene.Label("Canvas/Scroll/Content/1/QuestTitle"));
+		Assert.Equal("Time required:00:10:00", Scene.Label("Canvas/Scroll/Content/1/QuestTime"));
+		Assert.Equal("QUEST RANK ☆1", Scene.Label("Canvas/Scroll/Content/1/QuestRANK"));
+		Assert.Equal("", Scene.Label("Canvas/Scroll/Content/1/QuestAction"));
+		Assert.Equal("Return time:2020/01/01 00:00", Scene.Label("Canvas/Scroll/Content/2/QuestTime"));
 		Assert.NotNull(GameObject.Find("Canvas/Scroll/Content/2/HeroArray/0"));
-		Assert.Equal("Quest completion!", Label("Canvas/Scroll/Content/2/QuestAction"));
+		Assert.Equal("Quest completion!", Scene.Label("Canvas/Scroll/Content/2/QuestAction"));
 		Assert.Equal(2, Scene.Int("select Go from Quest where id=2"));
-		Assert.Equal("During Quest execution", Label("Canvas/Scroll/Content/3/QuestAction"));
+		Assert.Equal("During Quest execution", Scene.Label("Canvas/Scroll/Content/3/QuestAction"));
 		Assert.Equal(1, Scene.Int("select Go from Quest where id=3"));
 
 		// A running quest keeps the board, an idle one leads to its party, a finished one to its report.
@@ -161,12 +157,12 @@ public class QuestTests {
 
 		Scene.Run(1);
 
-		Assert.Equal("Attack：3240", Label("Confirm/Atk"));
-		Assert.Equal("Defence：1080", Label("Confirm/Def"));
-		Assert.Equal("Search：5400", Label("Confirm/Sch"));
+		Assert.Equal("Attack：3240", Scene.Label("Confirm/Atk"));
+		Assert.Equal("Defence：1080", Scene.Label("Confirm/Def"));
+		Assert.Equal("Search：5400", Scene.Label("Confirm/Sch"));
 		// Search 54 divides the hour by 1.54.
-		Assert.Equal("2337", Label("Canvas/returnSec"));
-		AssertReturnIn(TimeSpan.FromSeconds(2337), Label("Canvas/Time").Replace("Quest End Time： ", ""));
+		Assert.Equal("2337", Scene.Label("Canvas/returnSec"));
+		AssertReturnIn(TimeSpan.FromSeconds(2337), Scene.Label("Canvas/Time").Replace("Quest End Time： ", ""));
 		Assert.NotNull(GameObject.Find("Canvas/PartyFrame/Heros/3"));
 		Assert.True(GameObject.Find("Canvas/btnConfirmAds").GetComponent<Button>().interactable);
 
@@ -185,7 +181,7 @@ public class QuestTests {
 		ConfirmObjects();
 		Scene.Run(1);
 		GameObject.Find("Canvas/btnConfirm").GetComponent<ConfirmButton>().ShowAds();
-		Assert.Equal("1635", Label("Canvas/returnSec"));
+		Assert.Equal("1635", Scene.Label("Canvas/returnSec"));
 		AssertReturnIn(TimeSpan.FromSeconds(1635), (string)Scene.Sql("select Return from Quest where id=1").Rows[0]["Return"]);
 
 		// Return goes back to the party screen.
@@ -210,7 +206,7 @@ public class QuestTests {
 
 		AssertReturnIn(TimeSpan.FromMinutes(1), QuestConfirm.ReturnDate);
 		GameObject.Find("Canvas/btnConfirm").GetComponent<ConfirmButton>().ShowAds();
-		Assert.Equal("13", Label("Canvas/returnSec"));
+		Assert.Equal("13", Scene.Label("Canvas/returnSec"));
 		AssertReturnIn(TimeSpan.FromMinutes(1), QuestConfirm.ReturnDate);
 	}
 
@@ -226,8 +222,8 @@ public class QuestTests {
 		// Quest 1 pays 100 and the party's attack 1000 (exp: 100 and defence 2000), 80% to 119%.
 		Assert.InRange(int.Parse("" + General.Money), 880, 1309);
 		Assert.InRange(int.Parse("" + General.Exp), 1680, 2499);
-		Assert.Equal(General.StringFormat(General.Money) + " Gold", Label("Canvas/Panel/Gold"));
-		Assert.Equal(General.StringFormat(General.Exp) + " Exp", Label("Canvas/Panel/Exp"));
+		Assert.Equal(General.StringFormat(General.Money) + " Gold", Scene.Label("Canvas/Panel/Gold"));
+		Assert.Equal(General.StringFormat(General.Exp) + " Exp", Scene.Label("Canvas/Panel/Exp"));
 		Assert.Equal("0,0,", string.Join(",", Scene.Sql("select Go, GoParty, Return from Quest where id=1").Rows[0].Values));
 		Assert.Null(GameObject.Find("Canvas/failure"));
 		Assert.Equal("Quest Success!", string.Concat(GameObject.Find("Canvas/QuestMes").transform.Cast<Transform>().Select(t => t.GetComponent<Text>().text)));
@@ -285,15 +281,15 @@ public class QuestTests {
 
 		Scene.Run(2);
 
-		Assert.Equal("Earn 4 Items!", Label("Canvas/Panel/item"));
+		Assert.Equal("Earn 4 Items!", Scene.Label("Canvas/Panel/item"));
 		DataTable items = Scene.Sql("select type, typeid, lv from item order by id");
 		Assert.Equal(QuestGetItemContoller.itemTypeNum, items.Rows.Select(r => (int)r["type"]));
 		Assert.Equal(QuestGetItemContoller.itemid, items.Rows.Select(r => (int)r["typeid"]));
 		string[] tags = { "", "H", "Ar", "S", "L", "G", "Ac", "W" };
 		for (int i = 0; i < 4; i++) {
 			int type = QuestGetItemContoller.itemTypeNum[i];
-			Assert.Equal("【" + tags[type] + "】" + QuestGetItemContoller.itemName[i] + " Lv:1", Label("Canvas/Panel/Drops/" + i + "/ItemName"));
-			Assert.StartsWith(type == 7 ? "Attack:9" : type == 6 ? "Skill:" : "Defence:7", Label("Canvas/Panel/Drops/" + i + "/ItemNum"));
+			Assert.Equal("【" + tags[type] + "】" + QuestGetItemContoller.itemName[i] + " Lv:1", Scene.Label("Canvas/Panel/Drops/" + i + "/ItemName"));
+			Assert.StartsWith(type == 7 ? "Attack:9" : type == 6 ? "Skill:" : "Defence:7", Scene.Label("Canvas/Panel/Drops/" + i + "/ItemNum"));
 			Assert.Equal(1, Scene.Int("select Get from " + QuestGetItemContoller.itemType[i] + " where id=?", QuestGetItemContoller.itemid[i]));
 		}
 		Assert.Empty(Scene.Errors());

@@ -99,6 +99,18 @@ static class Scene {
 		script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(script, value);
 	}
 
+	public static string Label (string path) {
+		return GameObject.Find(path).GetComponent<Text>().text;
+	}
+
+	/// <summary>Mouse down at (x, y) for a frame, then up for a frame.</summary>
+	public static void Click (float x, float y) {
+		Host.Mouse(x, y, true);
+		Host.Frame();
+		Host.Mouse(x, y, false);
+		Host.Frame();
+	}
+
 	public static void Run (int frames) {
 		for (int i = 0; i < frames; i++) {
 			Host.Frame();

@@ -23,9 +23,6 @@ namespace UnityEngine {
 			return ReferenceEquals(a, b);
 		}
 		public static bool operator != (Object a, Object b) { return !(a == b); }
-		public override bool Equals (object o) { return ReferenceEquals(this, o); }
-		public override int GetHashCode () { return base.GetHashCode(); }
-		public override string ToString () { return name; }
 
 		/// <summary>Takes effect at the end of the frame.</summary>
 		public static void Destroy (Object o) { if (!ReferenceEquals(o, null)) Host.toDestroy.Add(o); }
@@ -50,9 +47,6 @@ namespace UnityEngine {
 	public sealed class GameObject : Object {
 		internal readonly List<Component> components = new List<Component>();
 		private bool active = true;
-
-		public GameObject () : this("New Game Object") {
-		}
 
 		public GameObject (string name) : this(name, true) {
 		}

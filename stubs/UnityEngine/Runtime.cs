@@ -195,12 +195,12 @@ namespace UnityEngine {
 	public class AudioClip : Object {
 	}
 
-	/// <summary>No sound device: playing records the clip and sets isPlaying.</summary>
+	/// <summary>No sound device: the clip set is what would play.</summary>
 	public class AudioSource : Behaviour {
 		public AudioClip clip { get; set; }
-		public bool isPlaying { get; private set; }
 
-		public void Play () { isPlaying = clip != null; }
+		public void Play () {
+		}
 	}
 
 	/// <summary>No Android device here: a call is only logged.</summary>
