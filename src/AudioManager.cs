@@ -9,26 +9,21 @@ public class AudioManager : SingletonMonoBehaviour<AudioManager> {
 	private AudioSource seSource;
 
 	public void PlayBGM (string name) {
-		if (General.BGM != 1) {
-			return;
+		if (General.BGM == 1) {
+			Play(ref bgmSource, name);
 		}
-		if (bgmSource == null) {
-			bgmSource = gameObject.AddComponent<AudioSource>();
-		}
-		Play(bgmSource, name);
 	}
 
 	public void PlaySE (string name) {
-		if (General.SE != 1) {
-			return;
+		if (General.SE == 1) {
+			Play(ref seSource, name);
 		}
-		if (seSource == null) {
-			seSource = gameObject.AddComponent<AudioSource>();
-		}
-		Play(seSource, name);
 	}
 
-	private void Play (AudioSource source, string name) {
+	private void Play (ref AudioSource source, string name) {
+		if (source == null) {
+			source = gameObject.AddComponent<AudioSource>();
+		}
 		source.clip = Resources.Load<AudioClip>("Sound/" + name);
 		source.Play();
 	}
