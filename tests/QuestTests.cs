@@ -199,6 +199,20 @@ public class QuestTests {
 	}
 
 	[Fact]
+	public void HeldBackKeyGoesBackOnce () {
+		Scene.Start("QuestConfirm");
+		ConfirmScene("01:00:00");
+		Application.platform = RuntimePlatform.Android;
+		Host.Key(KeyCode.Escape, true);
+
+		Scene.Run(4);
+
+		Assert.Equal("party", Application.loadedLevelName);
+		Assert.Empty(SceneChangeList.SceneChangeArray);
+		Assert.Empty(Scene.Errors());
+	}
+
+	[Fact]
 	public void ReturnIsAtLeastAMinuteAwayWithOrWithoutAnAd () {
 		Scene.Start("QuestConfirm");
 		ConfirmScene("00:00:30");

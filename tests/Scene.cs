@@ -18,6 +18,7 @@ static class Scene {
 	public static void Start (string level) {
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		Host.Reset(level);
+		Application.platform = RuntimePlatform.LinuxPlayer;
 		UnityEngine.Random.InitState(7);
 		SceneChangeList.SceneChangeArray.Clear();
 		Array.Clear(General.heros, 0, General.heros.Length);
