@@ -49,8 +49,7 @@ public class QuestScrollController : MonoBehaviour {
                 foreach (DataRow dr in table.Rows) {
                     int id = (int)dr["id"];
                     int p1 = 0, p2 = 0, p3 = 0, p4 = 0, p5 = 0;
-                    // DataRow indexers return DBNull rather than null for missing values, so these
-                    // checks never skip the cast.
+                    // A NULL or missing column reads as null, so these checks skip the cast.
                     if (dr["p1"] != null) {
                         p1 = (int)dr["p1"];
                     }

@@ -168,7 +168,7 @@ public class RemoveParty : MonoBehaviour {
         DataTable table = sqlDB.ExecuteQuery(sql);
         List<int> h = new List<int>();
         foreach (DataRow dr in table.Rows) {
-            // The cast runs before the null check, so a DBNull column throws rather than being
+            // The cast runs before the null check, so a NULL column throws rather than being
             // skipped.
             if((int)dr["p1"] != 0 && dr["p1"] != null){
                 h.Add((int)dr["p1"]);

@@ -16,7 +16,8 @@ public class SqliteDatabase {
 
 	/// <summary>
 	/// Runs one statement, binding values to its ? parameters in order. Rows hold INTEGER as
-	/// int, REAL as double, TEXT as string and NULL as DBNull; errors are SqliteException.
+	/// int, REAL as double, TEXT as string and NULL as null, as the game's callers expect;
+	/// errors are SqliteException.
 	/// </summary>
 	public DataTable ExecuteQuery (string query, params object[] values) {
 		string path = Path.Combine(Application.persistentDataPath, dbName);
@@ -41,7 +42,7 @@ public class SqliteDatabase {
 					while (reader.Read()) {
 						object[] row = new object[reader.FieldCount];
 						for (int i = 0; i < row.Length; i++) {
-							object v = reader.GetValue(i);
+							object v = reader.IsDBNull(i) ? null : reader.GetValue(i);
 							row[i] = v is long l && l >= int.MinValue && l <= int.MaxValue ? (int)l : v;
 						}
 						table.AddRow(row);

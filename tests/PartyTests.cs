@@ -277,4 +277,23 @@ public class PartyTests {
 		Assert.Equal("QuestConfirm", Application.loadedLevelName);
 		Assert.Empty(Scene.Errors());
 	}
+
+	[Fact]
+	public void NewGameMakesAMainPartyThatTheBuilderShows () {
+		Scene.Start("party");
+		Guilds();
+		Scene.Tables();
+		Scene.Heroes(4);
+		PartyScreen();
+		Scene.Run(2);
+		Assert.Equal("Main Party", Scene.Label("Canvas/ScrollView/content/0/PartyName"));
+		Assert.Empty(Scene.Errors());
+
+		Host.Reset("party");
+		PartyBuilder();
+		Scene.Run(2);
+		Assert.Equal("Main Party", Scene.Label("PartyCanvas/Scroll/content/0/MSG"));
+		Assert.Equal("A:1000", Scene.Label("PartyCanvas/Scroll/content/0/StatusInfo/Atk"));
+		Assert.Empty(Scene.Errors());
+	}
 }
