@@ -51,7 +51,7 @@ public class HeroSortCombobox : MonoBehaviour {
 			heroes.Sort((h1, h2) => String.Compare(h2.transform.FindChild("GuildNamePanel/GuildName").GetComponent<Text>().text,h1.transform.FindChild("GuildNamePanel/GuildName").GetComponent<Text>().text));
 			break;
 		case 6:
-			heroes.Sort((h1, h2) => GetInt(h2.transform.FindChild("StatusPanel/Lv").GetComponent<Text>().text) - GetInt(h1.transform.FindChild("StatusPanel/Lv").GetComponent<Text>().text));
+			heroes.Sort((h1, h2) => GetInt(h2.transform.FindChild("Lv").GetComponent<Text>().text) - GetInt(h1.transform.FindChild("Lv").GetComponent<Text>().text));
 			break;
 		}
 		

@@ -224,6 +224,7 @@ public class PartyTests {
 		Guilds();
 		Scene.Sql("insert into Party_master(id, name, p1) values(0, '', 1), (1, 'Scouts', 0), (2, '', 2)");
 		Scene.Tables();
+		Scene.Sql("update Hero set Lv=3 where id=2; update Hero set Lv=5 where id=4");
 		Scene.Heroes(4);
 		General.QuestToParty = true;
 		PartyBuilder();
@@ -270,6 +271,8 @@ public class PartyTests {
 		Assert.Equal(new[] { "2", "3", "1", "4" }, GameObject.Find("HeroCanvas/Scroll/content").transform.Cast<Transform>().Select(t => t.name));
 		sort.SelectedIndex = 1;
 		Assert.Equal(new[] { "1", "2", "3", "4" }, GameObject.Find("HeroCanvas/Scroll/content").transform.Cast<Transform>().Select(t => t.name));
+		sort.SelectedIndex = 6;
+		Assert.Equal(new[] { "4", "2" }, GameObject.Find("HeroCanvas/Scroll/content").transform.Cast<Transform>().Select(t => t.name).Take(2));
 
 		GameObject.Find("PartyCanvas/Scroll/content/1/QuestGoButton").GetComponent<PartyQuestGoButton>().GoQuest();
 		Scene.Run(3);
