@@ -124,6 +124,11 @@ public class RemoveParty : MonoBehaviour {
                                             TotalDef = TotalDef + General.def;
                                             TotalSch = TotalSch + General.sch;
                                         }
+                                        // The same guild bonus as PartyFrameContent applies to the totals.
+                                        int bonus = General.GuildBonus(partyID);
+                                        TotalAtk = TotalAtk * bonus / 100;
+                                        TotalDef = TotalDef * bonus / 100;
+                                        TotalSch = TotalSch * bonus / 100;
                                         Debug.Log("TotalAtk:" + TotalAtk);
                                         //パーティ表記用UIにステータスを反映させる
                                         GameObject.Find("PartyCanvas/Scroll/content/" + partyID + "/StatusInfo/Atk").GetComponent<Text>().text = "A:"+TotalAtk;

@@ -248,6 +248,12 @@ public class PartyTests {
 		Assert.NotNull(GameObject.Find("PartyCanvas/Scroll/content/0/Heros/2/Image/effects/effect_up"));
 		Assert.Equal("Using", Scene.Label("HeroCanvas/Scroll/content/3/GuildID"));
 
+		// Hero 4 joins and leaves again; the totals keep the guild bonus of heroes 1 and 3.
+		Drag(4, 0);
+		Scene.Click(1000 * 0 + 300, 1000);
+		Assert.Equal("1,3,0,0,0", Members(0));
+		Assert.Equal("A:3240", Scene.Label("PartyCanvas/Scroll/content/0/StatusInfo/Atk"));
+
 		// A party on a quest takes no one.
 		Drag(4, 2);
 		Assert.Equal("2,0,0,0,0", Members(2));
