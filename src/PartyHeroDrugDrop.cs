@@ -172,10 +172,10 @@ public class PartyHeroDrugDrop : MonoBehaviour {
 
 							//DB change
 							PartyListCreate.PartyInHeros.Add (PartyFrameContent.DragHeroId);
-						}//if frame numbers
 
-						//dump id
-						PartyMembers.Add (PartyFrameContent.DragHeroId);
+							//dump id
+							PartyMembers.Add (PartyFrameContent.DragHeroId);
+						}//if frame numbers
 
 
 						GuildCheck (1);

@@ -305,4 +305,21 @@ public class PartyTests {
 		Assert.Equal("A:1000", Scene.Label("PartyCanvas/Scroll/content/0/StatusInfo/Atk"));
 		Assert.Empty(Scene.Errors());
 	}
+
+	[Fact]
+	public void FullFrameRefusesADropAndKeepsItsTotals () {
+		Scene.Start("party");
+		Guilds();
+		Scene.Sql("insert into Hero_master(id, Lv, Atk) values(5, 1, 10), (6, 1, 10)");
+		Scene.Sql("insert into Party_master(id, name, p1, p2, p3, p4, p5) values(0, '', 1, 2, 3, 4, 5)");
+		Scene.Tables();
+		Scene.Heroes(6);
+		PartyBuilder();
+		Scene.Run(2);
+		string opening = Scene.Label("PartyCanvas/Scroll/content/0/StatusInfo/Atk");
+
+		Drag(6, 0);
+		Assert.Equal("1,2,3,4,5", Members(0));
+		Assert.Equal(opening.Substring(2), Scene.Label("PartyCanvas/Scroll/content/0/StatusInfo/Atk").Substring(2));
+	}
 }
