@@ -291,9 +291,9 @@ public class General : MonoBehaviour {
 
         SqliteDatabase sqlDB = new SqliteDatabase("GameMaster.db");
 
-		string sql = "select * from Party";
+		string sql = "select * from Party where id=?";
 
-		DataTable result = sqlDB.ExecuteQuery(sql);
+		DataTable result = sqlDB.ExecuteQuery(sql, partyID);
 
 		List<int> member= new List<int>();
 	
@@ -327,13 +327,20 @@ public class General : MonoBehaviour {
 
 		}
 
-		atk = new BigInteger("0");
-		def = new BigInteger("0");
-		sch = new BigInteger("0");
+		// GetStatus sets atk, def and sch for one hero, so the members are summed here.
+		BigInteger tatk = new BigInteger("0");
+		BigInteger tdef = new BigInteger("0");
+		BigInteger tsch = new BigInteger("0");
 
 		for (int k = 0; k<member.Count; k++) {
 			GetStatus (member [k]);
+			tatk += atk;
+			tdef += def;
+			tsch += sch;
 			}
+		atk = tatk;
+		def = tdef;
+		sch = tsch;
 		}
 
 	/// <summary>
@@ -708,7 +715,7 @@ public class General : MonoBehaviour {
 		}
 		
 		// This builds "id=a or id=b ..." from the occupied slots. If the party is empty, wstr
-		// stays empty and the WHERE becomes "()".
+		// stays empty and no query is made, as "()" is no valid WHERE.
 		for (int j = 0; j < member.Count; j++){
 			if (j < member.Count - 1) {
 				wstr += "id=" + member [j] + " or ";
@@ -725,7 +732,7 @@ public class General : MonoBehaviour {
 			+ guildid 
 			+ " GROUP BY guild_hero_master.guildid;";
 		
-		result = sqlDB.ExecuteQuery(sql);
+		result = wstr == string.Empty ? new DataTable() : sqlDB.ExecuteQuery(sql);
 		
 		
 		foreach (DataRow dr in result.Rows) {
@@ -935,9 +942,10 @@ public class General : MonoBehaviour {
 
         try
             {
-                BigInteger n = new BigInteger("100000000000000000000000000000000000000000000000000000000000000000000000");
-                // Values above 10^71 are shown as "∞" and not scaled.
-                if (number > n)
+                BigInteger n = new BigInteger("1000000000000000000000000000");
+                // From 10^27 on, the units below end at "Y" (10^24), so the value is shown as "∞"
+                // and not scaled.
+                if (number >= n)
                 {
                     return "∞";
                 }

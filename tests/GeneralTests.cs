@@ -15,6 +15,8 @@ public class GeneralTests {
 		Assert.Equal("12M345k678", General.StringFormat(12345678));
 		Assert.Equal("123M456k", General.StringFormat(123456789));
 		Assert.Equal("123Y456Z", General.StringFormat(new BigInteger("123456" + new string('0', 21))));
+		// The units end at Y, so from 10^27 on the value shows as infinite.
+		Assert.Equal("∞", General.StringFormat(new BigInteger("1" + new string('0', 27))));
 		Assert.Equal("∞", General.StringFormat(new BigInteger("1" + new string('0', 71)) + 1));
 	}
 
@@ -39,7 +41,7 @@ public class GeneralTests {
 		Scene.Sql("insert into item_master(id, type, typeid, lv, plus, skillid) values(1, 7, 1, 1, 5, 0), (2, 1, 1, 1, 0, 0), (3, 2, 1, 1, 1, 0), (4, 4, 1, 1, 0, 0), (5, 5, 1, 1, 1, 0), (6, 6, 1, 1, 0, 2)");
 		Scene.Sql("insert into skill_master(id, atk, def, sch) values(1, 10, 4, 0), (2, 6, 0, 2)");
 		Scene.Sql("insert into hero_skill values(1, 1, 2)");
-		Scene.Sql("insert into Party_master(id, p1, p2) values(0, 2, 1)");
+		Scene.Sql("insert into Party_master(id, p1, p2) values(0, 2, 1), (1, 1, 0)");
 		Scene.Tables();
 		General.Dimengeion = 2;
 
@@ -52,8 +54,11 @@ public class GeneralTests {
 		Assert.Equal(420, General.def);
 		Assert.Equal(848, General.sch);
 
-		// GetHeroAttack leaves the last member's values.
+		// GetHeroAttack sums the members of the party asked for: hero 2 adds 110 to each stat.
 		General.GetHeroAttack(0);
+		Assert.Equal(935 + 110, General.atk);
+		Assert.Equal(848 + 110, General.sch);
+		General.GetHeroAttack(1);
 		Assert.Equal(935, General.atk);
 		General.Dimengeion = 0;
 	}
@@ -85,6 +90,9 @@ public class GeneralTests {
 		Assert.Equal(19, General.SPAttackRate(1));
 		// Hero 4 is the only one of guild 2 in the main party.
 		Assert.Equal(1, General.SPAttackRate(4));
+		// With an empty main party there is no guild mate to count.
+		Scene.Sql("update Party set p1=0, p2=0, p3=0 where id=0");
+		Assert.Equal(9, General.SPAttackRate(1));
 	}
 
 	[Fact]
