@@ -26,7 +26,6 @@ public class Loading : MonoBehaviour
         {
             General.InitialTable(General.Table[i]);
         }
-        EnemyLoad();
 
         // The flag is cleared and saved before the reset, so a failed reset does not rerun on the
         // next launch.
@@ -36,6 +35,8 @@ public class Loading : MonoBehaviour
             PlayerPrefs.Save();
             DimengeonLoad();
         }
+        // Enemies are read after the reset, so that their open flags are the reset ones.
+        EnemyLoad();
         // Loading is synchronous, so the title scene opens only after all data is in memory.
         Application.LoadLevel("title");
 

@@ -64,6 +64,7 @@ public class LoadingTests {
 		Scene.Sql("insert into Hero_master(id, Lv) values(1, 1)");
 		Scene.Sql("insert into Party_master(id, name, p1) values(1, 'A', 1)");
 		Scene.Sql("insert into Quest_master(id, Go, GoParty, Return) values(1, 1, 1, '2020/01/01 00:00')");
+		Scene.Sql("insert into enemyMasterN values(1, 'slime.png', '1', '2', '3', '4', 0, 1, 1), (2, 'bat.png', '1', '2', '3', '4', 0, 1, 1)");
 		Scene.Tables();
 		Scene.Sql("update Hero set Lv=9, Weapon=4");
 		PlayerPrefs.SetInt("dimengeonMove", 1);
@@ -77,6 +78,7 @@ public class LoadingTests {
 		Assert.Equal(0, Scene.Int("select Weapon from Hero"));
 		Assert.Equal(0, Scene.Int("select p1 from Party"));
 		Assert.Equal(0, Scene.Int("select Go from Quest"));
+		Assert.Equal(new[] { 1, 0 }, General.EnemyOpen);
 		Assert.Equal(0, General.Money);
 		Assert.Equal(0, General.Exp);
 		Assert.Equal("0", PlayerPrefs.GetString("Money"));
