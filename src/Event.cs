@@ -27,19 +27,19 @@ public class Event : MonoBehaviour
       msg[0, 2] = "That is in the end of the world, I want you to have to get a '■■■■■■■■' of legend!";
       msg[0, 3] = "'■■■■■■■■' is what it is, it is not known what kind of things that the!";
       msg[0, 4] = "However, we are sure to if you believe me find the '■■■■■■■■'!";
-      msg[0, 4] = "Well, hero, go!";
-      msg[0, 5] = "■■■■■■■■ was put in hand, please come back safely!";
-      msg[0, 6] = "end";
+      msg[0, 5] = "Well, hero, go!";
+      msg[0, 6] = "■■■■■■■■ was put in hand, please come back safely!";
+      msg[0, 7] = "end";
 
       //シーン2
       msg[1, 0] = "What is it? It is unusual for people to come to a place like this?";
       msg[1, 1] = "Huh ? ■■■■■■■■? Well certainly, but I have ...";
       msg[1, 2] = "It is difficult to have to make, you will not be able to give it to you.";
       msg[1, 3] = "...";
-      msg[1, 3] = "Let's do this!";
-      msg[1, 4] = "I am boring, if you win in fight with me, we will give it.";
-      msg[1, 5] = "Well, it is fight!";
-      msg[1, 6] = "end";
+      msg[1, 4] = "Let's do this!";
+      msg[1, 5] = "I am boring, if you win in fight with me, we will give it.";
+      msg[1, 6] = "Well, it is fight!";
+      msg[1, 7] = "end";
 
       //シーン3
       msg[2, 0] = "You're strong. I is a long time to lose!";

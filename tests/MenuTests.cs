@@ -143,7 +143,7 @@ public class MenuTests {
 		Assert.Equal(HeroMoving.Hero_State.MoveFromout, GameObject.Find("BattleCanvas/MoveHero").GetComponent<HeroMoving>().state);
 		Scene.Click(0, 0);
 		Assert.Equal("It is none other than was asked to come to you.", Scene.Label("Canvas/MsgWindow/Text"));
-		for (int i = 0; i < 4; i++) {
+		for (int i = 0; i < 5; i++) {
 			Scene.Click(0, 0);
 		}
 		Host.Mouse(0, 0, true);
