@@ -130,6 +130,10 @@ public class ConfirmButton : MonoBehaviour
 			ShowOptions options = new ShowOptions ();
 			options.pause = false;
 			options.resultCallback = delegate(ShowResult result) {
+				// Only a watched ad cuts the time and sends the party.
+				if (result != ShowResult.Finished) {
+					return;
+				}
 				//Get Time 30%
 				int sec = int.Parse (GameObject.Find ("Canvas/returnSec").GetComponent<Text> ().text);
 				Debug.Log ("before:" + sec);

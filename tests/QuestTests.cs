@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
@@ -176,10 +177,15 @@ public class QuestTests {
 		Scene.Run(15);
 		Assert.Equal("quest", Application.loadedLevelName);
 
-		// A watched ad takes 30% off the time and sends the party.
+		// A skipped ad changes nothing; a watched one takes 30% off the time and sends the party.
 		Host.Reset("QuestConfirm");
 		ConfirmObjects();
 		Scene.Run(1);
+		Advertisement.Result = ShowResult.Skipped;
+		GameObject.Find("Canvas/btnConfirm").GetComponent<ConfirmButton>().ShowAds();
+		Advertisement.Result = ShowResult.Finished;
+		Assert.Equal("2337", Scene.Label("Canvas/returnSec"));
+		Assert.Equal(quest["Return"], Scene.Sql("select Return from Quest where id=1").Rows[0]["Return"]);
 		GameObject.Find("Canvas/btnConfirm").GetComponent<ConfirmButton>().ShowAds();
 		Assert.Equal("1635", Scene.Label("Canvas/returnSec"));
 		AssertReturnIn(TimeSpan.FromSeconds(1635), (string)Scene.Sql("select Return from Quest where id=1").Rows[0]["Return"]);
