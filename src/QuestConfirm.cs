@@ -118,8 +118,8 @@ public class QuestConfirm : MonoBehaviour {
 		gameObject.transform.FindChild("Sch").GetComponent<Text>().text = "Search：" + General.TotalSch;
 		
 		
-		// Parsing the BigInteger text throws once the total exceeds int range.
-		int Sch = int.Parse("" + General.TotalSch) / 100;
+		// The total is divided as a BigInteger and read as a double, which holds any total.
+		double Sch = double.Parse("" + General.TotalSch / 100);
 		
 		int Chour,Cmin,Csec ;
 		string[] timeArray = qTime.Split(':');

@@ -228,6 +228,14 @@ public class QuestTests {
 		GameObject.Find("Canvas/btnConfirm").GetComponent<ConfirmButton>().ShowAds();
 		Assert.Equal("13", Scene.Label("Canvas/returnSec"));
 		AssertReturnIn(TimeSpan.FromMinutes(1), QuestConfirm.ReturnDate);
+
+		// A search total beyond 32 bits still gives a return time.
+		Host.Reset("QuestConfirm");
+		Scene.Sql("update Hero set Sch=30000000");
+		ConfirmObjects();
+		Scene.Run(1);
+		Assert.Equal("0", Scene.Label("Canvas/returnSec"));
+		AssertReturnIn(TimeSpan.FromMinutes(1), Scene.Label("Canvas/Time").Replace("Quest End Time： ", ""));
 	}
 
 	[Fact]
