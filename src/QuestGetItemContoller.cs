@@ -206,8 +206,13 @@ public class QuestGetItemContoller : MonoBehaviour {
                 id_list.Add((int)dr["id"]);
                 ct++;
             }
-            // With ct equal to 0, Range gives 0 and indexing id_list throws. The catch then leaves
-            // sql as the previous query.
+            // With ct equal to 0 there is no item of this type and rank: the roll gives nothing and
+            // one item fewer is won, so the lists keep one entry per item.
+            if (ct == 0) {
+                num--;
+                i--;
+                continue;
+            }
             i2 = UnityEngine.Random.Range(0, ct);
             try {
                 sql = "select * from " + type2 + " where id=" + id_list[i2];
@@ -258,7 +263,7 @@ public class QuestGetItemContoller : MonoBehaviour {
                         break;
                 }
                 ////アクセサリーランクに影響するスキル抽選
-                int sk = UnityEngine.Random.Range(1, 12);
+                int sk = UnityEngine.Random.Range(1, 13);
                 //もし10以上だったら特殊ランク
                 if (sk >= 10) {
                     sklb = 1;

@@ -324,6 +324,24 @@ public class QuestTests {
 	}
 
 	[Fact]
+	public void ARollWithNoSuchItemGivesOneItemFewer () {
+		Scene.Start("QuestComplite");
+		Drops();
+		Scene.Sql("delete from weapon");
+		General.AutoSellFlg = 0;
+		QuestComplete.num = 12;
+
+		Scene.Run(2);
+
+		Assert.InRange(QuestGetItemContoller.max, 1, 11);
+		Assert.Equal(QuestGetItemContoller.max, Scene.Int("select count(*) from item"));
+		Assert.DoesNotContain(7, QuestGetItemContoller.itemTypeNum);
+		Assert.Equal("Earn " + QuestGetItemContoller.max + " Items!", Scene.Label("Canvas/Panel/item"));
+		Assert.NotNull(GameObject.Find("Canvas/Panel/Drops/" + (QuestGetItemContoller.max - 1) + "/ItemName"));
+		Assert.Empty(Scene.Errors());
+	}
+
+	[Fact]
 	public void AutoSellSellsTheCoveredRanksButKeepsAccessories () {
 		Scene.Start("QuestComplite");
 		Drops();
