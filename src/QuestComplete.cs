@@ -82,11 +82,12 @@ public class QuestComplete : MonoBehaviour {
 		totalRate += General.TotalSch / 100;
 		totalRate = totalRate / 100;
 		
-		// Range(0,100) gives 0 to 99, so a rate of 100 or more always succeeds.
+		// Range(0,100) gives 0 to 99, so a rate of 95 succeeds on 95 of them, and 100 or more
+		// always succeeds.
 		int ra = UnityEngine.Random.Range(0,100);
 		int res = 0;
 		
-		if(totalRate >= ra){
+		if(totalRate > ra){
 			res = 1;
 			SingletonMonoBehaviour<AudioManager>.Instance.PlayBGM("bgm_quest_comp");
 		}else{
