@@ -94,10 +94,10 @@ public class ItemControllerLimited : MonoBehaviour, IInfiniteScrollSetup
 			sOrder=" order by rank ASC";
 			break;
 		case 7:
-			sOrder=" order by id DESC";
+			sOrder=" order by item.id DESC";
 			break;
 		case 8:
-			sOrder=" order by id ASC";
+			sOrder=" order by item.id ASC";
 			break;
 		}
 		SqliteDatabase sqlDB = new SqliteDatabase("GameMaster.db");

@@ -225,10 +225,10 @@ public class ItemLevelupScrollContoroller : MonoBehaviour
                 sqlOrder = " order by rank ASC";
                 break;
             case 7:
-                sqlOrder = " order by id DESC";
+                sqlOrder = " order by item.id DESC";
                 break;
             case 8:
-                sqlOrder = " order by id ASC";
+                sqlOrder = " order by item.id ASC";
                 break;
         }
 

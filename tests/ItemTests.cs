@@ -112,6 +112,12 @@ public class ItemTests {
 		ItemListScene();
 		Scene.Run(2);
 		Assert.Equal(new[] { "Axe Lv2", "Bow Lv9", "Sword Lv5", "Club Lv1" }, Enumerable.Range(0, 4).Select(i => Row(i, "Text")));
+		// Sort 7 puts the newest item first.
+		General.SortIndex = 7;
+		Host.Reset("itemList");
+		ItemListScene();
+		Scene.Run(2);
+		Assert.Equal(new[] { "Club Lv1", "Bow Lv9", "Axe Lv2", "Sword Lv5" }, Enumerable.Range(0, 4).Select(i => Row(i, "Text")));
 	}
 
 	[Fact]
