@@ -37,11 +37,13 @@ public class ItemSelectPage : MonoBehaviour {
         {
             comboBox.AddItems("" + (i + 1));
         }
-        if (General.PageIndex == 0)
+        // Page 0 means unset, and a page past the last (left from another type) falls back to
+        // page 1 too. With no pages the caption stays selected.
+        if (General.PageIndex == 0 || General.PageIndex > pageMax)
         {
             General.PageIndex = 1;
         }
-        comboBox.SelectedIndex = General.PageIndex;
+        comboBox.SelectedIndex = Mathf.Min(General.PageIndex, pageMax);
         // Any change stores the page and reloads the item list scene.
         comboBox.OnSelectionChanged += (int index) =>
            {

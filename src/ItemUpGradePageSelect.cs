@@ -43,11 +43,12 @@ public class ItemUpGradePageSelect : MonoBehaviour {
 		for (int i=0;i<page_max;i++) {
 			comboBox.AddItems(""+(i+1));
 		}
-		// Page 0 means unset and falls back to page 1.
-		if (General.PageIndex == 0) {
+		// Page 0 means unset, and a page past the last (left from another type) falls back to page
+		// 1 too. With no pages the caption stays selected.
+		if (General.PageIndex == 0 || General.PageIndex > page_max) {
 			General.PageIndex=1;
 		}
-		comboBox.SelectedIndex=General.PageIndex;
+		comboBox.SelectedIndex=Mathf.Min(General.PageIndex, page_max);
 		comboBox.OnSelectionChanged += (int index)=>{
 			SortChange(comboBox.SelectedIndex);
 		};

@@ -75,6 +75,8 @@ public class ItemTests {
 	public void ItemListShowsAPageInOrderAndEquipsFromTheHeroScene () {
 		Scene.Start("ItemList");
 		Weapons();
+		// A page left from a type with more pages falls back to page 1.
+		General.PageIndex = 2;
 		SceneChangeList.SceneChangeArray.Add("hero");
 		General.SelectedHero = 1;
 		General.ItemListViewType = 0;
@@ -190,9 +192,11 @@ public class ItemTests {
 		}
 		Scene.Add<Image>(node, "Image");
 		Scene.Add<Image>(node, "EquipHero");
-		Scene.Add<ItemLevelupScrollContoroller>("Canvas/View/content/LvUpContents/ItemUpGrade/Content");
 		Scene.Text("Canvas/View/Page/PageCount");
 		Scene.Add<ItemUpGradePageSelect>("Canvas/View/Page/Select").comboBox = Scene.Add<ComboBox_Upgrade>("Canvas/View/Page/Select");
+		Scene.Add<ItemLevelupScrollContoroller>("Canvas/View/content/LvUpContents/ItemUpGrade/Content");
+		// A page left from a type with more pages falls back to page 1.
+		General.PageIndex = 3;
 		Scene.Add<ItemUpGradeTypeSelect>("Canvas/View/Sort").comboBox = Scene.Add<ComboBox_Upgrade>("Canvas/View/Sort");
 
 		Scene.Run(1);

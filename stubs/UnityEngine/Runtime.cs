@@ -153,6 +153,7 @@ namespace UnityEngine {
 
 	public static class Mathf {
 		public static int CeilToInt (float f) { return (int)Math.Ceiling(f); }
+		public static int Min (int a, int b) { return Math.Min(a, b); }
 	}
 
 	public static class Random {
