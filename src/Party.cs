@@ -211,7 +211,7 @@ public class Party : MonoBehaviour {
 	private void Update(){
         if (Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape))
         {   // [Android] Back Buttonが押されたら、クエスト画面に戻る
-            if (SceneChangeList.SceneChangeArray[SceneChangeList.SceneChangeArray.Count - 1] == "quest")
+            if (SceneChangeList.SceneChangeArray.Count > 0 && SceneChangeList.SceneChangeArray[SceneChangeList.SceneChangeArray.Count - 1] == "quest")
             {
                 SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel("quest", 0.2f);
             }
@@ -324,11 +324,11 @@ public class Party : MonoBehaviour {
         foreach (DataRow record in resultrecord.Rows)
         {
 
-            if ((int)record["p1"] != 0 && record["p1"] != null) { PartyIdAll.Add((int)record["p1"]); }
-            if ((int)record["p2"] != 0 && record["p2"] != null) { PartyIdAll.Add((int)record["p2"]); }
-            if ((int)record["p3"] != 0 && record["p3"] != null) { PartyIdAll.Add((int)record["p3"]); }
-            if ((int)record["p4"] != 0 && record["p4"] != null) { PartyIdAll.Add((int)record["p4"]); }
-            if ((int)record["p5"] != 0 && record["p5"] != null) { PartyIdAll.Add((int)record["p5"]); }
+            if (record["p1"] != null && (int)record["p1"] != 0) { PartyIdAll.Add((int)record["p1"]); }
+            if (record["p2"] != null && (int)record["p2"] != 0) { PartyIdAll.Add((int)record["p2"]); }
+            if (record["p3"] != null && (int)record["p3"] != 0) { PartyIdAll.Add((int)record["p3"]); }
+            if (record["p4"] != null && (int)record["p4"] != 0) { PartyIdAll.Add((int)record["p4"]); }
+            if (record["p5"] != null && (int)record["p5"] != 0) { PartyIdAll.Add((int)record["p5"]); }
 
 
 

@@ -509,11 +509,11 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 		List <int> ary = new List<int>();
 
 		foreach (DataRow row in dt.Rows) {
-			if((int)row["p1"] != 0 && row["p1"] != null){ ary.Add((int)row["p1"]); }
-			if((int)row["p2"] != 0 && row["p2"] != null){ ary.Add((int)row["p2"]); }
-			if((int)row["p3"] != 0 && row["p3"] != null){ ary.Add((int)row["p3"]); }
-			if((int)row["p4"] != 0 && row["p4"] != null){ ary.Add((int)row["p4"]); }
-			if((int)row["p5"] != 0 && row["p5"] != null){ ary.Add((int)row["p5"]); }
+			if(row["p1"] != null && (int)row["p1"] != 0){ ary.Add((int)row["p1"]); }
+			if(row["p2"] != null && (int)row["p2"] != 0){ ary.Add((int)row["p2"]); }
+			if(row["p3"] != null && (int)row["p3"] != 0){ ary.Add((int)row["p3"]); }
+			if(row["p4"] != null && (int)row["p4"] != 0){ ary.Add((int)row["p4"]); }
+			if(row["p5"] != null && (int)row["p5"] != 0){ ary.Add((int)row["p5"]); }
 		}
 
 
@@ -622,11 +622,11 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 		List <int> ary = new List<int>();
 		
 		foreach (DataRow row in dt.Rows) {
-			if((int)row["p1"] != 0 && row["p1"] != null){ ary.Add((int)row["p1"]); }
-			if((int)row["p2"] != 0 && row["p2"] != null){ ary.Add((int)row["p2"]); }
-			if((int)row["p3"] != 0 && row["p3"] != null){ ary.Add((int)row["p3"]); }
-			if((int)row["p4"] != 0 && row["p4"] != null){ ary.Add((int)row["p4"]); }
-			if((int)row["p5"] != 0 && row["p5"] != null){ ary.Add((int)row["p5"]); }
+			if(row["p1"] != null && (int)row["p1"] != 0){ ary.Add((int)row["p1"]); }
+			if(row["p2"] != null && (int)row["p2"] != 0){ ary.Add((int)row["p2"]); }
+			if(row["p3"] != null && (int)row["p3"] != 0){ ary.Add((int)row["p3"]); }
+			if(row["p4"] != null && (int)row["p4"] != 0){ ary.Add((int)row["p4"]); }
+			if(row["p5"] != null && (int)row["p5"] != 0){ ary.Add((int)row["p5"]); }
 		}
 		
 		

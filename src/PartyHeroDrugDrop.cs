@@ -261,19 +261,19 @@ public class PartyHeroDrugDrop : MonoBehaviour {
 		List<int> PartyMembers = new List<int> ();
 		foreach (DataRow row in dt.Rows) {
 			//null check
-			if ((int)row ["p1"] != 0 && row["p1"]!=null) {
+			if (row["p1"]!=null && (int)row ["p1"] != 0) {
 				PartyMembers.Add ((int)row ["p1"]);
 			}
-			if ((int)row ["p2"] != 0 && row["p2"]!=null) {
+			if (row["p2"]!=null && (int)row ["p2"] != 0) {
 				PartyMembers.Add ((int)row ["p2"]);
 			}
-			if ((int)row ["p3"] != 0 && row["p3"]!=null) {
+			if (row["p3"]!=null && (int)row ["p3"] != 0) {
 				PartyMembers.Add ((int)row ["p3"]);
 			}
-			if ((int)row ["p4"] != 0 && row["p4"]!=null) {
+			if (row["p4"]!=null && (int)row ["p4"] != 0) {
 				PartyMembers.Add ((int)row ["p4"]);
 			}
-			if ((int)row ["p5"] != 0 && row["p5"]!=null) {
+			if (row["p5"]!=null && (int)row ["p5"] != 0) {
 				PartyMembers.Add ((int)row ["p5"]);
 			}
 		}
@@ -369,19 +369,19 @@ public class PartyHeroDrugDrop : MonoBehaviour {
 		List<int> PartyMembers = new List<int> ();
 		foreach (DataRow row in dt.Rows) {
 			//DB null error process
-			if ((int)row ["p1"] != 0 && row["p1"]!=null) {
+			if (row["p1"]!=null && (int)row ["p1"] != 0) {
 				PartyMembers.Add ((int)row ["p1"]);
 			} 
-			if ((int)row ["p2"] != 0 && row["p2"]!=null) {
+			if (row["p2"]!=null && (int)row ["p2"] != 0) {
 				PartyMembers.Add ((int)row ["p2"]);
 			}
-			if ((int)row ["p3"] != 0 && row["p3"]!=null) {
+			if (row["p3"]!=null && (int)row ["p3"] != 0) {
 				PartyMembers.Add ((int)row ["p3"]);
 			}
-			if ((int)row ["p4"] != 0 && row["p4"]!=null) {
+			if (row["p4"]!=null && (int)row ["p4"] != 0) {
 				PartyMembers.Add ((int)row ["p4"]);
 			}
-			if ((int)row ["p5"] != 0 && row["p5"]!=null) {
+			if (row["p5"]!=null && (int)row ["p5"] != 0) {
 				PartyMembers.Add ((int)row ["p5"]);
 			}
 		}//party create

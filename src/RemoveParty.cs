@@ -173,21 +173,20 @@ public class RemoveParty : MonoBehaviour {
         DataTable table = sqlDB.ExecuteQuery(sql);
         List<int> h = new List<int>();
         foreach (DataRow dr in table.Rows) {
-            // The cast runs before the null check, so a NULL column throws rather than being
-            // skipped.
-            if((int)dr["p1"] != 0 && dr["p1"] != null){
+            // The null check runs before the cast, so a NULL column is skipped.
+            if(dr["p1"] != null && (int)dr["p1"] != 0){
                 h.Add((int)dr["p1"]);
             }
-            if((int)dr["p2"] != 0 && dr["p2"] != null){
+            if(dr["p2"] != null && (int)dr["p2"] != 0){
                 h.Add((int)dr["p2"]);
             }
-            if((int)dr["p3"] != 0 && dr["p3"] != null){
+            if(dr["p3"] != null && (int)dr["p3"] != 0){
                 h.Add((int)dr["p3"]);
             }
-            if((int)dr["p4"] != 0 && dr["p4"] != null){
+            if(dr["p4"] != null && (int)dr["p4"] != 0){
                 h.Add((int)dr["p4"]);
             }
-            if((int)dr["p5"] != 0 && dr["p5"] != null){
+            if(dr["p5"] != null && (int)dr["p5"] != 0){
                 h.Add((int)dr["p5"]);
             }
         }
