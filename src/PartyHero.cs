@@ -22,6 +22,8 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 
 	float _nextTime = 0;
 
+	float _pressTime = 0;
+
 	RectTransform prefab;
 
 	int GuildNumCount;
@@ -49,10 +51,10 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 		
 		if(LongTouchFlg == 0 )
 		{
-			// _nextTime starts at 0 and grows by _intervalAction per firing. The firings catch up
-			// to real time, so the hold state is set to 1 once about 5 seconds have passed since
-			// startup, not since the press.
-			if (_pressed && _nextTime < Time.realtimeSinceStartup)
+			// _nextTime starts at 0 and grows by _intervalAction per firing. The firings follow
+			// the time since the press, so the hold state is set to 1 once it has been held for
+			// LongTouchTime.
+			if (_pressed && _nextTime < Time.realtimeSinceStartup - _pressTime)
 			{
 				_onLongPress.Invoke();
 				
@@ -119,6 +121,7 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 		if( Party.onCondition == 0 ){
 
 			_pressed = true;
+			_pressTime = Time.realtimeSinceStartup;
 
 			if (_callEventFirstPress)
 			{ 
@@ -149,8 +152,9 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 
 		}
 
-		// A press counts as a tap only if the hold stayed under LongTouchTime.
-		if ( _nextTime < LongTouchTime )
+		// A press counts as a tap only if it was taken (onCondition 0) and the hold stayed under
+		// LongTouchTime.
+		if ( Party.onCondition == 0 && _nextTime < LongTouchTime )
 		{
 
 
