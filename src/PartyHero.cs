@@ -565,11 +565,9 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 
 
 
-			// Keeps the message only when the newest bonus guild is the added hero's own guild.
+			// Keeps only the added hero's own guild, whatever other bonus guilds sort after it.
 			// Adding an unrelated hero shows nothing.
-			if(GuildNames.Count > 0 && GuildNames[(GuildNames.Count) -1] != insertlist1){
-				GuildNames.Clear();
-			}
+			GuildNames.RemoveAll(name => name != insertlist1);
 
 
 		}

@@ -302,16 +302,16 @@ public class PartyHeroDrugDrop : MonoBehaviour {
 			query = "SELECT guild_Name_master.name, Count(guild_Name_master.name) AS cnt FROM guild_Name_master INNER JOIN guild_hero_master ON guild_Name_master.id = guild_hero_master.guildid WHERE "+idstring+" GROUP BY guild_Name_master.name;";
 			dt = sqlDB.ExecuteQuery (query);
 
+			// Names left from an earlier drop are dropped first.
+			GuildNames.Clear();
 			foreach (DataRow row in dt.Rows) {
 				int cnt=(int)row ["cnt"];
 				if (cnt > 1 && arg == 1) {
 					GuildNames.Add ((string)row ["name"]);
 				}
 			}//data check
-			//Clear
-			if (GuildNames.Count>0 && GuildNames[GuildNames.Count - 1] != nowGuildName) {
-				GuildNames.Clear();				
-			}
+			//Clear: only the dropped hero's own guild stays, whatever other bonus guilds sort after it
+			GuildNames.RemoveAll(name => name != nowGuildName);
 		}//No Hero Check
 	}//guildcheck void
 
