@@ -79,7 +79,7 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 			int MsgPrefabNumInt = int.Parse(MsgPrefabNum);
 			
 			GameObject MsgPrefab = GameObject.Find("Canvas 1/HeroDesc");
-			MsgPrefab.GetComponent<Image>().color = new Color(231f, 255f, 255f, 240f);
+			MsgPrefab.GetComponent<Image>().color = new Color(231f / 255f, 1f, 1f, 240f / 255f);
 			MsgPrefab.transform.FindChild ("Text").GetComponent<Text>().text = "所属ギルド [" + General.guildName [MsgPrefabNumInt - 1 ] +  "]";
 			MsgPrefab.transform.FindChild ("Text").GetComponent<Text>().color = new Color(0, 0, 0, 255f);
 
