@@ -69,6 +69,11 @@ public class PartyScrollController : MonoBehaviour
 				}
 			}
 
+			// Both lists are read by hero id - 1, so a hero left out (lv 0) keeps its place.
+			while (General.guildName.Count < heroID - 1) {
+				General.guildName.Add(string.Empty);
+				General.partyID.Add(0);
+			}
 			General.guildName.Add((string)row["gname"]);
 			General.partyID.Add(partyID);
 
@@ -82,15 +87,14 @@ public class PartyScrollController : MonoBehaviour
 			}
 
 
-			// Rows are named and given sprites by a 1-based running count, not by hero id, so the
-			// sprite matches the hero only if query order matches sprite numbering.
-			obj.name = "" + (cnt);
+			// Rows are named and given sprites by hero id, which PartyHero reads from the name.
+			obj.name = "" + heroID;
 			
 			Text textLv = obj.transform.FindChild("Lv").GetComponent<Text>();			
 			textLv.text = "Lv:" + (int)row["Lv"];
 
 			Image imgHero = obj.transform.FindChild("ButtonHero").GetComponent<Image>() as Image;
-			Sprite imgSpriteHero  = Resources.Load<Sprite>("Sprite/hero/single/"+ (cnt) );
+			Sprite imgSpriteHero  = Resources.Load<Sprite>("Sprite/hero/single/"+ heroID );
 			imgHero.sprite = imgSpriteHero;
 			cnt++;
 		}

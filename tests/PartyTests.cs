@@ -64,8 +64,11 @@ public class PartyTests {
 		Scene.Start("party");
 		Guilds();
 		Scene.Sql("insert into Party_master(id, name, p1) values(0, '', 1), (1, '', 2), (2, '', 4)");
+		// Hero 5 of Blue is not hired (Lv 0), hero 6 of Blue is.
+		Scene.Sql("insert into Hero_master(id, Lv) values(5, 0), (6, 1)");
+		Scene.Sql("insert into guild_hero_master values(5, 2), (6, 2)");
 		Scene.Tables();
-		Scene.Heroes(4);
+		Scene.Heroes(6);
 		SceneChangeList.SceneChangeArray.Add("quest");
 		Party.ReturnFlg = 0;
 		QuestMenuBase.Quest = 1;
@@ -110,6 +113,37 @@ public class PartyTests {
 		GameObject.Find("Canvas/ScrollView/content/1").transform.position = new Vector3(2000, 0);
 		Scene.Click(2000, 0);
 		Assert.Equal("0,0,0,0,0", Members(1));
+
+		// After five seconds of play, a tap held 0.6 seconds still adds hero 3.
+		Party.PageCnt = 0;
+		Scene.Run(50);
+		hero3.OnPointerDown(null);
+		for (int i = 0; i < 30; i++) {
+			Host.Frame(0.02f);
+		}
+		hero3.OnPointerUp(null);
+		Scene.Run(1);
+		Assert.Equal("1,3,0,0,0", Members(0));
+
+		// While the screen takes no press, a tap adds no one.
+		PartyHero hero2 = GameObject.Find("Canvas 1/ScrollView/Content/2/ButtonHero").GetComponent<PartyHero>();
+		Party.onCondition = 1;
+		hero2.OnPointerDown(null);
+		hero2.OnPointerUp(null);
+		Party.onCondition = 0;
+		Assert.Equal("1,3,0,0,0", Members(0));
+
+		// Hero 6's row follows the unhired hero 5's gap; with hero 2 it forms a Blue pair beside
+		// the Red one, and the message names Blue.
+		Assert.Null(GameObject.Find("Canvas 1/ScrollView/Content/5"));
+		PartyHero hero6 = GameObject.Find("Canvas 1/ScrollView/Content/6/ButtonHero").GetComponent<PartyHero>();
+		hero2.OnPointerDown(null);
+		hero2.OnPointerUp(null);
+		hero6.OnPointerDown(null);
+		hero6.OnPointerUp(null);
+		Scene.Run(1);
+		Assert.Equal("1,3,2,6,0", Members(0));
+		Assert.Equal("Blue", Scene.Label("PanelCanvas/MsgPanel/Text"));
 
 		// A long press shows hero 4's guild and jumps to its page.
 		Party.PageCnt = 0;
