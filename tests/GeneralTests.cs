@@ -1,4 +1,4 @@
-// J17: General's public calls, each computed from the database and prefs as its code says.
+// General's public calls, each computed from the database and prefs as its code says.
 using System.Linq;
 using System.Numerics;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// J7 item list (equip and sell), J8 item upgrade list, J9 hero status, J10 hiring a hero.
+// The item list (equip and sell), the item upgrade list, the hero status and hiring a hero.
 using System.Linq;
 using System.Numerics;
 using UnityEngine;

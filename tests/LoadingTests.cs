@@ -1,4 +1,4 @@
-// J1: the start, the Loading scene.
+// The start, the Loading scene.
 using System.Linq;
 using System.Numerics;
 using UnityEngine;

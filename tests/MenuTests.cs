@@ -1,5 +1,5 @@
-// J11 achievements, J12 ETC menu, J13 auto-sell rank, J14 story events, J15 special-attack cut-in,
-// J16 small effects.
+// Achievements, the ETC menu, the auto-sell rank, story events, the special-attack cut-in and the
+// small effects.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;

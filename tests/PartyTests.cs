@@ -1,4 +1,4 @@
-// J3 party screen (pages), J4 party builder (drag and drop).
+// The party screen (pages) and the party builder (drag and drop).
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

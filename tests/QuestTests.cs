@@ -1,4 +1,4 @@
-// J2 quest board, J5 quest confirm and dispatch, J6 quest completion and drops.
+// The quest board, quest confirm and dispatch, quest completion and drops.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
