@@ -254,7 +254,6 @@ public class General : MonoBehaviour {
 
 				}
 
-			Text txt_Loading = GameObject.Find("Canvas/Text").GetComponent<Text>();
 			Message("DataBase Check Success");
 
 			}
@@ -425,32 +424,32 @@ public class General : MonoBehaviour {
         BigInteger BtotalSpeDef = new BigInteger("0");
 
         string itemType = string.Empty;
-		int lv=0;
+		int itemId=0;
 		
 		for (int t= 1; t<6; t++) {
 			switch (t) {
 			case 1:
 				itemType = "helm";
-				lv = helm;
+				itemId = helm;
 				break;
 			case 2:
 				itemType = "armor";
-				lv = armor;
+				itemId = armor;
 				break;
 			case 3:
 				itemType = "shield";
-				lv = shield;
+				itemId = shield;
 				break;
 			case 4:
 				itemType = "shoes";
-				lv = shoes;
+				itemId = shoes;
 				break;
 			case 5:
 				itemType = "globe";
-				lv = globe;
+				itemId = globe;
 				break;
 			}
-			sql = "SELECT [defence]+[plus] AS d FROM item INNER JOIN " + itemType + " ON " + itemType + ".id=item.typeid where item.id = " + lv;
+			sql = "SELECT [defence]+[plus] AS d FROM item INNER JOIN " + itemType + " ON " + itemType + ".id=item.typeid where item.id = " + itemId;
 			
 			result = sqlDB.ExecuteQuery (sql);
 			
@@ -568,12 +567,12 @@ public class General : MonoBehaviour {
 		BDefSkill += 100;
         BSpeDefSkill += 100;
         // Each dimension level adds 5 percent, so level 4 gives 120.
-        BigInteger Btile = Dimengeion * 5;
-		Btile += 100;
+        BigInteger Bdimension = Dimengeion * 5;
+		Bdimension += 100;
 		
 		// Each stat is scaled in three steps, each multiplier being a percentage over 100: gear,
 		// then skills, then dimension. With base Atk 5 (500 after the *100), weapon 20 (Bweapon
-		// 120), skill 50 (BSkill 150) and Dimengeion 2 (Btile 110), the result is 500*120/100=600,
+		// 120), skill 50 (BSkill 150) and Dimengeion 2 (Bdimension 110), the result is 500*120/100=600,
 		// then 900, then 990. Integer division truncates at each step, so changing the order can
 		// change the result.
 		tatk = (tatk * Bweapon  / 100);
@@ -586,9 +585,9 @@ public class General : MonoBehaviour {
         tsch = (tsch * BSpeDefSkill / 100);
 
 
-        tatk = (tatk * Btile / 100);
-		tdef = (tdef * Btile / 100);
-		tsch = (tsch*Btile / 100);
+        tatk = (tatk * Bdimension / 100);
+		tdef = (tdef * Bdimension / 100);
+		tsch = (tsch*Bdimension / 100);
 
 		atk = tatk;
 		def = tdef;
@@ -601,7 +600,6 @@ public class General : MonoBehaviour {
         SqliteDatabase sqlDB = new SqliteDatabase("GameMaster.db");
 
 		List<int>m = new List<int>();
-		m.Clear();
 
 		string sql = "select * from party where id="+partyID;
 
@@ -629,7 +627,6 @@ public class General : MonoBehaviour {
 				+ "GROUP BY guild_hero_master.guildid HAVING (((Count(guild_hero_master.guildid)) > 1)); ";
 
 
-		result = null;
 		result =  sqlDB.ExecuteQuery(sql2);
 
 		int count = 0;
@@ -755,7 +752,7 @@ public class General : MonoBehaviour {
     /// "120.00001"), and must print as a whole number for the BigInteger parse to succeed.
     /// </summary>
     public static BigInteger roop (BigInteger a, int loop,float b){
-		BigInteger temp = (int)0;
+		BigInteger temp = 0;
 
 		b *= 100;
 		BigInteger br =new BigInteger(b.ToString("G7"));
@@ -802,55 +799,55 @@ public class General : MonoBehaviour {
 		//小出し
 		
 		GameObject m = (GameObject)Resources.Load ("Prefab/msgCanvas");
-		GameObject nitiji = (GameObject)Instantiate (m);
+		Instantiate (m);
 		
 	}
 
 	//アイテム図鑑ゲットカウンター
 	public static int GetItemAchievement(int type,int id){
         string tablename=string.Empty;
-		int rtval = 0;
-		int[] ct = new int[]{};
-		int[] msgid = new int[]{} ;
+		int achievementId = 0;
+		int[] thresholds = new int[]{};
+		int[] achievementIds = new int[]{} ;
 
 		switch (type) {
 		case 1:
 			tablename = "helm";
-			ct = new int[]{1,10,20,43};
-			msgid = new int[]{12,13,14,15};
+			thresholds = new int[]{1,10,20,43};
+			achievementIds = new int[]{12,13,14,15};
 			break;
 		case 2:
 			tablename = "armor";
-			ct = new int[]{1,10,20,42};
-			msgid = new int[]{16,17,18,19};
+			thresholds = new int[]{1,10,20,42};
+			achievementIds = new int[]{16,17,18,19};
 			break;
 		case 3:
 			tablename = "shield";
-			ct = new int[]{1,10,17};
-			msgid = new int[]{23,24,25};
+			thresholds = new int[]{1,10,17};
+			achievementIds = new int[]{23,24,25};
 			break;
 		case 4:
 			tablename = "shoes";
-			ct = new int[]{1,10};
-			msgid = new int[]{26,27};
+			thresholds = new int[]{1,10};
+			achievementIds = new int[]{26,27};
 			break;
 		case 5:
 			tablename = "globe";
-			ct = new int[]{1,10,18};
-			msgid = new int[]{20,21,22};
+			thresholds = new int[]{1,10,18};
+			achievementIds = new int[]{20,21,22};
 			break;
 		case 6:
 			tablename = "accesory";
 			break;
 		case 7:
 			tablename = "weapon";
-			ct = new int[]{1,10,50,100,200,300,386};
-			msgid = new int[]{5,6,7,8,9,10,11};
+			thresholds = new int[]{1,10,50,100,200,300,386};
+			achievementIds = new int[]{5,6,7,8,9,10,11};
 			break;
 		default:
 			tablename = "weapon";
-			ct = new int[]{1,10,50,100,200,300,386};
-			msgid = new int[]{5,6,7,8,9,10,11};
+			thresholds = new int[]{1,10,50,100,200,300,386};
+			achievementIds = new int[]{5,6,7,8,9,10,11};
 			break;
 		}
 		if (type != 6) {
@@ -877,9 +874,9 @@ public class General : MonoBehaviour {
 
 			// The return is 0 when no threshold matches, including for type 6, which has no
 			// thresholds.
-			for (int i = 0; i < ct.Length; i++) {
-				if(count == ct [i]){
-					rtval = msgid [i];
+			for (int i = 0; i < thresholds.Length; i++) {
+				if(count == thresholds [i]){
+					achievementId = achievementIds [i];
 				}
 			}
 
@@ -887,7 +884,7 @@ public class General : MonoBehaviour {
 		}
 
 
-		return rtval;	
+		return achievementId;	
 	}
 
 	//================　BigIntegerのエコ演算　＝＝＝＝＝＝＝＝＝＝
@@ -895,15 +892,6 @@ public class General : MonoBehaviour {
 		if (number == 0 || number == null) {
 			return "0";
 		}
-
-		//万の位から10の位
-		//[suujiNoKurai]{万の位100　√１０の桁１０　１桁目の位1}
-		string[] suujiNoKurai = new string[]{
-			string.Empty,
-			"1",
-			"10",
-			"100"
-		};
 
 		string[] FormatChar = new string[]{
 			string.Empty,
@@ -917,7 +905,7 @@ public class General : MonoBehaviour {
 			"Y"
 		};
 		//数字コンバート　BigInteger演算が複雑で使わなかった場合、使う場合は数値を全てstringに（明示的にキャストを行うようにしておいてください)
-		string[] suuji = new string[]{
+		string[] digits = new string[]{
 			"0",
 			"1",
 			"2",
@@ -937,8 +925,6 @@ public class General : MonoBehaviour {
 		int count = 0;
 		
 		int ftcount = 0;
-
-        string ib = number.ToString();
 
         try
             {
@@ -973,21 +959,21 @@ public class General : MonoBehaviour {
         //演算
         for (; number>0 ; number/=10){
             
-            int yonannobun1 = count %3;
+            int placeInGroup = count %3;
 			
-			BigInteger amari = number %10;
+			BigInteger remainder = number %10;
 			
-			int amarila = int.Parse(string.Empty +amari);//剰余余り
+			int digit = int.Parse(string.Empty +remainder);//剰余余り
 
-			if (yonannobun1 == 0) {
+			if (placeInGroup == 0) {
 				if(number%10000 > 0){
 					printstr = FormatChar[(count/3)+ftcount]+printstr;
 				}
 
-				printstr = suuji[amarila]+printstr;
+				printstr = digits[digit]+printstr;
 
 			}else{
-				printstr = suuji[amarila]+printstr;
+				printstr = digits[digit]+printstr;
 			}
 			
 			count ++;
