@@ -32,8 +32,7 @@ public class ConfirmButton : MonoBehaviour
 		// The empty catch lets a missing hero object or an empty party skip this step for the
 		// frame.
 		try {
-			SpriteAnimation SA = null;
-			SA = GameObject.Find ("Canvas/PartyFrame/Heros/" + QuestConfirm.PartyMember [0]).GetComponent<SpriteAnimation> ();
+			SpriteAnimation SA = GameObject.Find ("Canvas/PartyFrame/Heros/" + QuestConfirm.PartyMember [0]).GetComponent<SpriteAnimation> ();
 			// The first member's clip can only finish once Confirm has swapped in the non-looping
 			// departure frames.
 			if (SA.isFinish && state == 0) {
@@ -107,10 +106,10 @@ public class ConfirmButton : MonoBehaviour
 			if (plugin != null) {
 				// The notification delay is the remaining quest seconds shown on screen. The third
 				// argument adds a random 0–499 to it.
-				int tyouru = int.Parse (GameObject.Find ("Canvas/returnSec").GetComponent<Text> ().text);
+				int returnSec = int.Parse (GameObject.Find ("Canvas/returnSec").GetComponent<Text> ().text);
 				int n = UnityEngine.Random.Range (0, 500);
-				n += tyouru;
-				plugin.Call ("sendNotification", "Heroes has returned from Quest", tyouru, n);
+				n += returnSec;
+				plugin.Call ("sendNotification", "Heroes has returned from Quest", returnSec, n);
 			}
 		}
 	}
@@ -142,23 +141,21 @@ public class ConfirmButton : MonoBehaviour
 				Debug.Log ("after:" + sec);
 				GameObject.Find ("Canvas/returnSec").GetComponent<Text> ().text = "" + sec;
 
-				int hou = (int)sec / (60 * 60);
+				int hou = sec / (60 * 60);
 				sec = sec - (hou * 60 * 60);
-				int min = (int)sec / 60;
+				int min = sec / 60;
 				sec = sec - (min * 60);
-
-				int sec2 = (int)sec;
 
 				System.DateTime now = System.DateTime.Now;
 
-				System.TimeSpan ts3 = new System.TimeSpan (hou, min, sec2);
-				System.TimeSpan ts4 = new System.TimeSpan (0, 1, 0);
+				System.TimeSpan questTime = new System.TimeSpan (hou, min, sec);
+				System.TimeSpan oneMinute = new System.TimeSpan (0, 1, 0);
 				// The return is never scheduled sooner than one minute from now.
-				if (ts3 < ts4) {
-					ts3 = new System.TimeSpan (0, 1, 0);
+				if (questTime < oneMinute) {
+					questTime = new System.TimeSpan (0, 1, 0);
 				}
 
-				QuestConfirm.ReturnDate = (now + ts3).ToString ("yyyy/MM/dd HH:mm");
+				QuestConfirm.ReturnDate = (now + questTime).ToString ("yyyy/MM/dd HH:mm");
 				Debug.Log ("return:" + QuestConfirm.ReturnDate);
 
 				Confirm ();

@@ -12,16 +12,16 @@ public class CutIn : MonoBehaviour
 	private RectTransform _bg1;
 	private RectTransform _bg2;
 	private RectTransform cutinHero;
-	private Text t;
-	private fade tf;
-	private float w;
-	private int tflg;
+	private Text nameText;
+	private fade nameFade;
+	private float bgWidth;
+	private int nameFadeStarted;
 	private float timer;
 	private string[] SPName = new string[64];
 
 	void Start ()
 	{
-		// The name starts fading in 0.1 s after Start, and tflg keeps that to once.
+		// The name starts fading in 0.1 s after Start, and nameFadeStarted keeps that to once.
 		timer = 0.1f;
 		_cutin = GameObject.Find ("CutIn");
 
@@ -29,12 +29,12 @@ public class CutIn : MonoBehaviour
 		_bg2 = (RectTransform)_cutin.transform.FindChild ("bg2");
 
 		cutinHero = (RectTransform)_cutin.transform.FindChild ("CutInHero");
-		t = _cutin.transform.FindChild ("TCanvas/Text").GetComponent<Text> ();
+		nameText = _cutin.transform.FindChild ("TCanvas/Text").GetComponent<Text> ();
 
-		SpriteRenderer s = _bg1.GetComponent<SpriteRenderer> ();
-		tf = t.GetComponent<fade> ();
-		tf.fadeState = fade.FADE_STATE.WAIT;
-		w = s.bounds.size.x;
+		SpriteRenderer bgSprite = _bg1.GetComponent<SpriteRenderer> ();
+		nameFade = nameText.GetComponent<fade> ();
+		nameFade.fadeState = fade.FADE_STATE.WAIT;
+		bgWidth = bgSprite.bounds.size.x;
 
 		// The hero arrives after a 0.2 s delay plus 0.8 s of travel, then switches to its attack
 		// animation.
@@ -118,15 +118,13 @@ public class CutIn : MonoBehaviour
 		SPName [63] = "Exodus Force Eclipse";
 
 		// SPAchar must be 0–63 for this lookup. 0 shows an empty name.
-		t.text = SPName [sAt];
+		nameText.text = SPName [sAt];
 	}
 	
 	// Update is called once per frame
 	void Update ()
 	{
 		//背景スクロール
-		float f1 = _bg1.transform.localPosition.x;
-		f1++;
 		// The strips move 20 units per frame, so the scroll speed follows the frame rate.
 		_bg1.transform.Translate (Vector3.right * 20);
 		_bg2.transform.Translate (Vector3.right * 20);
@@ -134,15 +132,15 @@ public class CutIn : MonoBehaviour
 		// Once a strip passes 830 it is placed one sprite width behind the other, so the two
 		// strips keep alternating.
 		if (_bg1.transform.localPosition.x >= 830) {
-			_bg1.transform.localPosition = new Vector3 (_bg2.transform.localPosition.x - w, 0);
+			_bg1.transform.localPosition = new Vector3 (_bg2.transform.localPosition.x - bgWidth, 0);
 		}
 		if (_bg2.transform.localPosition.x >= 830) {
-			_bg2.transform.localPosition = new Vector3 (_bg1.transform.localPosition.x - w, 0);
+			_bg2.transform.localPosition = new Vector3 (_bg1.transform.localPosition.x - bgWidth, 0);
 		}
 
 		// After the name's fade has finished, the cut-in fades out and OnCompleteHandler2 destroys
 		// it.
-		if (tf.finish) {
+		if (nameFade.finish) {
 			iTween.FadeTo (this.gameObject,
 				iTween.Hash ("alpha", 0,
 					"time", 0.5f,
@@ -150,7 +148,7 @@ public class CutIn : MonoBehaviour
 					"oncompletetarget", this.gameObject));
 		}
 
-		if (tflg == 0) {
+		if (nameFadeStarted == 0) {
 			timer -= Time.deltaTime;
 			if (timer <= 0f) {
 				OnCompleteHandler1 ();
@@ -167,10 +165,10 @@ public class CutIn : MonoBehaviour
 
 	void OnCompleteHandler1 ()
 	{
-		t.transform.localPosition = new Vector2 (340, 145);
+		nameText.transform.localPosition = new Vector2 (340, 145);
 
-		tf.fadeState = fade.FADE_STATE.FADE_IN;
-		tflg = 1;
+		nameFade.fadeState = fade.FADE_STATE.FADE_IN;
+		nameFadeStarted = 1;
 	}
 
 	void OnCompleteHandler2 ()

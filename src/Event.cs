@@ -91,8 +91,8 @@ public class Event : MonoBehaviour
 		float y = move.transform.localPosition.y;
 		move.transform.localPosition = new Vector3 (-300, y);
 
-		HeroMoving HM = move.GetComponent<HeroMoving> ();
-		HM.state = HeroMoving.Hero_State.MoveFromout;
+		HeroMoving heroMoving = move.GetComponent<HeroMoving> ();
+		heroMoving.state = HeroMoving.Hero_State.MoveFromout;
 
 		// Every direct child of MoveHero must carry Heros, or this throws.
 		foreach (Transform child in move) {
@@ -118,7 +118,7 @@ public class Event : MonoBehaviour
 			Collider2D[] overColider2Ds = Physics2D.OverlapPointAll(tapPoint);
 
 			//背景に当たった場合はフラグを立てる
-			int flag=0;	
+			int bgTapped=0;	
 
 			//もし　当たった配列の数が１以上ならば
 			if (overColider2Ds.Length > 0) 
@@ -126,7 +126,7 @@ public class Event : MonoBehaviour
 					foreach ( Collider2D over in overColider2Ds)
 					{	
 						if(over.name.ToString ()=="bg"||over.name.ToString ()=="bg3"){					
-							flag=1;	
+							bgTapped=1;	
 						}
 
 					}
@@ -138,10 +138,10 @@ public class Event : MonoBehaviour
 			// MsgWindow.
 			if (Col != null) {
 				//どのオブジェクトを触ったかを返して
-				GameObject sth = Col.transform.gameObject;
+				GameObject touched = Col.transform.gameObject;
 
 				//メッセージウインドウを触ったら
-				if (sth.name == "MsgWindow") {
+				if (touched.name == "MsgWindow") {
 					// ct advances before the check, so the "end" entry is never shown.
 					ct++;
 						if (msg[General._EventScene - 1, ct] == "end") {
@@ -178,8 +178,8 @@ public class Event : MonoBehaviour
 		//移動を解除
 		RectTransform move = GameObject.Find ("BattleCanvas/MoveHero").GetComponent<RectTransform> ();   
 		float y = move.transform.localPosition.y;
-		HeroMoving HM = GameObject.Find ("BattleCanvas/MoveHero").GetComponent<HeroMoving> ();
-		HM.state = HeroMoving.Hero_State.Move;
+		HeroMoving heroMoving = GameObject.Find ("BattleCanvas/MoveHero").GetComponent<HeroMoving> ();
+		heroMoving.state = HeroMoving.Hero_State.Move;
 		move.transform.localPosition = new Vector3 (-300, y);
 		//表示可能に
 		General.Event_Run=false;
@@ -226,19 +226,19 @@ public class Event : MonoBehaviour
 
 			//イベント画像表示
 			Object prefab = Resources.Load("Prefab/Event");
-			GameObject Dest = Instantiate(prefab)as GameObject;
+			GameObject eventImage = Instantiate(prefab)as GameObject;
 			// Names must match the Find paths and Update's name check, which look up "Event" and
 			// "MsgWindow".
-			Dest.name="Event";
+			eventImage.name="Event";
 			// Passing false keeps the prefab's local layout under the new parent.
-			Dest.transform.SetParent(GameObject.Find("BattleCanvas/BattleScroll/content").gameObject.transform, false);
+			eventImage.transform.SetParent(GameObject.Find("BattleCanvas/BattleScroll/content").gameObject.transform, false);
 			
 			//メッセージ出す
 			prefab = Resources.Load ("Prefab/MsgWindow");
-			GameObject Dest2 = Instantiate (prefab)as GameObject;
+			GameObject msgWindow = Instantiate (prefab)as GameObject;
 			//生成した物に名前をつける
-			Dest2.name = "MsgWindow";
-			Dest2.transform.SetParent (GameObject.Find ("Canvas").gameObject.transform, false);
+			msgWindow.name = "MsgWindow";
+			msgWindow.transform.SetParent (GameObject.Find ("Canvas").gameObject.transform, false);
 
 			// Start on the new objects runs after this method returns, so it already sees 4.
 			General._EventScene=4;

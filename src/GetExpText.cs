@@ -4,12 +4,12 @@ using System.Numerics;
 using System.Data.SqlTypes;
 
 /// <summary>
-/// This is a floating label that rises 0.3 units every frame and destroys itself after _speed
+/// This is a floating label that rises 0.3 units every frame and destroys itself after _lifetime
 /// seconds.
 /// </summary>
 public class GetExpText : MonoBehaviour {
 	float timer = 0;
-	float _speed = 1f;
+	float _lifetime = 1f;
 
 	// Use this for initialization
 	void Start () {
@@ -20,7 +20,7 @@ public class GetExpText : MonoBehaviour {
 
 		timer += Time.deltaTime;
 
-		if (timer >= _speed) {
+		if (timer >= _lifetime) {
 			Destroy(gameObject);
 			
 		} else{
