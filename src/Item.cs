@@ -41,12 +41,12 @@ public class Item : MonoBehaviour
 	/// Runs every frame. Any checked sell toggle turns the bulk button into "sell selected".
 	/// </summary>
 	public void Update(){
-		int c = 0;
-		GameObject[] go = GameObject.FindGameObjectsWithTag ("ItemListSellToggle");
-		foreach (GameObject g in go) {
-			if(g.GetComponent<Toggle> ().isOn)c++;
+		int toggled = 0;
+		GameObject[] toggles = GameObject.FindGameObjectsWithTag ("ItemListSellToggle");
+		foreach (GameObject toggle in toggles) {
+			if(toggle.GetComponent<Toggle> ().isOn)toggled++;
 		}
-		if (c > 0) {
+		if (toggled > 0) {
 			GameObject.Find ("Canvas/Panel/btnSell_All/Text").GetComponent<Text> ().text = "Sell the selected item";
 		} else {
 			GameObject.Find ("Canvas/Panel/btnSell_All/Text").GetComponent<Text> ().text = "Wholesale Lots";
@@ -68,41 +68,41 @@ public class Item : MonoBehaviour
 		}
 
 			rank.text = "★" + ItemControllerLimited.itemrank [count];
-        string n = ""; 
+        string stat = ""; 
 		// Type 7 shows attack, 6 its skill, 1–3 defence, and any other type (4, 5) the Sch value.
 		if (General.SelectedItemType == 7) {
-			n="Atk:"+ItemControllerLimited.itemNum[count].ToString ();
+			stat="Atk:"+ItemControllerLimited.itemNum[count].ToString ();
 		}else 	if (General.SelectedItemType == 6) {
-			n="Skill:"+ItemControllerLimited.itemSkillName[count]+" Lv:"+ItemControllerLimited.itemSkillLv[count];
+			stat="Skill:"+ItemControllerLimited.itemSkillName[count]+" Lv:"+ItemControllerLimited.itemSkillLv[count];
 		}else 	if (General.SelectedItemType < 4) {
-			n="Def:"+ItemControllerLimited.itemNum[count].ToString ();
+			stat="Def:"+ItemControllerLimited.itemNum[count].ToString ();
 		} else {
-			n="Sch:"+ItemControllerLimited.itemNum[count].ToString ();
+			stat="Sch:"+ItemControllerLimited.itemNum[count].ToString ();
 		}
-        string fold=null;
+        string folder=null;
         // Selects the icon folder under sprite/item. A type outside 1–7 leaves it null.
         switch (General.SelectedItemType)
 		{	
 		case 1:
-            fold="helm";
+            folder="helm";
 			break;
 		case 2:
-            fold="armor";
+            folder="armor";
 			break;
 		case 3:
-            fold="shield";
+            folder="shield";
 			break;
 		case 4:
-			fold="shoes";
+			folder="shoes";
 			break;
 		case 5:
-			fold="globe";
+			folder="globe";
 			break;
 		case 6:
-            fold="accesory";
+            folder="accesory";
 			break;
 		case 7:
-            fold="weapon";
+            folder="weapon";
 			break;
 		}
         id.text=""+ItemControllerLimited.itemid[count];
@@ -111,15 +111,14 @@ public class Item : MonoBehaviour
 		// The last entry in SceneChangeArray is the scene on screen. Selling is offered only from
 		// ETC or ItemList.
 		string scene=SceneChangeList.SceneChangeArray[SceneChangeList.SceneChangeArray.Count-1];
-		System.Numerics.BigInteger s2= new System.Numerics.BigInteger("0");
 		// The sale value is rank × 50 plus General.roop(250, level, 1.2f), so rank 3 adds 150.
-		s2 = (System.Numerics.BigInteger)(ItemControllerLimited.itemrank [count] * 50) + General.roop (new System.Numerics.BigInteger ("" + 250), ItemControllerLimited.itemLv [count], 1.2f);
+		System.Numerics.BigInteger price = ItemControllerLimited.itemrank [count] * 50 + General.roop (new System.Numerics.BigInteger ("" + 250), ItemControllerLimited.itemLv [count], 1.2f);
 
 		if (scene == "ETC" || scene == "ItemList") {
 			btn.gameObject.SetActive (false);
 			btnSell.gameObject.SetActive (true);
-			n=n+"  Amount sold："+General.StringFormat(s2);
-			sellMoney.text=""+s2;
+			stat=stat+"  Amount sold："+General.StringFormat(price);
+			sellMoney.text=""+price;
 		} else {
 			btn.gameObject.SetActive (true);
 			btnSell.gameObject.SetActive (false);
@@ -149,10 +148,10 @@ public class Item : MonoBehaviour
 
 
 		tcount.text = ""+count;
-        ItemNum.text=n;
+        ItemNum.text=stat;
         // The loader has already removed ".png" from src, because Resources.Load takes paths
         // without an extension.
-        var src= "sprite/item/"+fold+"/"+ItemControllerLimited.itemSrc[count];
+        var src= "sprite/item/"+folder+"/"+ItemControllerLimited.itemSrc[count];
         uiIcon.sprite=Resources.Load<Sprite>(src);
 	}
 

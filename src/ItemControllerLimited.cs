@@ -102,47 +102,47 @@ public class ItemControllerLimited : MonoBehaviour, IInfiniteScrollSetup
 		}
 		SqliteDatabase sqlDB = new SqliteDatabase("GameMaster.db");
 		string sql="";
-		string s1="";
+		string typename="";
 		if(General.SelectedItemType==0){
 			General.SelectedItemType=7;
 		}
 		switch (General.SelectedItemType)
 		{	
 			case 1:
-				s1="helm";
+				typename="helm";
 				break;
 			case 2:
-				s1="armor";
+				typename="armor";
 				break;
 			case 3:
-				s1="shield";
+				typename="shield";
 				break;
 			case 4:
-				s1="shoes";
+				typename="shoes";
 				break;
 			case 5:
-				s1="globe";
+				typename="globe";
 				break;
 			case 6:
-				 s1="accesory";
+				 typename="accesory";
 				break;
 			case 7:
-				 s1="weapon";
+				 typename="weapon";
 				break;
                 default:
-                    s1 = "weapon";
+                    typename = "weapon";
                     break;
 		}
 
 		itemequip.Clear ();
 		itemequipHero.Clear ();
-		sql="select id, "+s1+" as e from Hero where "+s1+">0";
+		sql="select id, "+typename+" as e from Hero where "+typename+">0";
 
-		DataTable datat = sqlDB.ExecuteQuery (sql);
-		foreach (DataRow datar in datat.Rows) {
+		DataTable equipped = sqlDB.ExecuteQuery (sql);
+		foreach (DataRow row in equipped.Rows) {
 
-			itemequip.Add((int)datar["e"]);
-			itemequipHero.Add((int)datar["id"]);
+			itemequip.Add((int)row["e"]);
+			itemequipHero.Add((int)row["id"]);
 		}
 
 		if (General.SelectedItemType > 0) {
@@ -155,29 +155,29 @@ public class ItemControllerLimited : MonoBehaviour, IInfiniteScrollSetup
 			Debug.Log("sql:"+sql);
 
 			} else {
-				s1=null;
+				typename=null;
 				switch (General.SelectedItemType)
 				{	
 				case 1:
-					s1="helm";
+					typename="helm";
 					break;
 				case 2:
-					s1="armor";
+					typename="armor";
 					break;
 				case 3:
-					s1="shield";
+					typename="shield";
 					break;
 				case 4:
-					s1="shoes";
+					typename="shoes";
 					break;
 				case 5:
-					s1="globe";
+					typename="globe";
 					break;
 				case 6:
-					s1="accesory";
+					typename="accesory";
 					break;
 				case 7:
-					s1="weapon";
+					typename="weapon";
 					break;
 				}
 
@@ -185,7 +185,7 @@ public class ItemControllerLimited : MonoBehaviour, IInfiniteScrollSetup
 					sql="SELECT item.id, accesory.name,src, skill.name AS sname, item.skilllv FROM (item INNER JOIN accesory ON item.typeid = accesory.id) INNER JOIN skill ON item.skillid = skill.id WHERE (((item.type)=6))"+sOrder+",accesory.name desc limit "+PageViewCount+" offset "+(PageIndex-1)*PageViewCount;
 				}else{
 					sql = "SELECT item.id, name, lv, defence, plus, src,typeid,rank ";
-					sql += "FROM " + s1 + " INNER JOIN item ON " + s1 + ".id = item.typeid ";
+					sql += "FROM " + typename + " INNER JOIN item ON " + typename + ".id = item.typeid ";
 					sql += "WHERE type=" + General.SelectedItemType + sOrder+",name desc limit "+PageViewCount+" offset "+(PageIndex-1)*PageViewCount ;
 				}
 				Debug.Log("sq:"+sql);

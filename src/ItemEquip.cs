@@ -53,14 +53,14 @@ public class ItemEquip : MonoBehaviour {
                 typename = "weapon";
                 break;
         }
-        GameObject get_obj = base.gameObject.transform.parent.gameObject;
-        Text t_id = get_obj.transform.FindChild("id").GetComponent<Text>();
+        GameObject itemRow = base.gameObject.transform.parent.gameObject;
+        Text idText = itemRow.transform.FindChild("id").GetComponent<Text>();
         int item_id = 0;
         // A row id that fails to parse leaves item_id at 0, so the hero slot is set to 0.
-        int.TryParse(t_id.text, out item_id);
-        SqliteDatabase sql = new SqliteDatabase("GameMaster.db");
+        int.TryParse(idText.text, out item_id);
+        SqliteDatabase sqlDB = new SqliteDatabase("GameMaster.db");
         string sqlQuery = "select " + typename + " as e from hero where id=" + General.SelectedHero;
-        DataTable dt = sql.ExecuteQuery(sqlQuery);
+        DataTable dt = sqlDB.ExecuteQuery(sqlQuery);
         int equip_id = 0;
         foreach (DataRow row in dt.Rows)
         {
@@ -69,7 +69,7 @@ public class ItemEquip : MonoBehaviour {
         }
         // Frees the item the hero wore before, so it no longer shows as equipped by this hero.
         sqlQuery = "update item set equip=0 where id=" + equip_id;
-        sql.ExecuteQuery(sqlQuery);
+        sqlDB.ExecuteQuery(sqlQuery);
 
 
         // The slot column in Hero and the equip column in item must both change, or the two tables
@@ -77,9 +77,9 @@ public class ItemEquip : MonoBehaviour {
         sqlQuery = "update Hero set ";
         sqlQuery += typename + "=" + item_id;
         sqlQuery += " where id=" + General.SelectedHero;
-        sql.ExecuteQuery(sqlQuery);
+        sqlDB.ExecuteQuery(sqlQuery);
         sqlQuery = "update item set equip=" + General.SelectedHero + " where id=" + item_id;
-        sql.ExecuteQuery(sqlQuery);        
+        sqlDB.ExecuteQuery(sqlQuery);        
         // Tells the screen being returned to which view and status to restore.
         General.ReturnView = 1;
         General.StatusReturn = 1;
@@ -94,32 +94,32 @@ public class ItemEquip : MonoBehaviour {
     {
         sellid = 0;
 
-        GameObject fab_dialog = (Instantiate((GameObject)Resources.Load("Prefab/Dialog"))) as GameObject;
+        GameObject dialog = Instantiate((GameObject)Resources.Load("Prefab/Dialog"));
         //and set it as child of our main canvas
-        fab_dialog.transform.SetParent(GameObject.Find("Canvas").transform);
+        dialog.transform.SetParent(GameObject.Find("Canvas").transform);
         //Make sure the prefab is on position and has the right size
-        fab_dialog.GetComponent<RectTransform>().position = new Vector3(0, 0, 0);
-        fab_dialog.GetComponent<RectTransform>().sizeDelta = new Vector3(0, 0, 0);
-        fab_dialog.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+        dialog.GetComponent<RectTransform>().position = new Vector3(0, 0, 0);
+        dialog.GetComponent<RectTransform>().sizeDelta = new Vector3(0, 0, 0);
+        dialog.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
 
-        GameObject get_obj = gameObject.transform.parent.gameObject;
+        GameObject itemRow = gameObject.transform.parent.gameObject;
         // int.Parse throws on a non-numeric id, so the dialog is already created but left
         // unfilled.
-        sellid = int.Parse(get_obj.transform.FindChild("id").GetComponent<Text>().text);
+        sellid = int.Parse(itemRow.transform.FindChild("id").GetComponent<Text>().text);
 
         // sellIds is shared with the sell-all path; clearing it makes the dialog sell only this
         // item.
         ItemControllerLimited.sellIds.Clear();
         ItemControllerLimited.sellIds.Add(sellid);
 
-        fab_dialog.transform.FindChild("Image").GetComponent<Image>().sprite = get_obj.transform.FindChild("icon").GetComponent<Image>().sprite;
-        fab_dialog.transform.FindChild("sellName").GetComponent<Text>().text = get_obj.transform.FindChild("Text").GetComponent<Text>().text;
+        dialog.transform.FindChild("Image").GetComponent<Image>().sprite = itemRow.transform.FindChild("icon").GetComponent<Image>().sprite;
+        dialog.transform.FindChild("sellName").GetComponent<Text>().text = itemRow.transform.FindChild("Text").GetComponent<Text>().text;
         // The sell price is a BigInteger string, formatted for display; an empty or non-numeric
         // text throws here.
-        fab_dialog.transform.FindChild("Text").GetComponent<Text>().text = General.StringFormat(new BigInteger("" + get_obj.transform.FindChild("sellMoney").GetComponent<Text>().text)) + "G\nで売却します。よろしいですか？";
-        fab_dialog.transform.FindChild("itemID").GetComponent<Text>().text = get_obj.transform.FindChild("id").GetComponent<Text>().text;
-        fab_dialog.transform.FindChild("sellMoney").GetComponent<Text>().text = get_obj.transform.FindChild("sellMoney").GetComponent<Text>().text;
-        fab_dialog.name = "sellDialog";
+        dialog.transform.FindChild("Text").GetComponent<Text>().text = General.StringFormat(new BigInteger("" + itemRow.transform.FindChild("sellMoney").GetComponent<Text>().text)) + "G\nで売却します。よろしいですか？";
+        dialog.transform.FindChild("itemID").GetComponent<Text>().text = itemRow.transform.FindChild("id").GetComponent<Text>().text;
+        dialog.transform.FindChild("sellMoney").GetComponent<Text>().text = itemRow.transform.FindChild("sellMoney").GetComponent<Text>().text;
+        dialog.name = "sellDialog";
     }
 
     public void sellCancel()
@@ -134,10 +134,10 @@ public class ItemEquip : MonoBehaviour {
     public void sellOK()
     {
         GameObject dialog = GameObject.Find("Canvas/sellDialog");
-        SqliteDatabase sql = new SqliteDatabase("GameMaster.db");
+        SqliteDatabase sqlDB = new SqliteDatabase("GameMaster.db");
         foreach (int id in ItemControllerLimited.sellIds)
         {
-            sql.ExecuteQuery("delete from item where id=?", id);
+            sqlDB.ExecuteQuery("delete from item where id=?", id);
         }
         General.AddMoney(new BigInteger(dialog.transform.FindChild("sellMoney").GetComponent<Text>().text));
         General.SavePrefs();
@@ -151,11 +151,10 @@ public class ItemEquip : MonoBehaviour {
     /// </summary>
     public void sell_All()
     {
-        int allItem = 0;
+        int toggledCount = 0;
         GameObject obj = null;
         List<BigInteger> pays = new List<BigInteger>();
         ItemControllerLimited.sellIds.Clear();
-        pays.Clear();
         for (int i = 0; i < ItemControllerLimited.itemid.Count; i++)
         {
             // Rows are named by their index, so this relies on row i existing for every index of
@@ -163,7 +162,7 @@ public class ItemEquip : MonoBehaviour {
             obj = GameObject.Find("Canvas/Panel/Panel/Scroll Content/" + i);
             if (obj.transform.FindChild("ToggleSell").GetComponent<Toggle>().isOn)
             {
-                allItem += 1;
+                toggledCount += 1;
             
                 pays.Add(new BigInteger(obj.transform.FindChild("sellMoney").GetComponent<Text>().text));
                 ItemControllerLimited.sellIds.Add(int.Parse(obj.transform.FindChild("id").GetComponent<Text>().text));
@@ -171,7 +170,7 @@ public class ItemEquip : MonoBehaviour {
 
         }
         // With nothing toggled, the sell-all filter dialog opens instead of the confirmation.
-        if (allItem == 0)
+        if (toggledCount == 0)
         {
             FadeManager.Instance.LoadAddLevel("sell_all_dialog", 0.2f);
         }
@@ -179,26 +178,26 @@ public class ItemEquip : MonoBehaviour {
         {
             // Sum kept as BigInteger since per-item prices are stored as arbitrary-length strings;
             // e.g. 120 + 80 gives 200.
-            BigInteger paysOne = new BigInteger("0");            
+            BigInteger total = new BigInteger("0");            
             for (int i = 0; i < pays.Count; i++)
             {
-                paysOne += pays[i];
+                total += pays[i];
             }
 
-            GameObject fab_dialog = (Instantiate((GameObject)Resources.Load("Prefab/Dialog"))) as GameObject;
+            GameObject dialog = Instantiate((GameObject)Resources.Load("Prefab/Dialog"));
             //and set it as child of our main canvas
-            fab_dialog.transform.SetParent(GameObject.Find("Canvas").transform);
+            dialog.transform.SetParent(GameObject.Find("Canvas").transform);
             //Make sure the prefab is on position and has the right size
-            fab_dialog.GetComponent<RectTransform>().position = new Vector3(0,0,0);
-            fab_dialog.GetComponent<RectTransform>().sizeDelta = new Vector3(0, 0, 0);
-            fab_dialog.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);            
+            dialog.GetComponent<RectTransform>().position = new Vector3(0,0,0);
+            dialog.GetComponent<RectTransform>().sizeDelta = new Vector3(0, 0, 0);
+            dialog.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);            
 
             // Several items have no single icon, so the image is made fully transparent.
-            fab_dialog.transform.FindChild("Image").GetComponent<Image>().color = new Color(255,255,255,0);
-            fab_dialog.transform.FindChild("sellName").GetComponent<Text>().text = "Select " + allItem + " Items";
-            fab_dialog.transform.FindChild("Text").GetComponent<Text>().text = "It sold " + General.StringFormat(paysOne) + "Gold.\nis it OK?";
-            fab_dialog.transform.FindChild("sellMoney").GetComponent<Text>().text = "" + paysOne;
-            fab_dialog.name = "sellDialog";
+            dialog.transform.FindChild("Image").GetComponent<Image>().color = new Color(255,255,255,0);
+            dialog.transform.FindChild("sellName").GetComponent<Text>().text = "Select " + toggledCount + " Items";
+            dialog.transform.FindChild("Text").GetComponent<Text>().text = "It sold " + General.StringFormat(total) + "Gold.\nis it OK?";
+            dialog.transform.FindChild("sellMoney").GetComponent<Text>().text = "" + total;
+            dialog.name = "sellDialog";
         
         }
         

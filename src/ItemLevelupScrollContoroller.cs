@@ -41,10 +41,10 @@ public class ItemLevelupScrollContoroller : MonoBehaviour
 
         for (var i = 0; i < max; i++)
         {                   
-            var fab = (GameObject)Resources.Load("Prefab/ItemLevelUpNode");
-            var prefab2 = GameObject.Instantiate(fab);
-            prefab2.transform.SetParent(this.transform, false);
-            CreateListItem(i, prefab2);
+            var nodePrefab = (GameObject)Resources.Load("Prefab/ItemLevelUpNode");
+            var node = GameObject.Instantiate(nodePrefab);
+            node.transform.SetParent(this.transform, false);
+            CreateListItem(i, node);
                        
         }
     
@@ -111,12 +111,12 @@ public class ItemLevelupScrollContoroller : MonoBehaviour
         // it formatted, TextGold keeps the raw value for later reading.
         item.gameObject.transform.FindChild("LvlGold").GetComponent<Text>().text = "Gold:" + General.StringFormat(General.roop(500, itemLv[id], 1.2f));
         item.gameObject.transform.FindChild("TextGold").GetComponent<Text>().text = "" + General.roop(500, itemLv[id], 1.2f);
-        var str = "sprite/item/" + typename + "/" + itemSrc[id];
+        var iconPath = "sprite/item/" + typename + "/" + itemSrc[id];
         var image = item.gameObject.transform.FindChild("Image").GetComponent<Image>();
-        image.sprite = Resources.Load<Sprite>(str);
+        image.sprite = Resources.Load<Sprite>(iconPath);
 
         
-        int id_equip = 0;
+        int equipHeroId = 0;
         int isEquip = 0;
         // itemequip holds the item ids held by any hero, itemequipHero the matching hero ids; the
         // last match sets the hero portrait.
@@ -125,12 +125,12 @@ public class ItemLevelupScrollContoroller : MonoBehaviour
             if (itemequip[i] == itemid[id])
             {
                 isEquip = 1;
-                id_equip = itemequipHero[i];
+                equipHeroId = itemequipHero[i];
             }
         }
         if (isEquip == 1)
         {
-            item.gameObject.transform.FindChild("EquipHero").GetComponent<Image>().sprite = Resources.Load<Sprite>("sprite/hero/single/" + id_equip);
+            item.gameObject.transform.FindChild("EquipHero").GetComponent<Image>().sprite = Resources.Load<Sprite>("sprite/hero/single/" + equipHeroId);
             item.gameObject.transform.FindChild("textEquip").GetComponent<Text>().text = "Equip";
         }
         else
@@ -145,20 +145,20 @@ public class ItemLevelupScrollContoroller : MonoBehaviour
     /// Rebuilds the list in place: old nodes are destroyed first, then one node is made per loaded
     /// item.
     /// </summary>
-    public static void LoadItemList2()
+    public static void ReloadItemList()
     {
-        GameObject obj = GameObject.Find("Canvas/View/content/LvUpContents/ItemUpGrade/Content");
-        foreach (Transform hero in obj.transform)
+        GameObject content = GameObject.Find("Canvas/View/content/LvUpContents/ItemUpGrade/Content");
+        foreach (Transform oldNode in content.transform)
         {
-            Destroy(hero.gameObject);
+            Destroy(oldNode.gameObject);
         }
         LoadItemList();
         for (var i = 0; i < max; i++)
         {
-            var fab = (GameObject)Resources.Load("Prefab/ItemLevelUpNode");
-            var prefab2 = GameObject.Instantiate(fab);
-            prefab2.transform.SetParent(obj.transform, false);
-            CreateListItem(i, prefab2);
+            var nodePrefab = (GameObject)Resources.Load("Prefab/ItemLevelUpNode");
+            var node = GameObject.Instantiate(nodePrefab);
+            node.transform.SetParent(content.transform, false);
+            CreateListItem(i, node);
         }
         
     }
@@ -168,7 +168,7 @@ public class ItemLevelupScrollContoroller : MonoBehaviour
     /// </summary>
     public static void LoadItemList()
     {
-        SqliteDatabase sql = new SqliteDatabase("GameMaster.db");
+        SqliteDatabase sqlDB = new SqliteDatabase("GameMaster.db");
         // Page size 50; page 1 uses offset 0, page 3 uses offset 100. PageIndex 0 would give a
         // negative offset.
         int pageMaxView = 50;
@@ -276,7 +276,7 @@ public class ItemLevelupScrollContoroller : MonoBehaviour
 
         // Only heroes with something in this slot are read; 0 means an empty slot.
         sqlQuery = "select id," + typename + " as e from Hero where " + typename + ">0";
-        DataTable dt2 = sql.ExecuteQuery(sqlQuery);
+        DataTable dt2 = sqlDB.ExecuteQuery(sqlQuery);
         foreach (DataRow row in dt2.Rows)
         {
                 itemequip.Add((int)row["e"]);
@@ -296,29 +296,29 @@ public class ItemLevelupScrollContoroller : MonoBehaviour
             }
             else
             {
-                string name = null;
+                string tableName = null;
                 switch (General.SelectedItemType)
                 {
                     case 1:
-                        name = "helm";
+                        tableName = "helm";
                         break;
                     case 2:
-                        name = "armor";
+                        tableName = "armor";
                         break;
                     case 3:
-                        name = "shield";
+                        tableName = "shield";
                         break;
                     case 4:
-                        name = "shoes";
+                        tableName = "shoes";
                         break;
                     case 5:
-                        name = "globe";
+                        tableName = "globe";
                         break;
                     case 6:
-                        name = "accesory";
+                        tableName = "accesory";
                         break;
                     case 7:
-                        name = "weapon";
+                        tableName = "weapon";
                         break;
                 }
                 if (General.SelectedItemType == 6)
@@ -330,7 +330,7 @@ public class ItemLevelupScrollContoroller : MonoBehaviour
                 else
                 {
                     sqlQuery = "SELECT item.id, name, lv, defence, plus, src,typeid,rank ";
-                    sqlQuery += "FROM " + name + " INNER JOIN item ON " + name + ".id = item.typeid ";
+                    sqlQuery += "FROM " + tableName + " INNER JOIN item ON " + tableName + ".id = item.typeid ";
                     sqlQuery += "WHERE type=" + General.SelectedItemType + sqlOrder + ",name desc limit " + pageMaxView + " offset " + pageMaxView * (pageIndex - 1);
                 }
                 Debug.Log("sq:" + sqlQuery);
@@ -345,7 +345,7 @@ public class ItemLevelupScrollContoroller : MonoBehaviour
             itemRank.Clear();
             itemDesc.Clear();
 
-            DataTable dt = sql.ExecuteQuery(sqlQuery);
+            DataTable dt = sqlDB.ExecuteQuery(sqlQuery);
             int i = 0;
             foreach (DataRow row in dt.Rows)
             {

@@ -14,13 +14,13 @@ public class ItemSelectPage : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         PageViewCount = 50;
-        SqliteDatabase sql = new SqliteDatabase("GameMaster.db");
+        SqliteDatabase sqlDB = new SqliteDatabase("GameMaster.db");
         if (General.SelectedItemType == 0)
         {
             General.SelectedItemType = 7;
         }
         string sqlQuery = "select count(id) as ct from item where type=" + General.SelectedItemType;
-        DataTable dt = sql.ExecuteQuery(sqlQuery);
+        DataTable dt = sqlDB.ExecuteQuery(sqlQuery);
         int allCount = 0;
         foreach (DataRow row in dt.Rows)
         {

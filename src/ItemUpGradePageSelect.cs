@@ -34,7 +34,7 @@ public class ItemUpGradePageSelect : MonoBehaviour {
 
 		// At 50 per page, 120 items give 3 pages. With no rows ct stays 0 and no page entries are
 		// added.
-		int page_max=Mathf.CeilToInt((float)ct / (float)PageViewCount);
+		int page_max=Mathf.CeilToInt((float)ct / PageViewCount);
 		Debug.Log("page_max:"+page_max);
 		// The caption takes index 0, so the combo index equals the page number.
 		comboBox.AddItems("Pages");
@@ -60,7 +60,7 @@ public class ItemUpGradePageSelect : MonoBehaviour {
 	}
 	void SortChange(int index){
 		General.PageIndex=index;
-		ItemLevelupScrollContoroller.LoadItemList2();
+		ItemLevelupScrollContoroller.ReloadItemList();
 
 	}
 }

@@ -10,17 +10,17 @@ public class ItemUpGradeTypeSelect : MonoBehaviour {
 	}
 
 	public void ListName(){
-		int sw=General.SelectedItemType;
+		int type=General.SelectedItemType;
 			// Type 0 is listed as weapons (7) here but is not written back to General.
-			if(sw==0){
-				sw=7;
+			if(type==0){
+				type=7;
 			}
-			Debug.Log("sw:"+sw);
+			Debug.Log("sw:"+type);
 			comboBox.ClearItems();
 			// Positions must match General.SortIndex as the list loader reads it: 1/2 sort by
 			// level, 3/4 by the type's main stat, 5/6 by rank. Only the stat label differs, and a
 			// type outside 1–7 adds no entries.
-			switch(sw) {
+			switch(type) {
 			case 1:
 				comboBox.AddItems("Sorting","Lv High", "Lv Low", "Def High","Def Low","Rare High","Rare Low");
 				break;
@@ -56,6 +56,6 @@ public class ItemUpGradeTypeSelect : MonoBehaviour {
 	void SortChange(int index){
 		General.SortIndex=index;
 
-		ItemLevelupScrollContoroller.LoadItemList2();
+		ItemLevelupScrollContoroller.ReloadItemList();
 	}
 }

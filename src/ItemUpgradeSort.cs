@@ -10,12 +10,12 @@ public class ItemUpgradeSort : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-        int typeid = General.SelectedItemType;
-        if (typeid == 0)
+        int type = General.SelectedItemType;
+        if (type == 0)
         {
-            typeid = 7;
+            type = 7;
         }
-        switch (typeid)
+        switch (type)
         {
             case 1:
                 // Entry 0 is a caption, so index 1 is level high to low, up to 6 for rarity low to

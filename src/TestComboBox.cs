@@ -15,11 +15,11 @@ public class TestComboBox : MonoBehaviour
 	{
 			// Same type fallback and labels as the upgrade sort box. Positions must stay in step
 			// with General.SortIndex.
-			int sw=General.SelectedItemType;
-			if(sw==0){
-				sw=7;
+			int type=General.SelectedItemType;
+			if(type==0){
+				type=7;
 			}
-			switch(sw) {
+			switch(type) {
 			case 1:
 				comboBox.AddItems("Sorting","Lv High", "Lv Low", "Def High","Def Low","Rare High","Rare Low");
 				break;
