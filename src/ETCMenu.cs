@@ -71,8 +71,7 @@ public class ETCMenu : MonoBehaviour
 		SingletonMonoBehaviour<AudioManager>.Instance.PlaySE ("se_yes");
 		SqliteDatabase sqlDB = new SqliteDatabase ("GameMaster.db");
 
-		string sqlQuery = "";
-		sqlQuery = "update enemyMasterN set DOWN=0,OPEN=0";
+		string sqlQuery = "update enemyMasterN set DOWN=0,OPEN=0";
 		sqlDB.ExecuteQuery (sqlQuery);
 		// All enemies are cleared first, then enemy 1 is reopened so it stays open after the
 		// reset.

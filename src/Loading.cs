@@ -12,7 +12,7 @@ using System;
 /// </summary>
 public class Loading : MonoBehaviour
 {
-    private Text t;
+    private Text progressText;
     // Use this for initialization
     void Start()
     {
@@ -49,11 +49,11 @@ public class Loading : MonoBehaviour
         while (async.progress < 0.9f)
         {
             Debug.Log(async.progress);
-            t.text = (async.progress * 100f).ToString("F0") + "%";
+            progressText.text = (async.progress * 100f).ToString("F0") + "%";
             yield return new WaitForEndOfFrame();
         }
         Debug.Log("Scene Loaded");
-        t.text = "100%";
+        progressText.text = "100%";
         yield return new WaitForSeconds(1.0f);
         async.allowSceneActivation = true;
     }    
@@ -67,27 +67,26 @@ public class Loading : MonoBehaviour
     /// </summary>
     private void DimengeonLoad()
     {        
-        SqliteDatabase sql = new SqliteDatabase("GameMaster.db");
-        string sqlQuery = string.Empty;
-        sqlQuery = "update enemyMasterN set OPEN=0 where id>1";
-        sql.ExecuteQuery(sqlQuery);
+        SqliteDatabase sqlDB = new SqliteDatabase("GameMaster.db");
+        string sqlQuery = "update enemyMasterN set OPEN=0 where id>1";
+        sqlDB.ExecuteQuery(sqlQuery);
 
         // Drop and recreate copies the master hero rows in full, discarding equipment and levels.
         sqlQuery = "drop table Hero";
-        sql.ExecuteQuery(sqlQuery);
+        sqlDB.ExecuteQuery(sqlQuery);
 
         sqlQuery = "create table Hero as select * from Hero_master";
-        sql.ExecuteQuery(sqlQuery);
+        sqlDB.ExecuteQuery(sqlQuery);
 
         sqlQuery = "update hero_skill set lv=0";
-        sql.ExecuteQuery(sqlQuery);
+        sqlDB.ExecuteQuery(sqlQuery);
 
         sqlQuery = "update Party set name='',p1=0,p2=0,p3=0,p4=0,p5=0";
-        sql.ExecuteQuery(sqlQuery);
+        sqlDB.ExecuteQuery(sqlQuery);
 
 
         sqlQuery = "update Quest set Go=0,GoParty=0,Return=''";
-        sql.ExecuteQuery(sqlQuery);
+        sqlDB.ExecuteQuery(sqlQuery);
 
 
         BigInteger money = new BigInteger("0");
@@ -124,10 +123,9 @@ public class Loading : MonoBehaviour
         General.EnemyOpen.Clear();
         General.EnemyRank.Clear();
 
-        string sqlQuery = string.Empty;
-        SqliteDatabase sql = new SqliteDatabase("GameMaster.db");
-        sqlQuery = "select * from enemyMasterN";
-        DataTable dt = sql.ExecuteQuery(sqlQuery);
+        SqliteDatabase sqlDB = new SqliteDatabase("GameMaster.db");
+        string sqlQuery = "select * from enemyMasterN";
+        DataTable dt = sqlDB.ExecuteQuery(sqlQuery);
         foreach (DataRow row in dt.Rows)
         {
             
@@ -135,16 +133,15 @@ public class Loading : MonoBehaviour
             image = image.Replace(".png","");
             Sprite sprite = Resources.Load<Sprite>("sprite/enemy/" + image);
             General.EnemySprite.Add(sprite);
-            BigInteger b_big = new BigInteger("0");
             // HP, prize, pay and attack are stored as strings to hold values beyond 64 bits.
-            b_big = new BigInteger(((string)row["HP"]));
-            General.EnemyHP.Add(b_big);
-            b_big = new BigInteger(((string)row["PRISE"]));
-            General.EnemyPrise.Add(b_big);
-            b_big = new BigInteger(((string)row["PAY"]));
-            General.EnemyPay.Add(b_big);
-            b_big = new BigInteger(((string)row["ATTACK"]));
-            General.EnemyAttack.Add(b_big);
+            BigInteger value = new BigInteger((string)row["HP"]);
+            General.EnemyHP.Add(value);
+            value = new BigInteger((string)row["PRISE"]);
+            General.EnemyPrise.Add(value);
+            value = new BigInteger((string)row["PAY"]);
+            General.EnemyPay.Add(value);
+            value = new BigInteger((string)row["ATTACK"]);
+            General.EnemyAttack.Add(value);
             General.EnemyDown.Add((int)row["DOWN"]);
             General.EnemyOpen.Add((int)row["OPEN"]);
             General.EnemyRank.Add((int)row["RANK"]);

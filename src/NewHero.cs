@@ -12,23 +12,23 @@ public class NewHero : MonoBehaviour {
 
         SqliteDatabase sqliteDB = new SqliteDatabase("GameMaster.db");
         string sql = "SELECT Max(id) AS last FROM Hero WHERE Lv>0;";
-        int cnt = 0;
+        int lastId = 0;
         DataTable resultrecord = sqliteDB.ExecuteQuery(sql);
         foreach (DataRow record in resultrecord.Rows)
         {
-            cnt = (int)record["last"];
+            lastId = (int)record["last"];
         }
-        HeroCount = cnt;
+        HeroCount = lastId;
 
         // At the highest id the price table supports, the button is hidden, since hiring more
         // would index past the end of the price table.
-        if (cnt == 63)
+        if (lastId == 63)
         {
             gameObject.SetActive(false);
         }
         else {
-            BigInteger hp = HeroPrise(cnt);
-            gameObject.transform.FindChild("Text").GetComponent<Text>().text = "Hire a new Hero- " + General.StringFormat(hp) + "G";
+            BigInteger price = HeroPrise(lastId);
+            gameObject.transform.FindChild("Text").GetComponent<Text>().text = "Hire a new Hero- " + General.StringFormat(price) + "G";
         }
 	}
 
@@ -76,32 +76,32 @@ public void addNewHero() {
 
 
             // The same id as the check above, so the money taken equals the price that was tested.
-            BigInteger hp = HeroPrise(id);
-            gameObject.transform.FindChild("Text").GetComponent<Text>().text = "Hire a new Hero- " + General.StringFormat(hp) + "G";
-            General.AddMoney(-hp);
+            BigInteger price = HeroPrise(id);
+            gameObject.transform.FindChild("Text").GetComponent<Text>().text = "Hire a new Hero- " + General.StringFormat(price) + "G";
+            General.AddMoney(-price);
             General.SavePrefs();
             SingletonMonoBehaviour<FadeManager>.Instance.LoadLevel("hero", 0.0f);
             // Achievements compare against the count of leveled heroes, not the max id; each
             // threshold fires only on the exact count reached by this hire.
             sql = "SELECT Count(Hero.Lv) AS ct FROM Hero WHERE (((Hero.Lv)>0))";
             DataTable resultrecord2 = sqlDB.ExecuteQuery(sql);
-            int test = 0;
-            // The thresholds in t pair index-for-index with the achievement numbers in a_m, so
+            int hiredCount = 0;
+            // The thresholds pair index-for-index with the achievement ids, so
             // both arrays must keep the same length and order.
-            int[] t = { 2, 10, 30, 62 };//get achievement for someone
-            int[] a_m = { 1, 2, 3, 4 };
+            int[] thresholds = { 2, 10, 30, 62 };//get achievement for someone
+            int[] achievementIds = { 1, 2, 3, 4 };
             foreach (DataRow record in resultrecord2.Rows)
             {
-                test = (int)record["ct"];
+                hiredCount = (int)record["ct"];
 
             }
 
 
-            for (int i = 0; i < t.Length; i++)
+            for (int i = 0; i < thresholds.Length; i++)
             {
-                if (test == t[i])
+                if (hiredCount == thresholds[i])
                 {
-                    General.achievement(a_m[i]);
+                    General.achievement(achievementIds[i]);
                 }
             }
 		}
@@ -112,12 +112,8 @@ public void addNewHero() {
     {
         // Prices are BigInteger because later entries pass the int range, for example
         // 925772000000000.
-        BigInteger hp = new BigInteger("0");
-
-
-
         //30万勇者価格
-        BigInteger[] heroArr = { 0, 200, 320, 512, 819, 1310, 2796, 4474, 7158, 11453, 18325, 29320, 46912,
+        BigInteger[] prices = { 0, 200, 320, 512, 819, 1310, 2796, 4474, 7158, 11453, 18325, 29320, 46912,
             75059,
             120094,
             192150,
@@ -170,13 +166,8 @@ public void addNewHero() {
             925772000000000
         };
         
-            // The id must stay between 0 and the last index of heroArr or this throws; index 0 is
-            // free.
-            hp = heroArr[id];
-        
-
-
-
-        return hp;
+        // The id must stay between 0 and the last index of prices or this throws; index 0 is
+        // free.
+        return prices[id];
     }
 }
