@@ -180,7 +180,7 @@ public class Party : MonoBehaviour {
         }
 
         //冒険に派遣するボタン
-        GameObject condi = GameObject.Find("PartyCndButton/condition");
+        GameObject sendButton = GameObject.Find("PartyCndButton/condition");
 
         //同名ギルドチェック
 
@@ -195,16 +195,16 @@ public class Party : MonoBehaviour {
         {
             if (SceneChangeList.SceneChangeArray[SceneChangeList.SceneChangeArray.Count - 1] == "quest")
             {
-                condi.SetActive(true);
+                sendButton.SetActive(true);
             }
             else
             {
-                condi.SetActive(false);
+                sendButton.SetActive(false);
             }
         }
         else
         {
-            condi.SetActive(false);
+            sendButton.SetActive(false);
         }
 
 	}
@@ -230,14 +230,12 @@ public class Party : MonoBehaviour {
         }
 	}
 	//パーティーにヒーロー加入
-	public static void PartyIn(int page,int num ){
+	public static void PartyIn(int page,int heroId ){
 
         // The shared prefab is changed before it is cloned, so every clone takes the clips set
         // here.
-        GameObject test2 = (GameObject)Resources.Load("Prefab/PAnimHero");
-        RectTransform panel = test2.GetComponent<RectTransform>();
-        SpriteRenderer heroPanel = panel.GetComponent<SpriteRenderer>();
-        int HeroId = num;
+        GameObject prefab = (GameObject)Resources.Load("Prefab/PAnimHero");
+        RectTransform panel = prefab.GetComponent<RectTransform>();
         SpriteAnimation spriteAnimation = panel.GetComponent<SpriteAnimation>();
 
         //アニメのパターンを一回ゼロにする
@@ -247,29 +245,29 @@ public class Party : MonoBehaviour {
 
         //Clips欄に追加する
 
-        spriteAnimation.clips.Add(General.heros[num - 1, 9]);
-        spriteAnimation.clips.Add(General.heros[num - 1, 10]);
-        spriteAnimation.clips.Add(General.heros[num - 1, 11]);
-        spriteAnimation.clips.Add(General.heros[num - 1, 10]);
+        spriteAnimation.clips.Add(General.heros[heroId - 1, 9]);
+        spriteAnimation.clips.Add(General.heros[heroId - 1, 10]);
+        spriteAnimation.clips.Add(General.heros[heroId - 1, 11]);
+        spriteAnimation.clips.Add(General.heros[heroId - 1, 10]);
         spriteAnimation.isLoop = true;
 
 
-        GameObject gauge = GameObject.Find("Canvas/ScrollView/content/" + page + "/Heros").gameObject;
+        GameObject heros = GameObject.Find("Canvas/ScrollView/content/" + page + "/Heros").gameObject;
 
         
-        RectTransform panel2 = Instantiate(panel);
+        RectTransform hero = Instantiate(panel);
         // The negative x scale mirrors the sprite horizontally.
-        panel2.transform.localScale = new Vector3(-103.0f, 103.0f);
+        hero.transform.localScale = new Vector3(-103.0f, 103.0f);
         // Named by hero id so GuildCheck can find the panel by id.
-        panel2.name = "" + num;
-        panel2.SetParent(gauge.transform, false);
+        hero.name = "" + heroId;
+        hero.SetParent(heros.transform, false);
 
 
 
 
         //予定しているクエストパーティの人々をPTで入っているか判定できるようにマネージャーに情報を渡す
-        Text hp = GameObject.Find("Canvas 1/ScrollView/Content/" + HeroId + "/" + "Pt").GetComponent<Text>();
-        hp.text = "Using";
+        Text ptText = GameObject.Find("Canvas 1/ScrollView/Content/" + heroId + "/" + "Pt").GetComponent<Text>();
+        ptText.text = "Using";
 
     }
 
@@ -316,7 +314,7 @@ public class Party : MonoBehaviour {
     void GuildCheck()
     {
         // Only the page in PageCnt is checked, so the guild check must run after PageCnt is set.
-        string sql = "select * from Party where id=" + (int)PageCnt;
+        string sql = "select * from Party where id=" + PageCnt;
         SqliteDatabase sqliteDB = new SqliteDatabase("GameMaster.db");
         DataTable resultrecord = sqliteDB.ExecuteQuery(sql);
 
@@ -388,8 +386,7 @@ public class Party : MonoBehaviour {
 
             GameObject UpObj;//エフェクト追加するヒーロー
 
-            Vector3 Upeffectpotition = new Vector3(-0.05f, -0.08f);
-            Vector3 UpeffectScale = new Vector3(1.0f, 1.0f);
+            Vector3 upEffectPosition = new Vector3(-0.05f, -0.08f);
 
 
             // Marks every hero in a shared guild, but only those with a panel on this page are
@@ -400,7 +397,7 @@ public class Party : MonoBehaviour {
 
                 if (UpObj != null)
                 {
-                    RectTransform arrow = Instantiate(Pup, Upeffectpotition, Quaternion.identity) as RectTransform;
+                    RectTransform arrow = Instantiate(Pup, upEffectPosition, Quaternion.identity) as RectTransform;
                     arrow.SetParent(UpObj.transform,false);
                     arrow.name = "effect_up";
                 }

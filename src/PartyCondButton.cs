@@ -16,40 +16,39 @@ public class PartyCondButton : MonoBehaviour {
 
         //下の条件が一つでも当てはまったら
         //Button Lock
-        int test =0;
+        int locked =0;
 
         // Read every frame; the page object must exist for the current PageCnt.
-        GameObject party = GameObject.Find("Canvas/ScrollView/content/"+(int)Party.PageCnt+"/Heros");
+        GameObject party = GameObject.Find("Canvas/ScrollView/content/"+Party.PageCnt+"/Heros");
         int party_counter = party.transform.childCount;
 
         if(party_counter==0){
-            test =1;
+            locked =1;
         }
 
-        Text to = GameObject.Find("Canvas/ScrollView/content/"+(int)Party.PageCnt+"/MSG").GetComponent<Text>();
-        if (to.text == "During Quest starting") {
-            test = 1;
+        Text msg = GameObject.Find("Canvas/ScrollView/content/"+Party.PageCnt+"/MSG").GetComponent<Text>();
+        if (msg.text == "During Quest starting") {
+            locked = 1;
         }
 
         // The main party (page 0) can never be sent on a quest.
         if (Party.PageCnt == 0)
         {
-            test = 1;
+            locked = 1;
         }
 
         //判定
-        if (test == 0)
+        if (locked == 0)
         {
             try
             {
-                Button hp = GameObject.Find("PartyCndButton/condition").GetComponent<Button>();
+                Button button = GameObject.Find("PartyCndButton/condition").GetComponent<Button>();
                
-                float y = hp.transform.position.x;
-                float z = hp.transform.position.y;
+                float y = button.transform.position.y;
                 // Showing sets x to 0 and hiding sets x to 300, moving the button off screen
                 // instead of disabling it.
-                Vector3 position = new Vector3(0.0f, z);
-                hp.transform.position = position;
+                Vector3 position = new Vector3(0.0f, y);
+                button.transform.position = position;
             }
             catch (Exception e)
             {
@@ -60,12 +59,11 @@ public class PartyCondButton : MonoBehaviour {
         {
             try
             {
-                Button hp = GameObject.Find("PartyCndButton/condition").GetComponent<Button>();
+                Button button = GameObject.Find("PartyCndButton/condition").GetComponent<Button>();
 
-                float y = hp.transform.position.x;
-                float z = hp.transform.position.y;
-                Vector3 position = new Vector3(300.0f, z);
-                hp.transform.position = position;
+                float y = button.transform.position.y;
+                Vector3 position = new Vector3(300.0f, y);
+                button.transform.position = position;
             }
             catch (Exception)
             {
@@ -81,7 +79,6 @@ public class PartyCondButton : MonoBehaviour {
     /// </summary>
     public void condition()
     {
-      int QuestId = QuestMenuBase.Quest;
       int PageCount = Party.PageCnt;
         
 
@@ -91,11 +88,11 @@ public class PartyCondButton : MonoBehaviour {
       SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("se_yes");
       SqliteDatabase sqliteDB = new SqliteDatabase("GameMaster.db");
 
-      string sql7 = "select * from quest where goparty=" + PageCount;
-      DataTable resultrecord7 = sqliteDB.ExecuteQuery(sql7);
+      string sql = "select * from quest where goparty=" + PageCount;
+      DataTable resultrecord = sqliteDB.ExecuteQuery(sql);
       //もし、勇者がクエストに行っていたらでバレーションチェック
       int i = 0;
-      foreach (DataRow record6 in resultrecord7.Rows)
+      foreach (DataRow record in resultrecord.Rows)
       {
       i = i + 1;
       }

@@ -18,17 +18,17 @@
         public RectTransform Msg;
 
 
-        float ct;
+        float elapsed;
         List<int> ids = new List<int>();
 
         void Start()
         {
-            ct = 0;
+            elapsed = 0;
             PartyMemberLoad();
         }
 
         void Update() {
-            ct+=Time.deltaTime;
+            elapsed+=Time.deltaTime;
 
         }
         public void PartyMemberLoad()
@@ -37,14 +37,14 @@
             // The object name is the party id, set by PartyFrameController.
             int page = int.Parse(gameObject.name);
 
-            string sql = "select * from party where id=" + (int)page;
+            string sql = "select * from party where id=" + page;
             SqliteDatabase sqliteDB = new SqliteDatabase("GameMaster.db");
             DataTable resultrecord = sqliteDB.ExecuteQuery(sql);
 
             string name = string.Empty;//Party name
             ids.Clear();
 
-            Debug.Log("init:"+ct);
+            Debug.Log("init:"+elapsed);
 
             foreach (DataRow record in resultrecord.Rows)
             {
@@ -61,7 +61,7 @@
 
                 }
             }
-            Debug.Log("Hero load:" + ct);
+            Debug.Log("Hero load:" + elapsed);
             if (ids.Count > 0)
             {
                 for (int i = 0; i < 5; i++)
@@ -83,7 +83,7 @@
                         this.Heros[i].FindChild("Image/id").GetComponent<Text>().text = "0";
                     }
                 }
-                Debug.Log("sprites init:" + ct);
+                Debug.Log("sprites init:" + elapsed);
                 //ステータス格納する場所。
                 
                 BigInteger ats = 0;
@@ -97,14 +97,14 @@
                     deff += General.def;
                     schs += General.sch;
                 }
-                Debug.Log("status load:" + ct);
+                Debug.Log("status load:" + elapsed);
                 // The guild bonus is a percentage: with 120, a sum of 500 becomes 600. Integer
                 // division drops the remainder.
-                int l = General.GuildBonus(page);
+                int bonus = General.GuildBonus(page);
 
-                ats = ats * l / 100;
-                deff = deff * l / 100;
-                schs = schs * l / 100;
+                ats = ats * bonus / 100;
+                deff = deff * bonus / 100;
+                schs = schs * bonus / 100;
 
                 Atk.GetComponent<Text>().text = "A:" + ats;
                 Def.GetComponent<Text>().text = "D:" + deff;
@@ -112,7 +112,7 @@
 
                 // Runs after the slot ids are written, since it matches heroes by that text.
                 GuildCheck(page, gameObject);
-                Debug.Log("guild check:" + ct);
+                Debug.Log("guild check:" + elapsed);
             }
             else
             {
@@ -132,7 +132,6 @@
             // Frame and hero objects are named by numeric ids; int.Parse throws on any other name.
             if (gameObject.tag == "PartyCreateView_Frame" && c.tag == "PartyCreateView_Hero")
             {
-                 string test = "" + c.name;
                 //色変えたら終
                 DragFrameId = int.Parse(gameObject.name);
                 DragHeroId = int.Parse(c.name);
@@ -147,9 +146,6 @@
 
             if (gameObject.tag == "PartyCreateView_Frame" && c.tag == "PartyCreateView_Hero")
             {
-
-
-                string test = ""+c.name;
 
 
                 //色変えたら終
@@ -175,14 +171,14 @@
         /// <summary>
         /// Clears old effects first, so repeated loads do not stack arrows.
         /// </summary>
-        void GuildCheck(int Frameid,GameObject P)
+        void GuildCheck(int Frameid,GameObject frame)
         {
             //一回ペアレント間を消す
 
             for(int i=1;i<=5;i++){
-                GameObject target = P.gameObject.transform.FindChild("Heros/" + i + "/Image/effects").gameObject;
-                foreach(Transform n in target.transform){
-                    Destroy(n.gameObject);
+                GameObject target = frame.gameObject.transform.FindChild("Heros/" + i + "/Image/effects").gameObject;
+                foreach(Transform effect in target.transform){
+                    Destroy(effect.gameObject);
                 }
             }
             SqliteDatabase sqliteDB = new SqliteDatabase("GameMaster.db");
@@ -238,27 +234,20 @@
 
 
             GameObject UpObj;//エフェクト追加するヒーロー
-            int selenum;//エフェクト追加するヒーローの場所
 
             RectTransform EffectArrow_prefab;//エフェクトの矢印
-            Vector3 Upeffectpotition;
-            Vector3 UpeffectScale;
-
-            Upeffectpotition = new Vector3(-0.05f, -0.08f);
-            UpeffectScale = new Vector3(1.0f, 1.0f);
+            Vector3 upEffectPosition = new Vector3(-0.05f, -0.08f);
 
             for (int i = 0; i < SameGuildHeroId.Count; i++)
             {
-                UpObj = null; ;
-                selenum = 0;
+                UpObj = null;
                 for(int j=1;j<=5;j++){
                     
                     // Reads the slot id text set by PartyMemberLoad to find which slot holds the
                     // hero.
-                    int getId = int.Parse(P.gameObject.transform.FindChild("Heros/"+j+"/Image/id").GetComponent<Text>().text);
-                    if(getId == SameGuildHeroId[i]){
-                        UpObj = P.transform.FindChild("Heros/"+j+"/Image/effects").gameObject;
-                        selenum = j;
+                    int slotId = int.Parse(frame.gameObject.transform.FindChild("Heros/"+j+"/Image/id").GetComponent<Text>().text);
+                    if(slotId == SameGuildHeroId[i]){
+                        UpObj = frame.transform.FindChild("Heros/"+j+"/Image/effects").gameObject;
                         break;
                     }
                 }
@@ -267,7 +256,7 @@
                 {
                     
                     EffectArrow_prefab = Resources.Load<RectTransform>("Prefab/effect_up");
-                    RectTransform arrow = Instantiate(EffectArrow_prefab, Upeffectpotition, Quaternion.identity) as RectTransform;
+                    RectTransform arrow = Instantiate(EffectArrow_prefab, upEffectPosition, Quaternion.identity) as RectTransform;
                     arrow.SetParent(UpObj.transform,false);
                     arrow.transform.localScale = new Vector3(60, 60);
                     arrow.transform.localPosition = new Vector3(-9, -9);

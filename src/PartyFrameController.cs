@@ -11,7 +11,7 @@ private RectTransform prefab = null;
 
 public static string PartyName;
 
-	GameObject g;
+	GameObject mainHeros;
 
 	void Start () {
 
@@ -32,9 +32,9 @@ public static string PartyName;
 
 
 
-			RectTransform card1 = Instantiate(prefab);
-			card1.SetParent(transform,false);
-			card1.name = "" + i;//ページの数だけオブジェクトを作る
+			RectTransform page = Instantiate(prefab);
+			page.SetParent(transform,false);
+			page.name = "" + i;//ページの数だけオブジェクトを作る
 
 
 			// An empty entry is added so the last-entry reads below never index an empty list.
@@ -46,11 +46,11 @@ public static string PartyName;
 
 			if (i == 0)
 			{
-				g = card1.gameObject.transform.FindChild("Heros").gameObject;
+				mainHeros = page.gameObject.transform.FindChild("Heros").gameObject;
 				if(SceneChangeList.SceneChangeArray[SceneChangeList.SceneChangeArray.Count-1]=="quest")
 				{
-				Text t = card1.transform.FindChild("MSG").GetComponent<Text>();
-				t.text = "Main party can not Quest";
+				Text msg = page.transform.FindChild("MSG").GetComponent<Text>();
+				msg.text = "Main party can not Quest";
 
 				}
 			}
@@ -64,8 +64,8 @@ public static string PartyName;
 					if(QuestMenuBase.goparty[j]==i)
 					{
 						
-						Text t2 = card1.transform.FindChild("MSG").GetComponent<Text>();
-						t2.text = "During Quest starting";
+						Text msg = page.transform.FindChild("MSG").GetComponent<Text>();
+						msg.text = "During Quest starting";
 					}
 				}
 			
@@ -73,25 +73,25 @@ public static string PartyName;
 			}
 
 
-			Text deb_page = card1.transform.FindChild("PartyName").GetComponent<Text>();
+			Text nameText = page.transform.FindChild("PartyName").GetComponent<Text>();
 				if(PartyName!=null){
-					deb_page.text = PartyName;
+					nameText.text = PartyName;
 				}else{
 					if(i == 0){
-						deb_page.text = "Main Party";
+						nameText.text = "Main Party";
 					}
 					else
 					{
 						// Default names count from 1 for display, so id 1 shows as "Party:2".
-						deb_page.text = "Party:"+(i+1).ToString();
+						nameText.text = "Party:"+(i+1).ToString();
 					}
 				}
 				
 				if(i==0){
-                    card1.transform.FindChild("PartyStyle").GetComponent<Text>().text = "<Main Party>";
+                    page.transform.FindChild("PartyStyle").GetComponent<Text>().text = "<Main Party>";
 				}
 			else{
-                card1.transform.FindChild("PartyStyle").GetComponent<Text>().text = "<Quest Party>";
+                page.transform.FindChild("PartyStyle").GetComponent<Text>().text = "<Quest Party>";
 			}
 
 
@@ -105,14 +105,14 @@ public static string PartyName;
     
         // g is set only by the main-party branch in Start, so this needs page 0 to have been
         // built.
-        int  party_counter = g.transform.childCount;
+        int  party_counter = mainHeros.transform.childCount;
 
         if(party_counter==0){
             
-            g.transform.parent.gameObject.transform.FindChild("MSG").GetComponent<Text>().text = "メインパーティに勇者がいません。\nパーティの勇者を一人以上入れてから\n冒険をはじめます。";
+            mainHeros.transform.parent.gameObject.transform.FindChild("MSG").GetComponent<Text>().text = "メインパーティに勇者がいません。\nパーティの勇者を一人以上入れてから\n冒険をはじめます。";
         }
         else{
-            g.transform.parent.gameObject.transform.FindChild("MSG").GetComponent<Text>().text ="";
+            mainHeros.transform.parent.gameObject.transform.FindChild("MSG").GetComponent<Text>().text ="";
         }
         
 	}

@@ -3,13 +3,13 @@ using UnityEngine.UI;
 
 
 /// <summary>
-/// Turns a horizontal swipe into a one-page move of the party pages. Move blocks further page moves
-/// until the iTween move ends and calls OnCompleteHandler.
+/// Turns a horizontal swipe into a one-page move of the party pages. The moving flag blocks further
+/// page moves until the iTween move ends and calls OnCompleteHandler.
 /// </summary>
 public class PartyFrameMove : MonoBehaviour
 {
 
-	int Move = 0;
+	int moving = 0;
 
 	public RectTransform MoveHero;
 
@@ -58,14 +58,14 @@ public class PartyFrameMove : MonoBehaviour
 
 		// Needs more than 50 pixels of horizontal drag from the press point. Dragging left shows
 		// the next page, dragging right the previous one.
-		if ( direction.x < -50.0f  && Move == 0)
+		if ( direction.x < -50.0f  && moving == 0)
 		{
-			Move = 1;
+			moving = 1;
 			PartyFrameMoveR();
 		}
-		if ( direction.x > 50.0f && Move == 0)
+		if ( direction.x > 50.0f && moving == 0)
 		{
-			Move = 1;
+			moving = 1;
 			PartyFrameMoveL();
 		}
 	}
@@ -114,9 +114,9 @@ public class PartyFrameMove : MonoBehaviour
 
 
 		float width,moveto;
-		float width_value = GameObject.Find("Canvas/ScrollView/content/0").transform.position.x;
-		float width_value2 = GameObject.Find("Canvas/ScrollView/content/1").transform.position.x;
-		width = width_value - width_value2;
+		float page0X = GameObject.Find("Canvas/ScrollView/content/0").transform.position.x;
+		float page1X = GameObject.Find("Canvas/ScrollView/content/1").transform.position.x;
+		width = page0X - page1X;
 		// Pages are spaced by the distance between pages 0 and 1. For example, with width -400 and
 		// PageCnt 2 this gives 200 - 1200 = -1000.
 		moveto = -(width/2) + (width)*(Party.PageCnt+1);
@@ -153,7 +153,7 @@ public class PartyFrameMove : MonoBehaviour
 	}
 
 	void OnCompleteHandler() {
-		Move = 0;
+		moving = 0;
 	}
 
 
