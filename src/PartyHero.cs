@@ -74,14 +74,14 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 		if(LongTouchFlg == 1)
 		{
 
-			string MsgPrefabNum =  gameObject.transform.parent.name;
+			string heroIdText =  gameObject.transform.parent.name;
 			// The parent's name is the 1-based hero id, as set in PartyHeroContent.
-			int MsgPrefabNumInt = int.Parse(MsgPrefabNum);
+			int heroId = int.Parse(heroIdText);
 			
-			GameObject MsgPrefab = GameObject.Find("Canvas 1/HeroDesc");
-			MsgPrefab.GetComponent<Image>().color = new Color(231f / 255f, 1f, 1f, 240f / 255f);
-			MsgPrefab.transform.FindChild ("Text").GetComponent<Text>().text = "所属ギルド [" + General.guildName [MsgPrefabNumInt - 1 ] +  "]";
-			MsgPrefab.transform.FindChild ("Text").GetComponent<Text>().color = new Color(0, 0, 0, 255f);
+			GameObject heroDesc = GameObject.Find("Canvas 1/HeroDesc");
+			heroDesc.GetComponent<Image>().color = new Color(231f / 255f, 1f, 1f, 240f / 255f);
+			heroDesc.transform.FindChild ("Text").GetComponent<Text>().text = "所属ギルド [" + General.guildName [heroId - 1 ] +  "]";
+			heroDesc.transform.FindChild ("Text").GetComponent<Text>().color = new Color(0, 0, 0, 255f);
 
 			// An empty Pt label means the hero is in no party, so there is no page to jump to.
 			if( gameObject.transform.parent.FindChild("Pt").GetComponent<Text>().text == string.Empty ){
@@ -89,15 +89,15 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 			}else{
 
 				float width,moveto;
-				float width_value = GameObject.Find("Canvas/ScrollView/content/0").transform.position.x;
-				float width_value2 = GameObject.Find("Canvas/ScrollView/content/1").transform.position.x;
-				width = width_value - width_value2;
-				moveto = -(width/2) + (width)*(General.partyID[MsgPrefabNumInt - 1] + 1);
+				float page0X = GameObject.Find("Canvas/ScrollView/content/0").transform.position.x;
+				float page1X = GameObject.Find("Canvas/ScrollView/content/1").transform.position.x;
+				width = page0X - page1X;
+				moveto = -(width/2) + (width)*(General.partyID[heroId - 1] + 1);
 
 				GameObject content = GameObject.Find("Canvas/ScrollView/content");
 				iTween.MoveTo(content, iTween.Hash("x", moveto , "time" , 0.5f, "oncomplete", "OnCompleteHandler", "oncompletetarget", gameObject));
 
-				Party.PageCnt = General.partyID[MsgPrefabNumInt - 1];
+				Party.PageCnt = General.partyID[heroId - 1];
 				
 			}
 			LongTouchFlg = 2;
@@ -139,14 +139,14 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 		int onquest = 0;
 
 
-		GameObject MsgPrefabDel = GameObject.Find("Canvas 1/HeroDesc");
-		MsgPrefabDel.GetComponent<Image>().color = new Color(231f, 255f, 255f, 0f);
-		MsgPrefabDel.transform.FindChild ("Text").GetComponent<Text>().color = new Color(0, 0, 0, 0f);
+		GameObject heroDesc = GameObject.Find("Canvas 1/HeroDesc");
+		heroDesc.GetComponent<Image>().color = new Color(231f, 255f, 255f, 0f);
+		heroDesc.transform.FindChild ("Text").GetComponent<Text>().color = new Color(0, 0, 0, 0f);
 
 
-		Text PartyCond = GameObject.Find ("Canvas/ScrollView/content/" + Party.PageCnt + "/MSG").GetComponent<Text>();
+		Text msg = GameObject.Find ("Canvas/ScrollView/content/" + Party.PageCnt + "/MSG").GetComponent<Text>();
 
-		if(PartyCond.text == "During Quest starting"){
+		if(msg.text == "During Quest starting"){
 
 			onquest = 1;
 
@@ -159,13 +159,12 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 
 
 
-			int PartyHeroNum = 0;
+			int slot = 0;
 			int PartyHeroPage = 0;
-			int PartyHeroPagePc = 0;
 
 
-			string PartyHeroNum2 =  gameObject.transform.parent.name;
-			int PartyHeroNumInt = int.Parse(PartyHeroNum2);
+			string heroIdText =  gameObject.transform.parent.name;
+			int heroId = int.Parse(heroIdText);
 			
 			SqliteDatabase sqlDB = new SqliteDatabase("GameMaster.db");
 			
@@ -173,9 +172,9 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 
 			int PartyExist = 0;
 			
-			DataTable dtex = sqlDB.ExecuteQuery("select count(id) as ct from Party where id=" + Party.PageCnt);
+			DataTable existing = sqlDB.ExecuteQuery("select count(id) as ct from Party where id=" + Party.PageCnt);
 			
-			foreach (DataRow row in dtex.Rows) {
+			foreach (DataRow row in existing.Rows) {
 				PartyExist = (int)row["ct"];
 			}
 			
@@ -196,31 +195,31 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 			int PartyInCheck = 0;
 			
 			
-			// Scans every party. PartyHeroNum is reset after each match, so PartyHeroPage ends as
+			// Scans every party. The slot is reset after each match, so PartyHeroPage ends as
 			// the last party that holds this hero.
 			foreach (DataRow row in dt2.Rows) {	
 
 				PartyIDNum = (int)row["id"];
 				
-				if ( PartyHeroNumInt == (int)row["p1"] ){
-					PartyHeroNum = 1;
+				if ( heroId == (int)row["p1"] ){
+					slot = 1;
 				}
-				if ( PartyHeroNumInt == (int)row["p2"] ){
-					PartyHeroNum = 2;
+				if ( heroId == (int)row["p2"] ){
+					slot = 2;
 				}
-				if ( PartyHeroNumInt == (int)row["p3"] ){
-					PartyHeroNum = 3;
+				if ( heroId == (int)row["p3"] ){
+					slot = 3;
 				}
-				if ( PartyHeroNumInt == (int)row["p4"] ){
-					PartyHeroNum = 4;
+				if ( heroId == (int)row["p4"] ){
+					slot = 4;
 				}
-				if ( PartyHeroNumInt == (int)row["p5"] ){
-					PartyHeroNum = 5;
+				if ( heroId == (int)row["p5"] ){
+					slot = 5;
 				}
-				if ( PartyHeroNum >= 1){
+				if ( slot >= 1){
 					PartyHeroPage = PartyIDNum;
 					PartyInCheck = 1;
-					PartyHeroNum = 0;
+					slot = 0;
 				}
 			}
 
@@ -236,7 +235,7 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 				}else{
 					
 					if(PartyHeroPage == Party.PageCnt){
-						PartyOut(PartyHeroNumInt);
+						PartyOut(heroId);
 						
 					}else{
 						
@@ -254,74 +253,69 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 	
 	void PartyIn()
 	{
-		GameObject PartyChk = GameObject.Find ("Canvas/ScrollView/content/" + Party.PageCnt + "/Heros" );
+		GameObject heros = GameObject.Find ("Canvas/ScrollView/content/" + Party.PageCnt + "/Heros" );
 	
-		int PartyNum = PartyChk.transform.childCount;
+		int heroCount = heros.transform.childCount;
 
 		// Adds the hero only while the page has fewer heroes than PartyNumMax.
-		if(PartyNum < Party.PartyNumMax){
+		if(heroCount < Party.PartyNumMax){
 
 			GameObject prefab = (GameObject) Resources.Load("Prefab/pAnimHero");
 			
 			RectTransform rectTransform = prefab.GetComponent<RectTransform>();
 
 
-			SpriteRenderer spriteRenderer = rectTransform.GetComponent<SpriteRenderer> ();
+			string heroIdText =  gameObject.transform.parent.name;
+			int heroId = int.Parse(heroIdText);
 
-
-			string PartyHeroNum =  gameObject.transform.parent.name;
-			int PartyHeroNumInt = int.Parse(PartyHeroNum);
-
-			General.partyID[PartyHeroNumInt - 1] = Party.PageCnt;
+			General.partyID[heroId - 1] = Party.PageCnt;
 
 			// SE
 			SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("se_equip");
 
 
 
-			SpriteAnimation component = rectTransform.GetComponent<SpriteAnimation> ();
-			component.clips.Clear ();
-			component.clips = new List<Sprite>();
+			SpriteAnimation spriteAnimation = rectTransform.GetComponent<SpriteAnimation> ();
+			spriteAnimation.clips.Clear ();
+			spriteAnimation.clips = new List<Sprite>();
 			// Walk cycle frames 9, 10, 11, 10, the same order PartyHeroAnimation uses.
-			component.clips.Add (General.heros[PartyHeroNumInt - 1 , 9]);
-			component.clips.Add (General.heros[PartyHeroNumInt - 1 , 10]);
-			component.clips.Add (General.heros[PartyHeroNumInt - 1 , 11]);
-			component.clips.Add (General.heros[PartyHeroNumInt - 1 , 10]);
-			component.isLoop = true;
+			spriteAnimation.clips.Add (General.heros[heroId - 1 , 9]);
+			spriteAnimation.clips.Add (General.heros[heroId - 1 , 10]);
+			spriteAnimation.clips.Add (General.heros[heroId - 1 , 11]);
+			spriteAnimation.clips.Add (General.heros[heroId - 1 , 10]);
+			spriteAnimation.isLoop = true;
 
 
-			PartyChk = GameObject.Find ("Canvas/ScrollView/content/" + Party.PageCnt + "/Heros" ).gameObject;
+			heros = GameObject.Find ("Canvas/ScrollView/content/" + Party.PageCnt + "/Heros" ).gameObject;
 			
 
 
-			RectTransform clone_rectTransform = UnityEngine.Object.Instantiate (rectTransform) as RectTransform;
+			RectTransform hero = UnityEngine.Object.Instantiate (rectTransform) as RectTransform;
 			
 			// The negative x scale mirrors the sprite horizontally.
-			clone_rectTransform.transform.localScale = new Vector3(-103f, 103f);
+			hero.transform.localScale = new Vector3(-103f, 103f);
 			
-			clone_rectTransform.name = "" + PartyHeroNumInt;
+			hero.name = "" + heroId;
 				
-			clone_rectTransform.SetParent (PartyChk.transform,false);
+			hero.SetParent (heros.transform,false);
 			
 
 			
-			Text PartyCond = GameObject.Find ("Canvas 1/ScrollView/Content/" + PartyHeroNum + "/Pt").GetComponent<Text>();
-			PartyCond.text = "使用中";
+			Text ptText = GameObject.Find ("Canvas 1/ScrollView/Content/" + heroIdText + "/Pt").GetComponent<Text>();
+			ptText.text = "使用中";
 
 			
 			
-			// The results include PartyChk itself, whose name "Heros" fails to parse and is
+			// The results include the Heros object itself, whose name "Heros" fails to parse and is
 			// skipped by the catch. Only hero children named by id are collected.
-			Transform[] ary = PartyChk.transform.GetComponentsInChildren<Transform>();
+			Transform[] children = heros.transform.GetComponentsInChildren<Transform>();
 			
-			List <int> ary2 = new List<int>();
+			List <int> memberIds = new List<int>();
 			
-			int aryMax = 0;
-			foreach(Transform node in ary)
+			foreach(Transform node in children)
 			{
 				try {
-					ary2.Add(int.Parse (node.name));
-					aryMax++;
+					memberIds.Add(int.Parse (node.name));
 				} catch(System.Exception exception)
 				{
 					Debug.Log("error : " +  exception);
@@ -332,21 +326,21 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 			
 			// Pads the list with zeros so all of p1 to p5 get a value. Positions follow child
 			// order, so the party stays packed at the front.
-			for( int i=ary2.Count; i<Party.PartyNumMax; i++){
+			for( int i=memberIds.Count; i<Party.PartyNumMax; i++){
 				
-				ary2.Add(0);
+				memberIds.Add(0);
 				
 			}
 			
 			
 			SqliteDatabase sqlDB = new SqliteDatabase("GameMaster.db");
 			
-			// Assumes PartyNumMax is at least 5. Otherwise indexing ary2[4] throws.
-			string DataSend1 = "p1=" + ary2[0] + ",p2=" + ary2[1] + ",p3=" + ary2[2] + ",p4=" + ary2[3] + ",p5=" + ary2[4] +"";
+			// Assumes PartyNumMax is at least 5. Otherwise indexing memberIds[4] throws.
+			string sql = "p1=" + memberIds[0] + ",p2=" + memberIds[1] + ",p3=" + memberIds[2] + ",p4=" + memberIds[3] + ",p5=" + memberIds[4] +"";
 			
-			DataSend1 = "update Party set " + DataSend1 + " where id=" + Party.PageCnt;
+			sql = "update Party set " + sql + " where id=" + Party.PageCnt;
 			
-			sqlDB.ExecuteQuery(DataSend1);
+			sqlDB.ExecuteQuery(sql);
 			
 			GuildCheck(1);
 
@@ -373,109 +367,109 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 		
 		DataTable dt = sqlDB.ExecuteQuery(query);
 		
-		List <int> ary = new List<int>();
+		List <int> ids = new List<int>();
 		
 		foreach (DataRow row in dt.Rows) {
 			
-			ary.Add((int)row["p1"]);
-			ary.Add((int)row["p2"]);
-			ary.Add((int)row["p3"]);
-			ary.Add((int)row["p4"]);
-			ary.Add((int)row["p5"]);
+			ids.Add((int)row["p1"]);
+			ids.Add((int)row["p2"]);
+			ids.Add((int)row["p3"]);
+			ids.Add((int)row["p4"]);
+			ids.Add((int)row["p5"]);
 		}
 		
 		SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("poyo");
 		
-		foreach(int val in ary)
+		foreach(int val in ids)
 		{
 			if(val == num)
 			{
 				// Removes the first slot equal to num and leaves the rest in order. Zero padding
 				// goes back on the end, so the other heroes shift forward.
-				ary.Remove(val);
+				ids.Remove(val);
 				break;
 			}
 			
 		}
 
-		Text PartyCond = GameObject.Find ("Canvas 1/ScrollView/Content/" + num + "/Pt").GetComponent<Text>();
-		PartyCond.text = "";
+		Text ptText = GameObject.Find ("Canvas 1/ScrollView/Content/" + num + "/Pt").GetComponent<Text>();
+		ptText.text = "";
 		
 
-		string DataSend = "";
+		string sql = "";
 		
-		for( int i=ary.Count; i<Party.PartyNumMax; i++){
+		for( int i=ids.Count; i<Party.PartyNumMax; i++){
 			
-			ary.Add(0);
+			ids.Add(0);
 			
 		}
 		
 		
-		DataSend = "p1=" + ary[0] + ",p2=" + ary[1] + ",p3=" + ary[2] + ",p4=" + ary[3] + ",p5=" + ary[4] +"";
+		sql = "p1=" + ids[0] + ",p2=" + ids[1] + ",p3=" + ids[2] + ",p4=" + ids[3] + ",p5=" + ids[4] +"";
 		
-		DataSend = "update Party set " + DataSend + " where id=" + Party.PageCnt;
+		sql = "update Party set " + sql + " where id=" + Party.PageCnt;
 
 
-		sqlDB.ExecuteQuery(DataSend);
+		sqlDB.ExecuteQuery(sql);
 
 		GuildCheck (0);
 
 		// idlist still holds the zero padding, so only real members can match a hero id.
 		string idlist = "";
 
-		for( int i = 0; i < ary.Count ;i++){
+		for( int i = 0; i < ids.Count ;i++){
 
-			if( i != ary.Count-1 ){
-				idlist = idlist + "guild_hero_master.id=" + ary[i] + " Or ";
+			if( i != ids.Count-1 ){
+				idlist = idlist + "guild_hero_master.id=" + ids[i] + " Or ";
 			}else{
-				idlist = idlist + "guild_hero_master.id=" + ary[i];
+				idlist = idlist + "guild_hero_master.id=" + ids[i];
 			}
 
 		}
 
-		DataSend = "select * from guild_hero_master where id=" + num;
+		sql = "select * from guild_hero_master where id=" + num;
 	
-		dt = sqlDB.ExecuteQuery(DataSend);
+		dt = sqlDB.ExecuteQuery(sql);
 	
-		int DataGetId = 0;
+		int guildId = 0;
 	
 		foreach (DataRow row in dt.Rows) {
 	
-			DataGetId = (int)row["guildid"];
+			guildId = (int)row["guildid"];
 		
 		}
 	
 
-		DataSend = "select * from guild_hero_master where guildid=" + DataGetId;
+		sql = "select * from guild_hero_master where guildid=" + guildId;
 	
-		dt = sqlDB.ExecuteQuery(DataSend);
+		dt = sqlDB.ExecuteQuery(sql);
 
-		ary.Clear();
+		ids.Clear();
 
 		foreach (DataRow row in dt.Rows) {
-			ary.Add((int)row["id"]);
+			ids.Add((int)row["id"]);
 		}
 
 
 		// Counts the remaining members that share the removed hero's guild.
-		DataSend = "select count(id) as ct , guildid from guild_hero_master where "+ idlist +" group by guildid HAVING (((guild_hero_master.guildid)=" + DataGetId + "))";
-		dt = sqlDB.ExecuteQuery(DataSend);
+		sql = "select count(id) as ct , guildid from guild_hero_master where "+ idlist +" group by guildid HAVING (((guild_hero_master.guildid)=" + guildId + "))";
+		dt = sqlDB.ExecuteQuery(sql);
 
-		int DataGetId2 = 0;
+		int guildmateCount = 0;
 
 		foreach (DataRow row in dt.Rows) {
-			DataGetId2 = (int)row["ct"];
+			guildmateCount = (int)row["ct"];
 		}
 
 
 		// Clears the bonus effect from every remaining guildmate on this page. It is added back
 		// only if at least two of them are still in the party.
-		for( int i = 0; i < ary.Count; i++){
+		for( int i = 0; i < ids.Count; i++){
 
-			GameObject Obj = GameObject.Find("Canvas/ScrollView/content/" + Party.PageCnt + "/Heros/" + ary[i]);
-			if(Obj != null){
+			GameObject hero = GameObject.Find("Canvas/ScrollView/content/" + Party.PageCnt + "/Heros/" + ids[i]);
+			if(hero != null){
 
-				Transform oldeffect = Obj.transform.FindChild("effect_up");
+				Transform oldeffect = hero.transform.FindChild("effect_up");
 
 				if(oldeffect != null){
 
@@ -483,12 +477,12 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 
 				}
 
-				if(Obj != null && DataGetId2 > 1){
+				if(hero != null && guildmateCount > 1){
 
-					Vector3 newp = new Vector3(-0.05f,-0.08f);
-					RectTransform clone_rectTransformPup = UnityEngine.Object.Instantiate (Pup, newp, Quaternion.identity) as RectTransform;
-					clone_rectTransformPup.name = "effect_up";
-					clone_rectTransformPup.SetParent (Obj.transform,false);
+					Vector3 effectPosition = new Vector3(-0.05f,-0.08f);
+					RectTransform effect = UnityEngine.Object.Instantiate (Pup, effectPosition, Quaternion.identity) as RectTransform;
+					effect.name = "effect_up";
+					effect.SetParent (hero.transform,false);
 
 				}
 
@@ -499,10 +493,10 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 	}
 
 	/// <summary>
-	/// arg is 1 after an add. Only then are the names of guilds with two or more members collected
-	/// for the message.
+	/// afterAdd is 1 after an add. Only then are the names of guilds with two or more members
+	/// collected for the message.
 	/// </summary>
-	public void GuildCheck (int arg){
+	public void GuildCheck (int afterAdd){
 
 
 		SqliteDatabase sqlDB = new SqliteDatabase("GameMaster.db");
@@ -510,41 +504,41 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 		string query = "select * from Party where id=" + Party.PageCnt;
 		DataTable dt = sqlDB.ExecuteQuery(query);
 
-		List <int> ary = new List<int>();
+		List <int> members = new List<int>();
 
 		foreach (DataRow row in dt.Rows) {
-			if(row["p1"] != null && (int)row["p1"] != 0){ ary.Add((int)row["p1"]); }
-			if(row["p2"] != null && (int)row["p2"] != 0){ ary.Add((int)row["p2"]); }
-			if(row["p3"] != null && (int)row["p3"] != 0){ ary.Add((int)row["p3"]); }
-			if(row["p4"] != null && (int)row["p4"] != 0){ ary.Add((int)row["p4"]); }
-			if(row["p5"] != null && (int)row["p5"] != 0){ ary.Add((int)row["p5"]); }
+			if(row["p1"] != null && (int)row["p1"] != 0){ members.Add((int)row["p1"]); }
+			if(row["p2"] != null && (int)row["p2"] != 0){ members.Add((int)row["p2"]); }
+			if(row["p3"] != null && (int)row["p3"] != 0){ members.Add((int)row["p3"]); }
+			if(row["p4"] != null && (int)row["p4"] != 0){ members.Add((int)row["p4"]); }
+			if(row["p5"] != null && (int)row["p5"] != 0){ members.Add((int)row["p5"]); }
 		}
 
 
-		if(ary.Count > 0){
+		if(members.Count > 0){
 
 			// The last non-zero slot is the hero just added, since the list is packed.
-			int ListTarget = ary[ary.Count - 1];
+			int addedHeroId = members[members.Count - 1];
 
-			string insertlist1 = "";
-			string DataSend2 = "SELECT guild_Name_master.name FROM guild_Name_master INNER JOIN guild_hero_master ON guild_Name_master.id = guild_hero_master.guildid WHERE guild_hero_master.id=" + ListTarget;
-			dt = sqlDB.ExecuteQuery(DataSend2);
+			string addedGuild = "";
+			string guildQuery = "SELECT guild_Name_master.name FROM guild_Name_master INNER JOIN guild_hero_master ON guild_Name_master.id = guild_hero_master.guildid WHERE guild_hero_master.id=" + addedHeroId;
+			dt = sqlDB.ExecuteQuery(guildQuery);
 
 			foreach (DataRow row in dt.Rows) {
 
-				insertlist1 = (string) row["name"];
+				addedGuild = (string) row["name"];
 
 			}
 
 
 			string idlist = "";
 
-			for( int i = 0; i < ary.Count ;i++){
+			for( int i = 0; i < members.Count ;i++){
 				
-				if( i != ary.Count-1 ){
-					idlist = idlist + "guild_hero_master.id=" + ary[i] + " Or ";
+				if( i != members.Count-1 ){
+					idlist = idlist + "guild_hero_master.id=" + members[i] + " Or ";
 				}else{
-					idlist = idlist + "guild_hero_master.id=" + ary[i];
+					idlist = idlist + "guild_hero_master.id=" + members[i];
 				}
 				
 			}
@@ -552,13 +546,13 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 			query = "SELECT guild_Name_master.name, Count(guild_Name_master.name) AS cnt FROM guild_Name_master INNER JOIN guild_hero_master ON guild_Name_master.id = guild_hero_master.guildid WHERE "+ idlist +" GROUP BY guild_Name_master.name;";
 			dt = sqlDB.ExecuteQuery(query);
 			
-			int DataGetId3 = 0;
+			int memberCount = 0;
 			
 			foreach (DataRow row in dt.Rows) {
 				
-				DataGetId3 = (int)row["cnt"];
+				memberCount = (int)row["cnt"];
 
-				if( DataGetId3 > 1 && arg == 1){
+				if( memberCount > 1 && afterAdd == 1){
 					GuildNames.Add((string)row["name"]);
 				}
 			}
@@ -567,7 +561,7 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 
 			// Keeps only the added hero's own guild, whatever other bonus guilds sort after it.
 			// Adding an unrelated hero shows nothing.
-			GuildNames.RemoveAll(name => name != insertlist1);
+			GuildNames.RemoveAll(name => name != addedGuild);
 
 
 		}
@@ -582,30 +576,30 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 	/// </summary>
 	void ViewGuildName(){
 		
-		GameObject GuildMsgActive = GameObject.Find ("PanelCanvas/MsgPanel");
-		if (GuildMsgActive != null) {
+		GameObject oldPanel = GameObject.Find ("PanelCanvas/MsgPanel");
+		if (oldPanel != null) {
 			
-			Destroy (GuildMsgActive);
+			Destroy (oldPanel);
 			
 		} 
 		
-		GameObject Prefab = (GameObject) Resources.Load("Prefab/MsgPanel");
+		GameObject panelPrefab = (GameObject) Resources.Load("Prefab/MsgPanel");
 		
-		GameObject Canvas = GameObject.Find("PanelCanvas");
+		GameObject panelCanvas = GameObject.Find("PanelCanvas");
 		
-		RectTransform rectTransformPrefab = Prefab.GetComponent<RectTransform>();
+		RectTransform rectTransformPrefab = panelPrefab.GetComponent<RectTransform>();
 		
-		RectTransform clone_rectTransformPrefab = UnityEngine.Object.Instantiate (rectTransformPrefab) as RectTransform;
+		RectTransform panel = UnityEngine.Object.Instantiate (rectTransformPrefab) as RectTransform;
 		
-		clone_rectTransformPrefab.name = "MsgPanel";
+		panel.name = "MsgPanel";
 		
-		clone_rectTransformPrefab.transform.localPosition = new Vector3(0, 480f);
+		panel.transform.localPosition = new Vector3(0, 480f);
 		
-		clone_rectTransformPrefab.SetParent (Canvas.transform,false);
+		panel.SetParent (panelCanvas.transform,false);
 		
-		Text Msg = clone_rectTransformPrefab.FindChild("Text").GetComponent<Text>();
+		Text text = panel.FindChild("Text").GetComponent<Text>();
 		
-		Msg.text = GuildNames[GuildNames.Count - 1];
+		text.text = GuildNames[GuildNames.Count - 1];
 
 		GuildCheck ();
 
@@ -621,29 +615,29 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 		string query = "select * from Party where id=" + Party.PageCnt;
 		DataTable dt = sqlDB.ExecuteQuery(query);
 		
-		List <int> ary = new List<int>();
+		List <int> members = new List<int>();
 		
 		foreach (DataRow row in dt.Rows) {
-			if(row["p1"] != null && (int)row["p1"] != 0){ ary.Add((int)row["p1"]); }
-			if(row["p2"] != null && (int)row["p2"] != 0){ ary.Add((int)row["p2"]); }
-			if(row["p3"] != null && (int)row["p3"] != 0){ ary.Add((int)row["p3"]); }
-			if(row["p4"] != null && (int)row["p4"] != 0){ ary.Add((int)row["p4"]); }
-			if(row["p5"] != null && (int)row["p5"] != 0){ ary.Add((int)row["p5"]); }
+			if(row["p1"] != null && (int)row["p1"] != 0){ members.Add((int)row["p1"]); }
+			if(row["p2"] != null && (int)row["p2"] != 0){ members.Add((int)row["p2"]); }
+			if(row["p3"] != null && (int)row["p3"] != 0){ members.Add((int)row["p3"]); }
+			if(row["p4"] != null && (int)row["p4"] != 0){ members.Add((int)row["p4"]); }
+			if(row["p5"] != null && (int)row["p5"] != 0){ members.Add((int)row["p5"]); }
 		}
 		
 		
-		if(ary.Count == 0){
+		if(members.Count == 0){
 			return;
 		}
 		
 		
 		string idlist = "";
-		for( int i = 0; i < ary.Count ;i++){
+		for( int i = 0; i < members.Count ;i++){
 			
-			if( i != ary.Count-1 ){
-				idlist = idlist + "guild_hero_master.id=" + ary[i] + " Or ";
+			if( i != members.Count-1 ){
+				idlist = idlist + "guild_hero_master.id=" + members[i] + " Or ";
 			}else{
-				idlist = idlist + "guild_hero_master.id=" + ary[i];
+				idlist = idlist + "guild_hero_master.id=" + members[i];
 			}
 			
 		}
@@ -652,71 +646,70 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 		query = "SELECT guild_Name_master.name, guild_hero_master.guildid, Count(guild_Name_master.name) AS cnt FROM guild_Name_master INNER JOIN guild_hero_master ON guild_Name_master.id = guild_hero_master.guildid WHERE "+ idlist +" GROUP BY guild_Name_master.name, guild_hero_master.guildid HAVING (((Count(guild_Name_master.name))>1))";
 		dt = General.sqlDB.ExecuteQuery(query);
 		
-		List <int> guildnamecount = new List<int>();
+		List <int> guildIds = new List<int>();
 
 		
 		foreach (DataRow row in dt.Rows) {
 			
-			guildnamecount.Add((int)row["guildid"]);
+			guildIds.Add((int)row["guildid"]);
 
 		}
 		
-		List <int> PartyMemberIdVal = new List<int>();
-		for( int j = 0; j < guildnamecount.Count; j++){
+		List <int> guildmateIds = new List<int>();
+		for( int j = 0; j < guildIds.Count; j++){
 			
-			query = "select * from guild_hero_master where guildid=" + guildnamecount[j];
+			query = "select * from guild_hero_master where guildid=" + guildIds[j];
 			
 			dt = General.sqlDB.ExecuteQuery(query);
 			foreach (DataRow row in dt.Rows) {
 				
-				PartyMemberIdVal.Add((int)row["id"]);
+				guildmateIds.Add((int)row["id"]);
 				
 			}
 			
 		}
 
-		Vector3 newp = new Vector3(-0.05f,-0.08f);
-		Vector3 neww = new Vector3(1,1);
+		Vector3 effectPosition = new Vector3(-0.05f,-0.08f);
 
 
-		for( int i = 0; i < PartyMemberIdVal.Count; i++){
+		for( int i = 0; i < guildmateIds.Count; i++){
 			
-			GameObject hero_obj;
+			GameObject hero;
 			
-			hero_obj = GameObject.Find("Canvas/ScrollView/content/" + Party.PageCnt + "/Heros/" + PartyMemberIdVal[i]);
+			hero = GameObject.Find("Canvas/ScrollView/content/" + Party.PageCnt + "/Heros/" + guildmateIds[i]);
 			
-			if(hero_obj != null){
+			if(hero != null){
 				
 				GameObject effObj;
 				SpriteAnimation SpriteAnimationScript;
 				
-				effObj = GameObject.Find("Canvas/ScrollView/content/" + Party.PageCnt + "/Heros/" + PartyMemberIdVal[i] + "/effect_up");
+				effObj = GameObject.Find("Canvas/ScrollView/content/" + Party.PageCnt + "/Heros/" + guildmateIds[i] + "/effect_up");
 
 
-				SpriteAnimationScript =  hero_obj.GetComponent<SpriteAnimation>();
+				SpriteAnimationScript =  hero.GetComponent<SpriteAnimation>();
 
 			
 				SpriteAnimationScript.clips.Clear();
 				SpriteAnimationScript.clips = new List<Sprite>();
 				// Plays bonus frames 24, 25, 26 once and then holds 26. This is the same set as
 				// the win sequence in PartyHeroAnimation.
-				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero_obj.name) - 1, 24]);
-				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero_obj.name) - 1, 25]);
-				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero_obj.name) - 1, 26]);
-				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero_obj.name) - 1, 26]);
-				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero_obj.name) - 1, 26]);
-				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero_obj.name) - 1, 26]);
-				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero_obj.name) - 1, 26]);
-				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero_obj.name) - 1, 26]);
+				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero.name) - 1, 24]);
+				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero.name) - 1, 25]);
+				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero.name) - 1, 26]);
+				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero.name) - 1, 26]);
+				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero.name) - 1, 26]);
+				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero.name) - 1, 26]);
+				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero.name) - 1, 26]);
+				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero.name) - 1, 26]);
 				SpriteAnimationScript.isLoop = false;
 
 
 				// Checks by name so a hero never gets a second effect_up.
 				if(effObj == null){
 			
-					RectTransform clone_rectTransformPup = UnityEngine.Object.Instantiate (Pup, newp, Quaternion.identity) as RectTransform;
-					clone_rectTransformPup.transform.SetParent (hero_obj.transform,false);
-					clone_rectTransformPup.name = "effect_up";
+					RectTransform effect = UnityEngine.Object.Instantiate (Pup, effectPosition, Quaternion.identity) as RectTransform;
+					effect.transform.SetParent (hero.transform,false);
+					effect.name = "effect_up";
 					
 				}
 
