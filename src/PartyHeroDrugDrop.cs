@@ -140,23 +140,20 @@ public class PartyHeroDrugDrop : MonoBehaviour {
 						string query = "select * from party where id=" + PartyFrameContent.DragFrameId;
 						DataTable dt = sqlDB.ExecuteQuery(query);
 						List<int> PartyMembers = new List<int> ();//Current Join Party Members
-						PartyMembers.Clear ();
 						foreach (DataRow row in dt.Rows) {
 							// Only slots p1 to p5 holding an id above 0 count as members, so gaps
 							// are skipped.
 							for (int i = 1; i <= 5; i++) {
-								int partyID = (int)row ["p" + i];
-								if (partyID > 0) {
-									PartyMembers.Add (partyID);
+								int heroID = (int)row ["p" + i];
+								if (heroID > 0) {
+									PartyMembers.Add (heroID);
 								}
 							}
 						}
-						dt = null;
 						//frame over check
-						if (PartyMembers.Count + 1 > 5) {
+						if (PartyMembers.Count + 1 > Party.PartyNumMax) {
 							//Not Update Party OK
 						} else {
-							int guildItem = 0;//item choice flg
 							//join OK
 
 							AudioManager.Instance.PlaySE("se_equip");
@@ -167,8 +164,8 @@ public class PartyHeroDrugDrop : MonoBehaviour {
 							sqlDB.ExecuteQuery(query);
 							
 							//over frame check
-							PartyFrameContent pf = GameObject.Find ("PartyCanvas/Scroll/content/" + PartyFrameContent.DragFrameId).GetComponent<PartyFrameContent>();
-							pf.PartyMemberLoad();
+							PartyFrameContent frame = GameObject.Find ("PartyCanvas/Scroll/content/" + PartyFrameContent.DragFrameId).GetComponent<PartyFrameContent>();
+							frame.PartyMemberLoad();
 
 							//DB change
 							PartyListCreate.PartyInHeros.Add (PartyFrameContent.DragHeroId);
@@ -197,15 +194,13 @@ public class PartyHeroDrugDrop : MonoBehaviour {
 							}
 
 						//Guild Bonus
-						int guildBonus = 0;
-	
-						guildBonus = General.GuildBonus (PartyFrameContent.DragFrameId);
+						int guildBonus = General.GuildBonus (PartyFrameContent.DragFrameId);
 
 						// The bonus is a percentage applied after summing; atk 1000 with a bonus
 						// of 120 gives 1200, and integer division drops any remainder.
-						atk_score=atk_score* (BigInteger)guildBonus/100;
-						def_score=def_score* (BigInteger)guildBonus/100;
-						sch_score=sch_score* (BigInteger)guildBonus/100;
+						atk_score=atk_score* guildBonus/100;
+						def_score=def_score* guildBonus/100;
+						sch_score=sch_score* guildBonus/100;
 
 						//Score
 						GameObject.Find ("PartyCanvas/Scroll/content/" + PartyFrameContent.DragFrameId + "/StatusInfo/Atk").GetComponent<Text> ().text = "攻:" + atk_score;
@@ -250,9 +245,9 @@ public class PartyHeroDrugDrop : MonoBehaviour {
 
 	/// <summary>
 	/// Collects guild names shared by two or more members of the dropped-on party into GuildNames,
-	/// but only when arg is 1.
+	/// but only when afterAdd is 1.
 	/// </summary>
-	public	void GuildCheck(int arg){
+	public	void GuildCheck(int afterAdd){
 		//sql
 		SqliteDatabase sqlDB = new SqliteDatabase("GameMaster.db");
 		//select id identify
@@ -306,7 +301,7 @@ public class PartyHeroDrugDrop : MonoBehaviour {
 			GuildNames.Clear();
 			foreach (DataRow row in dt.Rows) {
 				int cnt=(int)row ["cnt"];
-				if (cnt > 1 && arg == 1) {
+				if (cnt > 1 && afterAdd == 1) {
 					GuildNames.Add ((string)row ["name"]);
 				}
 			}//data check
@@ -321,29 +316,29 @@ public class PartyHeroDrugDrop : MonoBehaviour {
 	/// </summary>
 	void ViewGuildName(){
 		//Destroy Before MsgPanel
-		GameObject MsgGo=GameObject.Find("PanelCanvas/MsgPanel");
-		if(MsgGo!=null){
-			Destroy(MsgGo);
+		GameObject oldPanel=GameObject.Find("PanelCanvas/MsgPanel");
+		if(oldPanel!=null){
+			Destroy(oldPanel);
 		}
 
 
-		GameObject panel=(GameObject)Resources.Load("Prefab/MsgPanel");
-		GameObject GO = GameObject.Find("PanelCanvas");
-		RectTransform recttrans=panel.GetComponent<RectTransform>();
+		GameObject prefab=(GameObject)Resources.Load("Prefab/MsgPanel");
+		GameObject panelCanvas = GameObject.Find("PanelCanvas");
+		RectTransform panelPrefab=prefab.GetComponent<RectTransform>();
 		// X 0, Y 0 is filed center position
 		//draged Frame position search
 		float targetY = GameObject.Find ("PartyCanvas/Scroll/content/" + PartyFrameContent.DragFrameId).GetComponent<RectTransform> ().position.y;
 
 		// The instance is copied from the prefab's RectTransform, so the whole prefab object is
 		// cloned.
-		RectTransform panelrect = Instantiate(recttrans);
-		panelrect.name="MsgPanel";
-		panelrect.transform.localPosition = new Vector3(0, 300);
+		RectTransform panel = Instantiate(panelPrefab);
+		panel.name="MsgPanel";
+		panel.transform.localPosition = new Vector3(0, 300);
 
-		panelrect.SetParent(GO.transform,false);
-		Text GuildText = panelrect.FindChild("Text").GetComponent<Text>();
+		panel.SetParent(panelCanvas.transform,false);
+		Text text = panel.FindChild("Text").GetComponent<Text>();
 
-		GuildText.text = GuildNames[GuildNames.Count-1];
+		text.text = GuildNames[GuildNames.Count-1];
 		// Calls the parameterless overload, which redraws the effects, not the name lookup above.
 		GuildCheck();
 	}//view
@@ -357,8 +352,8 @@ public class PartyHeroDrugDrop : MonoBehaviour {
 		for (int i = 1; i <= 5; i++) {
 			Debug.Log("Frame:"+PartyFrameContent.DragFrameId+" i:"+i);
 			// Each of slots 1 to 5 must have an "effects" object, or this lookup throws.
-			GameObject fx_GO=GameObject.Find("PartyCanvas/Scroll/content/"+PartyFrameContent.DragFrameId+"/Heros/"+i+"/Image/effects").gameObject;
-			foreach(Transform child in fx_GO.transform) {
+			GameObject effects=GameObject.Find("PartyCanvas/Scroll/content/"+PartyFrameContent.DragFrameId+"/Heros/"+i+"/Image/effects").gameObject;
+			foreach(Transform child in effects.transform) {
 				Destroy(child.gameObject);
 			}
 		}
@@ -404,20 +399,20 @@ public class PartyHeroDrugDrop : MonoBehaviour {
 		//valid Guild ID get
 		query = "SELECT guild_Name_master.name, guild_hero_master.guildid, Count(guild_Name_master.name) AS cnt FROM guild_Name_master INNER JOIN guild_hero_master ON guild_Name_master.id = guild_hero_master.guildid WHERE "+idstring+" GROUP BY guild_Name_master.name, guild_hero_master.guildid HAVING (((Count(guild_Name_master.name))>1))";
 		dt = General.sqlDB.ExecuteQuery(query);
-		List<int> GuildIDs_select = new List<int>();
+		List<int> guildIds = new List<int>();
 		foreach (DataRow row in dt.Rows) {
 			//Guild ID Dump
-			GuildIDs_select.Add((int)row["guildid"]);
+			guildIds.Add((int)row["guildid"]);
 		}
-		List<int> Guild_HeroID = new List<int>();
+		List<int> guildmateIds = new List<int>();
 
-		for (int i=0; i<GuildIDs_select.Count; i++) {
+		for (int i=0; i<guildIds.Count; i++) {
 			//heros by guild
-			query="select * from guild_hero_master where guildid="+GuildIDs_select[i];
+			query="select * from guild_hero_master where guildid="+guildIds[i];
 			dt = General.sqlDB.ExecuteQuery(query);
 			foreach (DataRow row in dt.Rows) {
 				//HeroID Dump
-				Guild_HeroID.Add((int)row["id"]);
+				guildmateIds.Add((int)row["id"]);
 			}
 		}//GuildIDs
 
@@ -425,38 +420,37 @@ public class PartyHeroDrugDrop : MonoBehaviour {
 
 		//Effect Create
 		Vector3 vec = new Vector3(-0.05f,-0.08f);
-		Vector3 scale = new Vector3(1f,1f);
-		for (int i = 0; i < Guild_HeroID.Count; i++) {
+		for (int i = 0; i < guildmateIds.Count; i++) {
 			//hero search to effect_up
-			GameObject frame_GO = null;
-			int frame_num=0;
+			GameObject slotEffects = null;
+			int slot=0;
 			for(int j=1;j<=5;j++){
 				//InstanceID Check to heroID
 				int heroid=int.Parse(GameObject.Find("PartyCanvas/Scroll/content/"+PartyFrameContent.DragFrameId+"/Heros/"+j+"/Image/id").GetComponent<Text>().text);
-				if(heroid==Guild_HeroID[i]){
-					frame_GO=GameObject.Find("PartyCanvas/Scroll/content/"+PartyFrameContent.DragFrameId+"/Heros/"+j+"/Image/effects");
-					frame_num=j;
+				if(heroid==guildmateIds[i]){
+					slotEffects=GameObject.Find("PartyCanvas/Scroll/content/"+PartyFrameContent.DragFrameId+"/Heros/"+j+"/Image/effects");
+					slot=j;
 					break;
 				}
 			}
 
 			//re update
-			if (frame_GO != null) {
-				GameObject effGO=GameObject.Find("PartyCanvas/Scroll/content/"+PartyFrameContent.DragFrameId+"/Heros/"+frame_num+"/Image/effect_up");
+			if (slotEffects != null) {
+				GameObject effGO=GameObject.Find("PartyCanvas/Scroll/content/"+PartyFrameContent.DragFrameId+"/Heros/"+slot+"/Image/effect_up");
 				//animation
-				GameObject ChildrenGO=GameObject.Find("PartyCanvas/Scroll/content/"+PartyFrameContent.DragFrameId+"/Heros/"+frame_num);
-				ChildrenGO.GetComponent<PartyHeroAnimation>().state=1;
+				GameObject slotObject=GameObject.Find("PartyCanvas/Scroll/content/"+PartyFrameContent.DragFrameId+"/Heros/"+slot);
+				slotObject.GetComponent<PartyHeroAnimation>().state=1;
 
 
 				// The effect is created only when none exists, so repeated drops do not stack
 				// effects.
 				if(effGO==null){
-					RectTransform ef_obj=Resources.Load<RectTransform>("Prefab/effect_up");
-					RectTransform eftest=(RectTransform)Instantiate(ef_obj,vec,Quaternion.identity);  
-					eftest.SetParent(frame_GO.transform, false);
-					eftest.transform.localScale=new Vector3(60f,60f);
-					eftest.transform.localPosition=new Vector3(-9f,-9f);
-					eftest.name="effect_up";
+					RectTransform effectPrefab=Resources.Load<RectTransform>("Prefab/effect_up");
+					RectTransform effect=(RectTransform)Instantiate(effectPrefab,vec,Quaternion.identity);  
+					effect.SetParent(slotEffects.transform, false);
+					effect.transform.localScale=new Vector3(60f,60f);
+					effect.transform.localPosition=new Vector3(-9f,-9f);
+					effect.name="effect_up";
 
 				}
 			}

@@ -35,7 +35,6 @@ public class PartyHeroOut :MonoBehaviour{
 					GameObject heroFrame = col.transform.gameObject;
 					int heroFrameID = int.Parse(heroFrame.name);
 					//solution
-					PartyHero ph=this.GetComponent<PartyHero>();
 					PartyOut(heroFrameID);
 				}
 			}
@@ -97,29 +96,29 @@ public class PartyHeroOut :MonoBehaviour{
 							break;
 						}
 					}
-					Text AtkText = GameObject.Find ("Canvas 1/ScrollView/Content/" + num + "/Pt").GetComponent<Text> ();
-					AtkText.text = string.Empty;
+					Text ptText = GameObject.Find ("Canvas 1/ScrollView/Content/" + num + "/Pt").GetComponent<Text> ();
+					ptText.text = string.Empty;
 					//update
-					string Members = string.Empty;
+					string slots = string.Empty;
 		// Refills up to PartyNumMax with 0 so the five-slot update below always has indexes 0
 		// through 4; remaining members shift left, so slots stay packed.
 		for (int j = PartyMembers.Count; j < Party.PartyNumMax; j++) {
 						PartyMembers.Add (0);
 					}
-					Members = "p1="+PartyMembers[0]+ ",p2="+PartyMembers[1]+",p3="+PartyMembers[2]+",p4="+PartyMembers[3]+",p5="+PartyMembers[4];
-					query = "update Party set " + Members + " where id=" + Party.PageCnt;
+					slots = "p1="+PartyMembers[0]+ ",p2="+PartyMembers[1]+",p3="+PartyMembers[2]+",p4="+PartyMembers[3]+",p5="+PartyMembers[4];
+					query = "update Party set " + slots + " where id=" + Party.PageCnt;
 					sqlDB.ExecuteQuery(query);
 
 		//Partyout is heroes_down
 
-		string allheroid=string.Empty;
+		string idWhere=string.Empty;
 
 		// The padding zeros are part of this OR filter as well.
 		for (int i=0;i<PartyMembers.Count;i++){
 			if(i != PartyMembers.Count-1){
-				allheroid = allheroid + "guild_hero_master.id=" + PartyMembers[i]  + " Or ";
+				idWhere = idWhere + "guild_hero_master.id=" + PartyMembers[i]  + " Or ";
 			} else {
-				allheroid = allheroid + "guild_hero_master.id=" + PartyMembers[i];
+				idWhere = idWhere + "guild_hero_master.id=" + PartyMembers[i];
 			}
 		}
 
@@ -141,33 +140,33 @@ public class PartyHeroOut :MonoBehaviour{
 
 
 		//Other Hero Check
-		query = "select count(id) as ct , guildid from guild_hero_master where "+allheroid+" group by guildid HAVING (((guild_hero_master.guildid)="+guildID+"))";
+		query = "select count(id) as ct , guildid from guild_hero_master where "+idWhere+" group by guildid HAVING (((guild_hero_master.guildid)="+guildID+"))";
 		dt = sqlDB.ExecuteQuery(query);
-		int outHeroNum = 0;
+		int guildmateCount = 0;
 		foreach (DataRow row in dt.Rows) {
-			outHeroNum = (int)row ["ct"];
+			guildmateCount = (int)row ["ct"];
 		}
 
 		for (int i = 0; i < PartyMembers.Count; i++) {
 
 			// Hero objects are found by hero id, so guild members that are not shown give null and
 			// are skipped.
-			GameObject go = GameObject.Find ("Canvas/ScrollView/content/" + Party.PageCnt + "/Heros/" + PartyMembers [i]);
+			GameObject hero = GameObject.Find ("Canvas/ScrollView/content/" + Party.PageCnt + "/Heros/" + PartyMembers [i]);
 			//child destroy
-			if (go != null) {
+			if (hero != null) {
 				//effect destroy
-				Transform child = go.transform.FindChild ("effect_up");
+				Transform child = hero.transform.FindChild ("effect_up");
 				if (child != null) {
 					Destroy (child.gameObject);
 				}
 
-				if (go != null && outHeroNum > 1) {
+				if (hero != null && guildmateCount > 1) {
 
 					Vector3 vec = new Vector3 (-0.05f, -0.08f);
 
-					RectTransform obj2 = (RectTransform)Instantiate (Pup, vec, Quaternion.identity) as RectTransform;
-					obj2.name = "effect_up";
-					obj2.SetParent (go.transform, false);
+					RectTransform effect = Instantiate (Pup, vec, Quaternion.identity) as RectTransform;
+					effect.name = "effect_up";
+					effect.SetParent (hero.transform, false);
 				}
 			}
 		}

@@ -18,30 +18,28 @@ public class PartyListContent : MonoBehaviour {
 			PartyListCreate.QuestGO.Add((int)row["GoParty"]);
 		}
 
-		dt=null;
-
 		query = "select * from party";
 		dt = sqlDB.ExecuteQuery(query);
-		int pardy_id = 0;
+		int partyId = 0;
 		foreach (DataRow row in dt.Rows) {
-			RectTransform obj2 = (RectTransform)Instantiate(PartyList);
+			RectTransform frame = Instantiate(PartyList);
 
-			pardy_id=(int)row["id"];
-			obj2.name=string.Empty+pardy_id;
-			obj2.transform.SetParent(gameObject.transform);
+			partyId=(int)row["id"];
+			frame.name=string.Empty+partyId;
+			frame.transform.SetParent(gameObject.transform);
 			if((string)row["name"]==string.Empty){
-				obj2.gameObject.transform.FindChild("PartyName").GetComponent<Text>().text="Party"+pardy_id;
+				frame.gameObject.transform.FindChild("PartyName").GetComponent<Text>().text="Party"+partyId;
 			} else {
-				obj2.gameObject.transform.FindChild("PartyName").GetComponent<Text>().text=(string)row["name"];
+				frame.gameObject.transform.FindChild("PartyName").GetComponent<Text>().text=(string)row["name"];
 			}
 			// Party id 0 is the main party; it never gets a quest departure button.
-			if(pardy_id==0){
-				obj2.gameObject.transform.FindChild("MSG").GetComponent<Text>().text="Main Party";
+			if(partyId==0){
+				frame.gameObject.transform.FindChild("MSG").GetComponent<Text>().text="Main Party";
 			}
-			obj2.transform.localScale=new Vector3(1f,1f,1f);
+			frame.transform.localScale=new Vector3(1f,1f,1f);
 
 			//Party Frame Vis
-			obj2.gameObject.SetActive(true);
+			frame.gameObject.SetActive(true);
 			// The flag is consumed on the first row, so the button setup applies to every party in
 			// this pass.
 			if (General.QuestToParty) {
@@ -51,34 +49,34 @@ public class PartyListContent : MonoBehaviour {
 			//during quest check
 			int isQuesting = 0;
 			for (int i = 0; i < PartyListCreate.QuestGO.Count; i++) {
-				if (pardy_id == PartyListCreate.QuestGO [i]) {
-					isQuesting = pardy_id;
+				if (partyId == PartyListCreate.QuestGO [i]) {
+					isQuesting = partyId;
 					break;
 				}
 			}
 
 
 			if (PartyListCreate.FromQuest) {
-				obj2.gameObject.transform.FindChild("QuestGoButton").gameObject.SetActive(true);
+				frame.gameObject.transform.FindChild("QuestGoButton").gameObject.SetActive(true);
 				//during quest
 				if (isQuesting > 0) {
-					obj2.gameObject.transform.FindChild("QuestGoButton").GetComponent<Button>().interactable=false;
-					obj2.gameObject.transform.FindChild("QuestGoButton").gameObject.transform.FindChild("Text").GetComponent<Text>().text="During Quest\nstarting";
-				} else if(pardy_id > 0){
-					obj2.gameObject.transform.FindChild("QuestGoButton").GetComponent<Button>().interactable=true;
-					obj2.gameObject.transform.FindChild("QuestGoButton").gameObject.transform.FindChild("Text").GetComponent<Text>().text="Quest\nDeparture";
+					frame.gameObject.transform.FindChild("QuestGoButton").GetComponent<Button>().interactable=false;
+					frame.gameObject.transform.FindChild("QuestGoButton").gameObject.transform.FindChild("Text").GetComponent<Text>().text="During Quest\nstarting";
+				} else if(partyId > 0){
+					frame.gameObject.transform.FindChild("QuestGoButton").GetComponent<Button>().interactable=true;
+					frame.gameObject.transform.FindChild("QuestGoButton").gameObject.transform.FindChild("Text").GetComponent<Text>().text="Quest\nDeparture";
 				} else{
 					//party 0 is main party
-					obj2.gameObject.transform.FindChild("QuestGoButton").gameObject.SetActive(false);
+					frame.gameObject.transform.FindChild("QuestGoButton").gameObject.SetActive(false);
 				}
 				//from quest off
 			} else {
-				obj2.gameObject.transform.FindChild("QuestGoButton").gameObject.SetActive(false);
+				frame.gameObject.transform.FindChild("QuestGoButton").gameObject.SetActive(false);
 			}
 
 			//during quest
 			if (isQuesting > 0) {
-				obj2.gameObject.transform.FindChild("MSG").GetComponent<Text>().text="During Quest starting";
+				frame.gameObject.transform.FindChild("MSG").GetComponent<Text>().text="During Quest starting";
 			}		
 		}
 

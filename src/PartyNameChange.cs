@@ -41,8 +41,8 @@ public class PartyNameChange : MonoBehaviour {
 
 		//DB情報格納
 		string query = "update Party set name='" + chName.Replace("'", "''") + "' where id=" + partyId;
-		SqliteDatabase sqlDB_2 = new SqliteDatabase("GameMaster.db");
-		sqlDB_2.ExecuteQuery(query);
+		SqliteDatabase sqlDB = new SqliteDatabase("GameMaster.db");
+		sqlDB.ExecuteQuery(query);
 
 
 		//入力テキストの表示切替
