@@ -9,7 +9,7 @@ using System.Collections.Generic;
 /// </summary>
 public class QuestCharAmination : MonoBehaviour {
 
-	private int ct;
+	private int frame;
 	float AnimTimer;
 	private  int[] move = new int[4];
 
@@ -51,12 +51,12 @@ public class QuestCharAmination : MonoBehaviour {
 		string name = gameObject.name;
 		int i = int.Parse(name);
 		Image image = gameObject.GetComponent<Image>();
-		image.sprite = General.heros[i,move[ct]];
+		image.sprite = General.heros[i,move[frame]];
 
-		ct++;
+		frame++;
 		// Wraps the index so it stays within the four entries of move.
-		if(ct >= 4){
-			ct = 0;
+		if(frame >= 4){
+			frame = 0;
 		}
 		yield return new WaitForSeconds(2f);
 

@@ -19,8 +19,8 @@ public class QuestComplete : MonoBehaviour {
 
 	public RectTransform compText;
 
-	string[] s;
-	string st = "Quest Success!";
+	string[] letters;
+	string message = "Quest Success!";
 
 	// Use this for initialization
 	void Start () {
@@ -84,14 +84,14 @@ public class QuestComplete : MonoBehaviour {
 		
 		// Range(0,100) gives 0 to 99, so a rate of 95 succeeds on 95 of them, and 100 or more
 		// always succeeds.
-		int ra = UnityEngine.Random.Range(0,100);
-		int res = 0;
+		int roll = UnityEngine.Random.Range(0,100);
+		int success = 0;
 		
-		if(totalRate > ra){
-			res = 1;
+		if(totalRate > roll){
+			success = 1;
 			SingletonMonoBehaviour<AudioManager>.Instance.PlayBGM("bgm_quest_comp");
 		}else{
-			res =0;
+			success =0;
 			SingletonMonoBehaviour<AudioManager>.Instance.PlayBGM("bgm_quest_faild");
 		}
 
@@ -100,21 +100,21 @@ public class QuestComplete : MonoBehaviour {
 		BigInteger moneyBonus = new BigInteger("0");
 		BigInteger expBonus = new BigInteger("0");
 		// Base reward by quest id; questID must be 1 to 15.
-		BigInteger[] wrd = {100,300,800,3200,5000,7200,12800,16200,20100,24600,35400,42200,59700,86700,106700};
+		BigInteger[] rewards = {100,300,800,3200,5000,7200,12800,16200,20100,24600,35400,42200,59700,86700,106700};
 		
 		// Integer Range excludes the top, so the multiplier is 80 to 119 percent.
-		BigInteger randWR = new BigInteger(UnityEngine.Random.Range(80,120));
+		BigInteger rewardRate = new BigInteger(UnityEngine.Random.Range(80,120));
 		
-		moneyBonus = wrd[questID-1] + General.TotalAtk;
-		moneyBonus = (moneyBonus * randWR) / 100 ;
+		moneyBonus = rewards[questID-1] + General.TotalAtk;
+		moneyBonus = (moneyBonus * rewardRate) / 100 ;
 		
-		randWR = new BigInteger(UnityEngine.Random.Range(80,120));
+		rewardRate = new BigInteger(UnityEngine.Random.Range(80,120));
 		
-		expBonus = wrd[questID-1] + General.TotalDef;
-		expBonus = (expBonus * randWR) / 100 ;
+		expBonus = rewards[questID-1] + General.TotalDef;
+		expBonus = (expBonus * rewardRate) / 100 ;
 		
 		
-		if(res == 1){
+		if(success == 1){
 			GameObject.Find("Canvas/Panel/Gold").GetComponent<Text>().text = "" + General.StringFormat(moneyBonus) + " Gold";
 			GameObject.Find("Canvas/Panel/Exp").GetComponent<Text>().text = "" + General.StringFormat(expBonus) + " Exp";
 		}else{
@@ -164,7 +164,7 @@ public class QuestComplete : MonoBehaviour {
 			}
 		}
 		
-		if(res == 0){			
+		if(success == 0){			
 			GameObject.Find ("Canvas/QuestMes").gameObject.SetActive (false);		
 			// Failure drops the tier by two, floored at 0.
 			num -= 2;
@@ -183,12 +183,9 @@ public class QuestComplete : MonoBehaviour {
 		float setX = ((PCnt - 1)*0.125f);
 		for(int i = 0; i < partyList.Count; i++){			
 
-			float setX_ = setX - 0.25f*i;
+			float x = setX - 0.25f*i;
 			GameObject animHero = (GameObject)Resources.Load("Prefab/AnimHero");
 			RectTransform prefab = animHero.GetComponent<RectTransform> ();
-
-			SpriteRenderer image = prefab.GetComponent<SpriteRenderer> ();
-			int heroID = partyList[i];
 
 			SpriteAnimation spriteAnimation = prefab.GetComponent<SpriteAnimation> ();
 			// Edits the shared prefab asset before cloning it, so each clone copies the clips set
@@ -196,7 +193,7 @@ public class QuestComplete : MonoBehaviour {
 			spriteAnimation.clips.Clear ();
 			spriteAnimation.clips = new List<Sprite> ();
 			
-			if(res == 1){
+			if(success == 1){
 				// Hero ids are 1-based while General.heros is indexed from 0.
 				spriteAnimation.clips.Add(General.heros[partyList[i]-1,24]);
 				spriteAnimation.clips.Add(General.heros[partyList[i]-1,25]);
@@ -211,7 +208,7 @@ public class QuestComplete : MonoBehaviour {
 			
 			GameObject parentPanel = GameObject.Find("Canvas/Heros").gameObject;
 
-			var obj = (RectTransform)Instantiate(prefab);
+			var obj = Instantiate(prefab);
 			// Negative x scale mirrors the sprite horizontally.
 			obj.GetComponent<RectTransform>().transform.localScale = new Vector3(-103, 103);
 			obj.transform.SetParent(parentPanel.transform, false);
@@ -229,27 +226,27 @@ public class QuestComplete : MonoBehaviour {
 	{
 		
 		Vector3 pos = new Vector3 (0f, 0f);
-		Vector3 tran = new Vector3(1f,1f);
+		Vector3 scale = new Vector3(1f,1f);
 		
 		// Splits the message into single characters so each appears 0.05 s after the previous one.
-		s = new string[st.Length];
+		letters = new string[message.Length];
 		
-		for (int j = 0; j < st.Length; j++) {			
-			s [j] = st.Substring (j, 1);			
+		for (int j = 0; j < message.Length; j++) {			
+			letters [j] = message.Substring (j, 1);			
 		}
 		
-		for (int i = 0; i < s.Length; i++) {			
+		for (int i = 0; i < letters.Length; i++) {			
 			
-			RectTransform text = Instantiate (compText, pos, Quaternion.identity)as RectTransform;
-			Text t = text.GetComponent<Text> ();
+			RectTransform letter = Instantiate (compText, pos, Quaternion.identity)as RectTransform;
+			Text letterText = letter.GetComponent<Text> ();
 			
-			GameObject g = GameObject.Find ("Canvas/QuestMes");
+			GameObject questMes = GameObject.Find ("Canvas/QuestMes");
 			
-			text.transform.SetParent (g.transform);
+			letter.transform.SetParent (questMes.transform);
 			
-			t.text =  s [i];			
+			letterText.text =  letters [i];			
 			
-			text.transform.localScale = tran;
+			letter.transform.localScale = scale;
 			yield return new WaitForSeconds (0.05f);			
 		}
 	}

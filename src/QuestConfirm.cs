@@ -146,10 +146,10 @@ public class QuestConfirm : MonoBehaviour {
 		System.DateTime now = System.DateTime.Now;
 		
 		System.TimeSpan timeSpan = new System.TimeSpan(Chour, Cmin, Csec);
-		System.TimeSpan timeNomal = new  System.TimeSpan(0,1,0);
+		System.TimeSpan oneMinute = new  System.TimeSpan(0,1,0);
 		
 		// Return time is never shorter than one minute.
-		if(timeSpan < timeNomal){
+		if(timeSpan < oneMinute){
 			timeSpan = new System.TimeSpan(0, 1, 0);
 		}
 		
@@ -183,24 +183,21 @@ public class QuestConfirm : MonoBehaviour {
 		GameObject animHero = (GameObject)Resources.Load("Prefab/AnimHero");
 		RectTransform prefab = animHero.GetComponent<RectTransform> ();
 		
-		SpriteRenderer image = prefab.GetComponent<SpriteRenderer> ();
-		
-		int heroID = num-1;
-		Sprite[] wolks = Resources.LoadAll<Sprite>("sprite/hero/" + num);
+		Sprite[] walks = Resources.LoadAll<Sprite>("sprite/hero/" + num);
 		
 		SpriteAnimation  spriteAnimation = prefab.GetComponent<SpriteAnimation>();
 		// Modifies the loaded prefab itself before it is instantiated.
 		spriteAnimation.clips.Clear();
 		spriteAnimation.clips = new List<Sprite>();
-		spriteAnimation.clips.Add(wolks[ 9]);
-		spriteAnimation.clips.Add(wolks[ 10]);
-		spriteAnimation.clips.Add(wolks[ 11]);
-		spriteAnimation.clips.Add(wolks[ 10]);
+		spriteAnimation.clips.Add(walks[ 9]);
+		spriteAnimation.clips.Add(walks[ 10]);
+		spriteAnimation.clips.Add(walks[ 11]);
+		spriteAnimation.clips.Add(walks[ 10]);
 		spriteAnimation.isLoop = true;
 		
 		GameObject parentPanel = GameObject.Find("Canvas/PartyFrame/Heros").gameObject;
 		
-		var obj = (RectTransform)Instantiate(prefab);
+		var obj = Instantiate(prefab);
 		obj.GetComponent<RectTransform>().transform.localScale = new Vector3(103, 103);
 		obj.name = "" + num;
 		obj.transform.SetParent(parentPanel.transform, false);

@@ -21,77 +21,74 @@ public class QuestGetItem : MonoBehaviour {
 	void Start () {
 		
 		int i = int.Parse(transform.name);
-		string queryImgSrc =null;
+		string folder =null;
 		string type = null;
 		
 		// Item type 1 to 7 selects both the icon folder and the label tag; any other value leaves
 		// both null.
 		switch(QuestGetItemContoller.itemTypeNum[i]){
 		case 1:
-			queryImgSrc = "helm";
+			folder = "helm";
 			type = "H";
 			break;			
 		case 2:
-			queryImgSrc = "armor";
+			folder = "armor";
 			type = "Ar";
 			break;
 		case 3:
-			queryImgSrc = "shield";
+			folder = "shield";
 			type = "S";
 			break;
 		case 4:
-			queryImgSrc = "shoes";
+			folder = "shoes";
 			type = "L";
 			break;
 		case 5:
-			queryImgSrc = "globe";
+			folder = "globe";
 			type = "G";
 			break;
 		case 6:
-			queryImgSrc = "accesory";
+			folder = "accesory";
 			type = "Ac";
 			break;
 		case 7:
-			queryImgSrc = "weapon";
+			folder = "weapon";
 			type = "W";
 			break;
 		}
 		
-		GameObject button = GameObject.Find("Canvas/Panel/Panel/Scroll Content/Item/Button");
-		
-		
 		string Name = "【" + type + "】" +  QuestGetItemContoller.itemName[i] + " Lv:1";
 		ItemName.text = Name;
 		
-		string Num = string.Empty;
+		string stat = string.Empty;
 		if(QuestGetItemContoller.itemTypeNum[i] == 7){
 			string atk = "Attack:";
 			int num  = QuestGetItemContoller.itemNum[i];
-			Num = atk + num.ToString();
+			stat = atk + num.ToString();
 		}else if(QuestGetItemContoller.itemTypeNum[i] == 6){
 			
 			//装飾品であるスキルは表示
-			string Squery =  "select * from skill where id=" + QuestGetItemContoller.itemSkillID[i];
+			string skillQuery =  "select * from skill where id=" + QuestGetItemContoller.itemSkillID[i];
 			SqliteDatabase sqlDB = new SqliteDatabase("GameMaster.db"); 
-			DataTable slist = sqlDB.ExecuteQuery(Squery);
+			DataTable skills = sqlDB.ExecuteQuery(skillQuery);
 			
 			string skillName = string.Empty;
 			
 			// If several skill rows match, only the last row's name is used.
-			foreach (DataRow row in slist.Rows) { 
+			foreach (DataRow row in skills.Rows) { 
 				skillName = (string)row["name"];
 			}
 			
-			Num = "Skill:" + skillName + " Lv:" + QuestGetItemContoller.itemSkillLV[i];
+			stat = "Skill:" + skillName + " Lv:" + QuestGetItemContoller.itemSkillLV[i];
 		}else{
-			Num = "Defence:" + QuestGetItemContoller.itemNum[i].ToString();
+			stat = "Defence:" + QuestGetItemContoller.itemNum[i].ToString();
 		}
-		ItemNum.text = Num;
+		ItemNum.text = stat;
 		
 		id.text = "" + QuestGetItemContoller.itemid[i];
 		
-		string query = "sprite/item/" + queryImgSrc + "/" + QuestGetItemContoller.itemSrc[i];				
-		uiIcon.sprite = Resources.Load<Sprite>(query);	
+		string iconPath = "sprite/item/" + folder + "/" + QuestGetItemContoller.itemSrc[i];				
+		uiIcon.sprite = Resources.Load<Sprite>(iconPath);	
 		
 	}
 }

@@ -65,8 +65,8 @@ public class QuestGetItemContoller : MonoBehaviour {
         itemRank.Clear();
         itemSkillID.Clear();
         itemSkillLV.Clear();
-        string type2 = string.Empty;
-        int i2 = 0;//アイテム群の数合わせ用カウント
+        string typeName = string.Empty;
+        int pick = 0;//アイテム群の数合わせ用カウント
         int num = 0;
         //UI生成分のアイテムを抽選
         if (type == 1) {
@@ -165,41 +165,40 @@ public class QuestGetItemContoller : MonoBehaviour {
             r = UnityEngine.Random.Range(0, 7) + 1;
             switch (r) {
                 case 1:
-                    type2 = "helm";
+                    typeName = "helm";
                     break;
                 case 2:
-                    type2 = "armor";
+                    typeName = "armor";
                     break;
                 case 3:
-                    type2 = "shield";
+                    typeName = "shield";
                     break;
                 case 4:
-                    type2 = "shoes";
+                    typeName = "shoes";
                     break;
                 case 5:
-                    type2 = "globe";
+                    typeName = "globe";
                     break;
                 case 6:
-                    type2 = "accesory";
+                    typeName = "accesory";
                     break;
                 case 7:
-                    type2 = "weapon";
+                    typeName = "weapon";
                     break;
                 default:
-                    type2 = "weapon";
+                    typeName = "weapon";
                     break;
             }
             //アイテムの抽選
             //抽選したアイテムスクロール生成用にリストに突っ込む
             List<int> id_list = new List<int>();
-            id_list.Clear();
             int ct = 0;
             // Accessories (type 6) are picked from every rank. The rolled rank only affects their
             // skill strength.
             if (r == 6) {
-                sql = "select id from " + type2;
+                sql = "select id from " + typeName;
             } else {
-                sql = "select id from " + type2 + " where rank=" + rank;
+                sql = "select id from " + typeName + " where rank=" + rank;
             }
             DataTable table = sqlDB.ExecuteQuery(sql);
             foreach (DataRow dr in table.Rows) {
@@ -213,9 +212,9 @@ public class QuestGetItemContoller : MonoBehaviour {
                 i--;
                 continue;
             }
-            i2 = UnityEngine.Random.Range(0, ct);
+            pick = UnityEngine.Random.Range(0, ct);
             try {
-                sql = "select * from " + type2 + " where id=" + id_list[i2];
+                sql = "select * from " + typeName + " where id=" + id_list[pick];
             } catch (Exception e) {
                 Debug.Log(e);
             }
@@ -340,13 +339,13 @@ public class QuestGetItemContoller : MonoBehaviour {
                 itemSrc.Add(src);
                 itemName.Add((string)dr["name"]);
                 // Weapons report attack as their main value, and all other types report defence.
-                if (type2 != "weapon") {
+                if (typeName != "weapon") {
                     itemNum.Add((int)dr["defence"]);
                 } else {
                     itemNum.Add((int)dr["attack"]);
                 }
                 itemRank.Add((int)dr["rank"]);
-                itemType.Add(type2);
+                itemType.Add(typeName);
                 itemTypeNum.Add(r);
                 itemSkillID.Add(skillid);
                 itemSkillLV.Add(skilllv);
@@ -370,14 +369,14 @@ public class QuestGetItemContoller : MonoBehaviour {
             //オートセルオンの場合は自動で売却を行う
             //取得したアイテムにかかるアチーブメントのIDをDBから取得し処理を行う
             string _msg = string.Empty;
-            BigInteger _selmoney = 0;
+            BigInteger sellMoney = 0;
             if (General.AutoSellFlg == 1) {
                 //セルランクが取得アイテムのランク以上の場合売却
                 if (General.AutoSellRank - 1 >= itemRank[i]) {
                     //アクセサリー以外の場合売却
                     if (itemTypeNum[i] != 6) {
-                        _selmoney = 250 + 50 * itemRank[i];
-                        General.AddMoney(_selmoney);
+                        sellMoney = 250 + 50 * itemRank[i];
+                        General.AddMoney(sellMoney);
                         _msg = "(Sale)";
                         // Sold items still appear in the list, with "(Sale)" appended to the name,
                         // but they are never inserted into the item table.
@@ -404,9 +403,9 @@ public class QuestGetItemContoller : MonoBehaviour {
                 sqlDB.ExecuteQuery(sql);
             }
             // The achievement check runs for every item, whether it was sold or stored.
-            int achifromDB = General.GetItemAchievement(itemTypeNum[i], itemid[i]);
-            if (achifromDB > 0) {
-                General.achievement(achifromDB);
+            int achievementId = General.GetItemAchievement(itemTypeNum[i], itemid[i]);
+            if (achievementId > 0) {
+                General.achievement(achievementId);
             }
         }
         max = num;

@@ -63,8 +63,8 @@ public class QuestMenuBase : MonoBehaviour {
     }
 
     IEnumerator nowTime() {
-        Text t = GameObject.Find("Canvas/Text").GetComponent<Text>();
-        t.text = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm");
+        Text clock = GameObject.Find("Canvas/Text").GetComponent<Text>();
+        clock.text = System.DateTime.Now.ToString("yyyy/MM/dd HH:mm");
         // A dispatched quest (1) whose return time has passed is finished (2).
         for (int i = 0; i < go.Count; i++) {
             if (go[i] == 1 && DateTime.ParseExact(rt[i], "yyyy/MM/dd HH:mm", CultureInfo.InvariantCulture) <= DateTime.Now) {

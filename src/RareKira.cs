@@ -5,12 +5,12 @@ using UnityEngine;
 /// </summary>
 public class RareKira : MonoBehaviour {
 
-    SpriteAnimation spa;
-    bool sw;
+    SpriteAnimation anim;
+    bool jumped;
 	// Use this for initialization
 	void Start () {
-        spa = this.GetComponent<SpriteAnimation>();
-        sw = false;
+        anim = this.GetComponent<SpriteAnimation>();
+        jumped = false;
 	}
 	
 	// Update is called once per frame
@@ -18,15 +18,15 @@ public class RareKira : MonoBehaviour {
         
         // sw makes the jump happen once per timer reset. It switches back off on the next frame,
         // so a timer that stays at 0 moves the sparkle every other frame.
-        if(spa.AnimTimer == 0 && sw == false){
-            sw = true;
+        if(anim.AnimTimer == 0 && jumped == false){
+            jumped = true;
             // The integer overload is used, so x is -16..28 and y is -1..39, both as whole
             // numbers.
             float x = Random.Range(-16, 29);
             float y = Random.Range(-1, 40);
             transform.localPosition = new Vector3(x, y);
         } else {
-            sw = false;
+            jumped = false;
         }
 	}
 }

@@ -198,8 +198,8 @@ public class ViewHeroStatus : MonoBehaviour {
 			weaponstatus="Attack:+"+((int)row["attack"]+(int)row["plus"])+"%";
 			// Attack and plus are percentages: atk 40 with attack 10 and plus 5 gives p=115 and
 			// 40*115/100 = 46.
-			int p=100+(int)row["attack"]+(int)row["plus"];
-			weaponTotalAtk=(float)atk*(float)p/100;//装備アイテム適用攻撃力-------------
+			int atkRate=100+(int)row["attack"]+(int)row["plus"];
+			weaponTotalAtk=(float)atk*atkRate/100;//装備アイテム適用攻撃力-------------
 			
 		}
 		// With no weapon row the multiplier never runs, so the bare attack value is kept.
@@ -213,13 +213,13 @@ public class ViewHeroStatus : MonoBehaviour {
 		
 		SpriteRenderer weaponicon=weapon.transform.FindChild("110").GetComponent<SpriteRenderer>();
 		weaponicon.sprite=weaponspriteIcon;
-		Text weaponobj=weapon.transform.FindChild("itenName").GetComponent<Text>();
-		weaponobj.text=weaponName;
+		Text weaponNameText=weapon.transform.FindChild("itenName").GetComponent<Text>();
+		weaponNameText.text=weaponName;
 		Text weaponnum=weapon.transform.FindChild("itemNum").GetComponent<Text>();
 		weaponnum.text=weaponstatus;
 
 		SpriteRenderer icon;
-		Text itemobj;
+		Text itemNameText;
 		Text itemnum;
 		float itemTotalDef=0;
 		float itemTotalSch=0;
@@ -229,14 +229,14 @@ public class ViewHeroStatus : MonoBehaviour {
 		for(int i=1;i<7;i++)
 		{
 			string dbname=string.Empty;
-			string kensyoF=string.Empty;
+			string slotName=string.Empty;
 			switch(i){
-			case 1:dbname="helm";kensyoF="Head";break;
-			case 2:dbname="armor";kensyoF="Armor";break;
-			case 3:dbname="shield";kensyoF="Shield";break;
-			case 4:dbname="shoes";kensyoF="Shoes";break;
-			case 5:dbname="globe";kensyoF="Globe";break;
-			case 6:dbname="accesory";kensyoF="Accesory";break;
+			case 1:dbname="helm";slotName="Head";break;
+			case 2:dbname="armor";slotName="Armor";break;
+			case 3:dbname="shield";slotName="Shield";break;
+			case 4:dbname="shoes";slotName="Shoes";break;
+			case 5:dbname="globe";slotName="Globe";break;
+			case 6:dbname="accesory";slotName="Accesory";break;
 			}
 			query="SELECT item.id,item.lv, item.plus, src, defence,  name ";
 			// The slot name is used both as the Hero column and as the joined table name, so both
@@ -250,7 +250,7 @@ public class ViewHeroStatus : MonoBehaviour {
 			weaponstatus=string.Empty;
 			
 			dt = sqlDB.ExecuteQuery(query);
-			GameObject v=GameObject.Find("Canvas/View/content/StatusContents/Equip/"+kensyoF);
+			GameObject slot=GameObject.Find("Canvas/View/content/StatusContents/Equip/"+slotName);
 			foreach (DataRow row in dt.Rows)
 			{
 				string str=(string)row["src"];
@@ -280,14 +280,14 @@ public class ViewHeroStatus : MonoBehaviour {
 					
 					
 				}
-				weaponicon=v.transform.FindChild("110").GetComponent<SpriteRenderer>();
+				weaponicon=slot.transform.FindChild("110").GetComponent<SpriteRenderer>();
 				weaponicon.sprite=weaponspriteIcon;
 				
 				
 			}
-			itemobj=v.transform.FindChild("itenName").GetComponent<Text>();
-			itemobj.text=weaponName;
-			itemnum=v.transform.FindChild("itemNum").GetComponent<Text>();
+			itemNameText=slot.transform.FindChild("itenName").GetComponent<Text>();
+			itemNameText.text=weaponName;
+			itemnum=slot.transform.FindChild("itemNum").GetComponent<Text>();
 			itemnum.text=weaponstatus;
 			
 		}	

@@ -33,31 +33,31 @@ public class achievment_list : MonoBehaviour {
 		{
 			string filename=(string)row["sprite"];
 
-			GameObject templateGameObject = (GameObject)Resources.Load("Prefab/medal");
+			GameObject medalPrefab = (GameObject)Resources.Load("Prefab/medal");
 			Sprite medalSprite = Resources.Load<Sprite>("sprite/item/medal/"+filename);
 			// The shared prefab asset itself is changed before each copy is made, so every clone
 			// takes that row's sprite and colour.
-			templateGameObject.GetComponent<Image>().sprite=medalSprite;
+			medalPrefab.GetComponent<Image>().sprite=medalSprite;
 			Debug.Log("id:"+i+" get:"+(int)row["get"]);
 			if((int)row["get"]==0){
-				Image img=templateGameObject.GetComponent<Image>();
+				Image img=medalPrefab.GetComponent<Image>();
 				// Locked medals are drawn as black silhouettes and their description is hidden as
 				// "???".
 				img.color =new Color(0,0,0);
 				descList.Add("???");
 			}else{
 				descList.Add((string)row["desc"]);
-				Image img=templateGameObject.GetComponent<Image>();
+				Image img=medalPrefab.GetComponent<Image>();
 				img.color =new Color(1,1,1);
 				num++;
 			}
 			
-			GameObject instRoundObject = (GameObject)Instantiate(templateGameObject);
-			instRoundObject.name = string.Empty + i;
+			GameObject medal = Instantiate(medalPrefab);
+			medal.name = string.Empty + i;
 			
 			i++;
 			
-			instRoundObject.transform.SetParent(parent.transform, false);
+			medal.transform.SetParent(parent.transform, false);
 			
 			// The earned count is shown against a fixed total of 48, whatever number of rows the
 			// table holds.
