@@ -33,7 +33,7 @@ public class RemoveParty : MonoBehaviour {
                 //もしrayが何かに衝突したら
                 if (hit) {
                     GameObject obj = hitSearch.gameObject;
-                    int objID = int.Parse(obj.transform.FindChild("id").GetComponent<Text>().text);
+                    int clickedId = int.Parse(obj.transform.FindChild("id").GetComponent<Text>().text);
                     // An empty slot, meaning one with no sprite, ignores the click.
                     if(this.gameObject.GetComponent<Image>().sprite != null){
                         try{
@@ -43,35 +43,33 @@ public class RemoveParty : MonoBehaviour {
                             // Parties shown as starting a quest cannot be edited.
                             if(parent.transform.FindChild("MSG").GetComponent<Text>().text != "During Quest starting"){
                                 int partyID = int.Parse(parent.name);
-                                int id_chk = int.Parse(this.gameObject.transform.FindChild("id").GetComponent<Text>().text);
-                                if(objID == id_chk){
+                                int slotId = int.Parse(this.gameObject.transform.FindChild("id").GetComponent<Text>().text);
+                                if(clickedId == slotId){
                                     SingletonMonoBehaviour<AudioManager>.Instance.PlaySE("poyo");
                                     string sql_p = "select * from party where id=" + partyID ;
                                     SqliteDatabase sqlDB_p = new SqliteDatabase("GameMaster.db");
                                     DataTable table_p = sqlDB_p.ExecuteQuery(sql_p);
-                                    int num_p = 0;
+                                    int slot = 0;
                                     //今からパーティを削除するキャラのパーティでの配置を検索し位置番号を取得
                                     foreach (DataRow dr in table_p.Rows) {
                                         // Finds the first slot 1..5 that holds the clicked hero.
                                         for(int i = 1;i <= 5 ;++i ){
-                                            if((int)dr["p" + i] == objID){
-                                                num_p = i;
+                                            if((int)dr["p" + i] == clickedId){
+                                                slot = i;
                                                 break;
                                             }
                                         }
                                     }
                                     //もし該当インスタンス検索時にパーティに含まれているかを検索
-                                    if(num_p > 0){
+                                    if(slot > 0){
                                         //DB上からもキャラを消す
-                                        sql_p = "update party set p" + num_p + "=0 where id=" + partyID;
+                                        sql_p = "update party set p" + slot + "=0 where id=" + partyID;
                                         sqlDB_p.ExecuteQuery(sql_p);
-                                        table_p = null;
                                         //並びかえを行う
                                         //まずはパーティDBから読み込んだデータをサーチ 
                                         sql_p = "select * from party where id=" + partyID;
                                         table_p = sqlDB_p.ExecuteQuery(sql_p);
                                         List<int> party = new List<int>();
-                                        party.Clear();
                                         foreach (DataRow dr in table_p.Rows) {
                                             for (int i = 1; i <= 5; ++i) {
                                                 if ((int)dr["p" + i] > 0) {
@@ -95,7 +93,6 @@ public class RemoveParty : MonoBehaviour {
 
                                         //最後にパーティに編成されているかのリストを更新しておく
                                         sql_p = "select * from party";
-                                        table_p = null;
                                         // The membership list is rebuilt from every party, not
                                         // just this one, so heroes in other parties stay marked.
                                         PartyListCreate.PartyInHeros.Clear();
@@ -160,10 +157,10 @@ public class RemoveParty : MonoBehaviour {
     /// Redraws the guild-bonus markers on a party frame. It first clears every slot's effects, then
     /// marks any hero whose guild has at least two members in the party.
     /// </summary>
-    private void GuildCheck(int Frameid, GameObject P){
+    private void GuildCheck(int Frameid, GameObject frame){
         for(int i=1; i<=5; i++){
-            GameObject t = P.gameObject.transform.FindChild("Heros/"+i+"/Image/effects").gameObject;
-            foreach (Transform child in t.transform) {
+            GameObject effects = frame.gameObject.transform.FindChild("Heros/"+i+"/Image/effects").gameObject;
+            foreach (Transform child in effects.transform) {
                 //親の下にいる子供をすべて削除していく
                 Destroy(child.gameObject);
             }
@@ -171,43 +168,43 @@ public class RemoveParty : MonoBehaviour {
         string sql = "select * from Party where id=" + Frameid;
         SqliteDatabase sqlDB = new SqliteDatabase("GameMaster.db");
         DataTable table = sqlDB.ExecuteQuery(sql);
-        List<int> h = new List<int>();
+        List<int> members = new List<int>();
         foreach (DataRow dr in table.Rows) {
             // The null check runs before the cast, so a NULL column is skipped.
             if(dr["p1"] != null && (int)dr["p1"] != 0){
-                h.Add((int)dr["p1"]);
+                members.Add((int)dr["p1"]);
             }
             if(dr["p2"] != null && (int)dr["p2"] != 0){
-                h.Add((int)dr["p2"]);
+                members.Add((int)dr["p2"]);
             }
             if(dr["p3"] != null && (int)dr["p3"] != 0){
-                h.Add((int)dr["p3"]);
+                members.Add((int)dr["p3"]);
             }
             if(dr["p4"] != null && (int)dr["p4"] != 0){
-                h.Add((int)dr["p4"]);
+                members.Add((int)dr["p4"]);
             }
             if(dr["p5"] != null && (int)dr["p5"] != 0){
-                h.Add((int)dr["p5"]);
+                members.Add((int)dr["p5"]);
             }
         }
         // An empty party keeps the cleared effects and sends no guild query, which would otherwise
         // have an empty WHERE.
-        if(h.Count == 0){
+        if(members.Count == 0){
             return;
         }
 
 
-        string w = string.Empty;
-        for(int i=0; i<h.Count; i++){
-            if(i != h.Count-1){
+        string idWhere = string.Empty;
+        for(int i=0; i<members.Count; i++){
+            if(i != members.Count-1){
                 // Builds an OR chain, for example "id=3 Or id=7".
-                w = w+"guild_hero_master.id=" + h[i] + " Or ";
+                idWhere = idWhere+"guild_hero_master.id=" + members[i] + " Or ";
             } else {
-                w = w+"guild_hero_master.id=" + h[i];
+                idWhere = idWhere+"guild_hero_master.id=" + members[i];
             }
         }
         // HAVING Count>1 keeps only guilds with two or more of the listed heroes.
-        sql = "SELECT guild_Name_master.name, guild_hero_master.guildid, Count(guild_Name_master.name) AS cnt FROM guild_Name_master INNER JOIN guild_hero_master ON guild_Name_master.id = guild_hero_master.guildid WHERE " + w +" GROUP BY guild_Name_master.name, guild_hero_master.guildid HAVING (((Count(guild_Name_master.name))>1))";
+        sql = "SELECT guild_Name_master.name, guild_hero_master.guildid, Count(guild_Name_master.name) AS cnt FROM guild_Name_master INNER JOIN guild_hero_master ON guild_Name_master.id = guild_hero_master.guildid WHERE " + idWhere +" GROUP BY guild_Name_master.name, guild_hero_master.guildid HAVING (((Count(guild_Name_master.name))>1))";
         table = General.sqlDB.ExecuteQuery(sql);
         List<int> guild = new List<int>();
         foreach (DataRow dr in table.Rows){
@@ -223,19 +220,16 @@ public class RemoveParty : MonoBehaviour {
                 GuildInHero.Add((int)dr["id"]);
             }
         }
-        Vector3 effectLeash = new Vector3(-0.05f, -0.08f);
-        Vector3 effectScale= new Vector3(1.0f, 1.0f);
+        Vector3 effectPosition = new Vector3(-0.05f, -0.08f);
         for(int j=0; j<GuildInHero.Count; j++){
             GameObject targetEffects = null;
-            int nakka = 0;
             for(int i=1; i<=5; i++){
                 // Each slot's id text is compared with the guild hero. The first matching slot
                 // gets the effect.
-                int val = int.Parse(P.gameObject.transform.FindChild("Heros/"+i+"/Image/id").GetComponent<Text>().text);
+                int val = int.Parse(frame.gameObject.transform.FindChild("Heros/"+i+"/Image/id").GetComponent<Text>().text);
                 Debug.Log("id:"+ val +" <-> GuildInHero:" + GuildInHero[j]);
                 if(val == GuildInHero[j]){
-                    targetEffects = P.transform.FindChild("Heros/"+i+"/Image/effects").gameObject;
-                    nakka = i;
+                    targetEffects = frame.transform.FindChild("Heros/"+i+"/Image/effects").gameObject;
                     break;
                 }
             }
@@ -243,7 +237,7 @@ public class RemoveParty : MonoBehaviour {
                 //エフェクトのロード
                 var objLoad = Resources.Load<RectTransform>("Prefab/effect_up");
                 //エフェクトの生成
-                var obj = Instantiate(objLoad, effectLeash, Quaternion.identity) as RectTransform;
+                var obj = Instantiate(objLoad, effectPosition, Quaternion.identity) as RectTransform;
                 //この親のレイヤーの下にエフェクトを置く
                 obj.SetParent(targetEffects.transform, false);
                 //エフェクトの大きさを設定する
