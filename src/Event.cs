@@ -91,8 +91,8 @@ public class Event : MonoBehaviour
 		float y = move.transform.localPosition.y;
 		move.transform.localPosition = new Vector3 (-300, y);
 
-		HeroMoving heroMoving = move.GetComponent<HeroMoving> ();
-		heroMoving.state = HeroMoving.Hero_State.MoveFromout;
+		HeroMoving HM = move.GetComponent<HeroMoving> ();
+		HM.state = HeroMoving.Hero_State.MoveFromout;
 
 		// Every direct child of MoveHero must carry Heros, or this throws.
 		foreach (Transform child in move) {
@@ -178,8 +178,8 @@ public class Event : MonoBehaviour
 		//移動を解除
 		RectTransform move = GameObject.Find ("BattleCanvas/MoveHero").GetComponent<RectTransform> ();   
 		float y = move.transform.localPosition.y;
-		HeroMoving heroMoving = GameObject.Find ("BattleCanvas/MoveHero").GetComponent<HeroMoving> ();
-		heroMoving.state = HeroMoving.Hero_State.Move;
+		HeroMoving HM = GameObject.Find ("BattleCanvas/MoveHero").GetComponent<HeroMoving> ();
+		HM.state = HeroMoving.Hero_State.Move;
 		move.transform.localPosition = new Vector3 (-300, y);
 		//表示可能に
 		General.Event_Run=false;

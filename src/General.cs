@@ -808,33 +808,33 @@ public class General : MonoBehaviour {
         string tablename=string.Empty;
 		int achievementId = 0;
 		int[] thresholds = new int[]{};
-		int[] achievementIds = new int[]{} ;
+		int[] msgid = new int[]{} ;
 
 		switch (type) {
 		case 1:
 			tablename = "helm";
 			thresholds = new int[]{1,10,20,43};
-			achievementIds = new int[]{12,13,14,15};
+			msgid = new int[]{12,13,14,15};
 			break;
 		case 2:
 			tablename = "armor";
 			thresholds = new int[]{1,10,20,42};
-			achievementIds = new int[]{16,17,18,19};
+			msgid = new int[]{16,17,18,19};
 			break;
 		case 3:
 			tablename = "shield";
 			thresholds = new int[]{1,10,17};
-			achievementIds = new int[]{23,24,25};
+			msgid = new int[]{23,24,25};
 			break;
 		case 4:
 			tablename = "shoes";
 			thresholds = new int[]{1,10};
-			achievementIds = new int[]{26,27};
+			msgid = new int[]{26,27};
 			break;
 		case 5:
 			tablename = "globe";
 			thresholds = new int[]{1,10,18};
-			achievementIds = new int[]{20,21,22};
+			msgid = new int[]{20,21,22};
 			break;
 		case 6:
 			tablename = "accesory";
@@ -842,12 +842,12 @@ public class General : MonoBehaviour {
 		case 7:
 			tablename = "weapon";
 			thresholds = new int[]{1,10,50,100,200,300,386};
-			achievementIds = new int[]{5,6,7,8,9,10,11};
+			msgid = new int[]{5,6,7,8,9,10,11};
 			break;
 		default:
 			tablename = "weapon";
 			thresholds = new int[]{1,10,50,100,200,300,386};
-			achievementIds = new int[]{5,6,7,8,9,10,11};
+			msgid = new int[]{5,6,7,8,9,10,11};
 			break;
 		}
 		if (type != 6) {
@@ -876,7 +876,7 @@ public class General : MonoBehaviour {
 			// thresholds.
 			for (int i = 0; i < thresholds.Length; i++) {
 				if(count == thresholds [i]){
-					achievementId = achievementIds [i];
+					achievementId = msgid [i];
 				}
 			}
 
@@ -905,7 +905,7 @@ public class General : MonoBehaviour {
 			"Y"
 		};
 		//数字コンバート　BigInteger演算が複雑で使わなかった場合、使う場合は数値を全てstringに（明示的にキャストを行うようにしておいてください)
-		string[] digits = new string[]{
+		string[] suuji = new string[]{
 			"0",
 			"1",
 			"2",
@@ -970,10 +970,10 @@ public class General : MonoBehaviour {
 					printstr = FormatChar[(count/3)+ftcount]+printstr;
 				}
 
-				printstr = digits[digit]+printstr;
+				printstr = suuji[digit]+printstr;
 
 			}else{
-				printstr = digits[digit]+printstr;
+				printstr = suuji[digit]+printstr;
 			}
 			
 			count ++;

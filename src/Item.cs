@@ -79,30 +79,30 @@ public class Item : MonoBehaviour
 		} else {
 			stat="Sch:"+ItemControllerLimited.itemNum[count].ToString ();
 		}
-        string folder=null;
+        string fold=null;
         // Selects the icon folder under sprite/item. A type outside 1–7 leaves it null.
         switch (General.SelectedItemType)
 		{	
 		case 1:
-            folder="helm";
+            fold="helm";
 			break;
 		case 2:
-            folder="armor";
+            fold="armor";
 			break;
 		case 3:
-            folder="shield";
+            fold="shield";
 			break;
 		case 4:
-			folder="shoes";
+			fold="shoes";
 			break;
 		case 5:
-			folder="globe";
+			fold="globe";
 			break;
 		case 6:
-            folder="accesory";
+            fold="accesory";
 			break;
 		case 7:
-            folder="weapon";
+            fold="weapon";
 			break;
 		}
         id.text=""+ItemControllerLimited.itemid[count];
@@ -151,7 +151,7 @@ public class Item : MonoBehaviour
         ItemNum.text=stat;
         // The loader has already removed ".png" from src, because Resources.Load takes paths
         // without an extension.
-        var src= "sprite/item/"+folder+"/"+ItemControllerLimited.itemSrc[count];
+        var src= "sprite/item/"+fold+"/"+ItemControllerLimited.itemSrc[count];
         uiIcon.sprite=Resources.Load<Sprite>(src);
 	}
 

@@ -138,8 +138,8 @@ public class ItemControllerLimited : MonoBehaviour, IInfiniteScrollSetup
 		itemequipHero.Clear ();
 		sql="select id, "+typename+" as e from Hero where "+typename+">0";
 
-		DataTable equipped = sqlDB.ExecuteQuery (sql);
-		foreach (DataRow row in equipped.Rows) {
+		DataTable datat = sqlDB.ExecuteQuery (sql);
+		foreach (DataRow row in datat.Rows) {
 
 			itemequip.Add((int)row["e"]);
 			itemequipHero.Add((int)row["id"]);

@@ -94,13 +94,13 @@ public class ItemEquip : MonoBehaviour {
     {
         sellid = 0;
 
-        GameObject dialog = Instantiate((GameObject)Resources.Load("Prefab/Dialog"));
+        GameObject fab_dialog = Instantiate((GameObject)Resources.Load("Prefab/Dialog"));
         //and set it as child of our main canvas
-        dialog.transform.SetParent(GameObject.Find("Canvas").transform);
+        fab_dialog.transform.SetParent(GameObject.Find("Canvas").transform);
         //Make sure the prefab is on position and has the right size
-        dialog.GetComponent<RectTransform>().position = new Vector3(0, 0, 0);
-        dialog.GetComponent<RectTransform>().sizeDelta = new Vector3(0, 0, 0);
-        dialog.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
+        fab_dialog.GetComponent<RectTransform>().position = new Vector3(0, 0, 0);
+        fab_dialog.GetComponent<RectTransform>().sizeDelta = new Vector3(0, 0, 0);
+        fab_dialog.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
 
         GameObject itemRow = gameObject.transform.parent.gameObject;
         // int.Parse throws on a non-numeric id, so the dialog is already created but left
@@ -112,14 +112,14 @@ public class ItemEquip : MonoBehaviour {
         ItemControllerLimited.sellIds.Clear();
         ItemControllerLimited.sellIds.Add(sellid);
 
-        dialog.transform.FindChild("Image").GetComponent<Image>().sprite = itemRow.transform.FindChild("icon").GetComponent<Image>().sprite;
-        dialog.transform.FindChild("sellName").GetComponent<Text>().text = itemRow.transform.FindChild("Text").GetComponent<Text>().text;
+        fab_dialog.transform.FindChild("Image").GetComponent<Image>().sprite = itemRow.transform.FindChild("icon").GetComponent<Image>().sprite;
+        fab_dialog.transform.FindChild("sellName").GetComponent<Text>().text = itemRow.transform.FindChild("Text").GetComponent<Text>().text;
         // The sell price is a BigInteger string, formatted for display; an empty or non-numeric
         // text throws here.
-        dialog.transform.FindChild("Text").GetComponent<Text>().text = General.StringFormat(new BigInteger("" + itemRow.transform.FindChild("sellMoney").GetComponent<Text>().text)) + "G\nで売却します。よろしいですか？";
-        dialog.transform.FindChild("itemID").GetComponent<Text>().text = itemRow.transform.FindChild("id").GetComponent<Text>().text;
-        dialog.transform.FindChild("sellMoney").GetComponent<Text>().text = itemRow.transform.FindChild("sellMoney").GetComponent<Text>().text;
-        dialog.name = "sellDialog";
+        fab_dialog.transform.FindChild("Text").GetComponent<Text>().text = General.StringFormat(new BigInteger("" + itemRow.transform.FindChild("sellMoney").GetComponent<Text>().text)) + "G\nで売却します。よろしいですか？";
+        fab_dialog.transform.FindChild("itemID").GetComponent<Text>().text = itemRow.transform.FindChild("id").GetComponent<Text>().text;
+        fab_dialog.transform.FindChild("sellMoney").GetComponent<Text>().text = itemRow.transform.FindChild("sellMoney").GetComponent<Text>().text;
+        fab_dialog.name = "sellDialog";
     }
 
     public void sellCancel()
@@ -184,20 +184,20 @@ public class ItemEquip : MonoBehaviour {
                 total += pays[i];
             }
 
-            GameObject dialog = Instantiate((GameObject)Resources.Load("Prefab/Dialog"));
+            GameObject fab_dialog = Instantiate((GameObject)Resources.Load("Prefab/Dialog"));
             //and set it as child of our main canvas
-            dialog.transform.SetParent(GameObject.Find("Canvas").transform);
+            fab_dialog.transform.SetParent(GameObject.Find("Canvas").transform);
             //Make sure the prefab is on position and has the right size
-            dialog.GetComponent<RectTransform>().position = new Vector3(0,0,0);
-            dialog.GetComponent<RectTransform>().sizeDelta = new Vector3(0, 0, 0);
-            dialog.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);            
+            fab_dialog.GetComponent<RectTransform>().position = new Vector3(0,0,0);
+            fab_dialog.GetComponent<RectTransform>().sizeDelta = new Vector3(0, 0, 0);
+            fab_dialog.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);            
 
             // Several items have no single icon, so the image is made fully transparent.
-            dialog.transform.FindChild("Image").GetComponent<Image>().color = new Color(255,255,255,0);
-            dialog.transform.FindChild("sellName").GetComponent<Text>().text = "Select " + toggledCount + " Items";
-            dialog.transform.FindChild("Text").GetComponent<Text>().text = "It sold " + General.StringFormat(total) + "Gold.\nis it OK?";
-            dialog.transform.FindChild("sellMoney").GetComponent<Text>().text = "" + total;
-            dialog.name = "sellDialog";
+            fab_dialog.transform.FindChild("Image").GetComponent<Image>().color = new Color(255,255,255,0);
+            fab_dialog.transform.FindChild("sellName").GetComponent<Text>().text = "Select " + toggledCount + " Items";
+            fab_dialog.transform.FindChild("Text").GetComponent<Text>().text = "It sold " + General.StringFormat(total) + "Gold.\nis it OK?";
+            fab_dialog.transform.FindChild("sellMoney").GetComponent<Text>().text = "" + total;
+            fab_dialog.name = "sellDialog";
         
         }
         

@@ -230,7 +230,7 @@ public class Party : MonoBehaviour {
         }
 	}
 	//パーティーにヒーロー加入
-	public static void PartyIn(int page,int heroId ){
+	public static void PartyIn(int page,int num ){
 
         // The shared prefab is changed before it is cloned, so every clone takes the clips set
         // here.
@@ -245,10 +245,10 @@ public class Party : MonoBehaviour {
 
         //Clips欄に追加する
 
-        spriteAnimation.clips.Add(General.heros[heroId - 1, 9]);
-        spriteAnimation.clips.Add(General.heros[heroId - 1, 10]);
-        spriteAnimation.clips.Add(General.heros[heroId - 1, 11]);
-        spriteAnimation.clips.Add(General.heros[heroId - 1, 10]);
+        spriteAnimation.clips.Add(General.heros[num - 1, 9]);
+        spriteAnimation.clips.Add(General.heros[num - 1, 10]);
+        spriteAnimation.clips.Add(General.heros[num - 1, 11]);
+        spriteAnimation.clips.Add(General.heros[num - 1, 10]);
         spriteAnimation.isLoop = true;
 
 
@@ -259,14 +259,14 @@ public class Party : MonoBehaviour {
         // The negative x scale mirrors the sprite horizontally.
         hero.transform.localScale = new Vector3(-103.0f, 103.0f);
         // Named by hero id so GuildCheck can find the panel by id.
-        hero.name = "" + heroId;
+        hero.name = "" + num;
         hero.SetParent(heros.transform, false);
 
 
 
 
         //予定しているクエストパーティの人々をPTで入っているか判定できるようにマネージャーに情報を渡す
-        Text ptText = GameObject.Find("Canvas 1/ScrollView/Content/" + heroId + "/" + "Pt").GetComponent<Text>();
+        Text ptText = GameObject.Find("Canvas 1/ScrollView/Content/" + num + "/" + "Pt").GetComponent<Text>();
         ptText.text = "Using";
 
     }

@@ -18,17 +18,17 @@
         public RectTransform Msg;
 
 
-        float elapsed;
+        float ct;
         List<int> ids = new List<int>();
 
         void Start()
         {
-            elapsed = 0;
+            ct = 0;
             PartyMemberLoad();
         }
 
         void Update() {
-            elapsed+=Time.deltaTime;
+            ct+=Time.deltaTime;
 
         }
         public void PartyMemberLoad()
@@ -44,7 +44,7 @@
             string name = string.Empty;//Party name
             ids.Clear();
 
-            Debug.Log("init:"+elapsed);
+            Debug.Log("init:"+ct);
 
             foreach (DataRow record in resultrecord.Rows)
             {
@@ -61,7 +61,7 @@
 
                 }
             }
-            Debug.Log("Hero load:" + elapsed);
+            Debug.Log("Hero load:" + ct);
             if (ids.Count > 0)
             {
                 for (int i = 0; i < 5; i++)
@@ -83,7 +83,7 @@
                         this.Heros[i].FindChild("Image/id").GetComponent<Text>().text = "0";
                     }
                 }
-                Debug.Log("sprites init:" + elapsed);
+                Debug.Log("sprites init:" + ct);
                 //ステータス格納する場所。
                 
                 BigInteger ats = 0;
@@ -97,7 +97,7 @@
                     deff += General.def;
                     schs += General.sch;
                 }
-                Debug.Log("status load:" + elapsed);
+                Debug.Log("status load:" + ct);
                 // The guild bonus is a percentage: with 120, a sum of 500 becomes 600. Integer
                 // division drops the remainder.
                 int bonus = General.GuildBonus(page);
@@ -112,7 +112,7 @@
 
                 // Runs after the slot ids are written, since it matches heroes by that text.
                 GuildCheck(page, gameObject);
-                Debug.Log("guild check:" + elapsed);
+                Debug.Log("guild check:" + ct);
             }
             else
             {

@@ -275,29 +275,29 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 
 
 
-			SpriteAnimation spriteAnimation = rectTransform.GetComponent<SpriteAnimation> ();
-			spriteAnimation.clips.Clear ();
-			spriteAnimation.clips = new List<Sprite>();
+			SpriteAnimation component = rectTransform.GetComponent<SpriteAnimation> ();
+			component.clips.Clear ();
+			component.clips = new List<Sprite>();
 			// Walk cycle frames 9, 10, 11, 10, the same order PartyHeroAnimation uses.
-			spriteAnimation.clips.Add (General.heros[heroId - 1 , 9]);
-			spriteAnimation.clips.Add (General.heros[heroId - 1 , 10]);
-			spriteAnimation.clips.Add (General.heros[heroId - 1 , 11]);
-			spriteAnimation.clips.Add (General.heros[heroId - 1 , 10]);
-			spriteAnimation.isLoop = true;
+			component.clips.Add (General.heros[heroId - 1 , 9]);
+			component.clips.Add (General.heros[heroId - 1 , 10]);
+			component.clips.Add (General.heros[heroId - 1 , 11]);
+			component.clips.Add (General.heros[heroId - 1 , 10]);
+			component.isLoop = true;
 
 
 			heros = GameObject.Find ("Canvas/ScrollView/content/" + Party.PageCnt + "/Heros" ).gameObject;
 			
 
 
-			RectTransform hero = UnityEngine.Object.Instantiate (rectTransform) as RectTransform;
+			RectTransform clone_rectTransform = UnityEngine.Object.Instantiate (rectTransform) as RectTransform;
 			
 			// The negative x scale mirrors the sprite horizontally.
-			hero.transform.localScale = new Vector3(-103f, 103f);
+			clone_rectTransform.transform.localScale = new Vector3(-103f, 103f);
 			
-			hero.name = "" + heroId;
+			clone_rectTransform.name = "" + heroId;
 				
-			hero.SetParent (heros.transform,false);
+			clone_rectTransform.SetParent (heros.transform,false);
 			
 
 			
@@ -480,9 +480,9 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 				if(hero != null && guildmateCount > 1){
 
 					Vector3 effectPosition = new Vector3(-0.05f,-0.08f);
-					RectTransform effect = UnityEngine.Object.Instantiate (Pup, effectPosition, Quaternion.identity) as RectTransform;
-					effect.name = "effect_up";
-					effect.SetParent (hero.transform,false);
+					RectTransform clone_rectTransformPup = UnityEngine.Object.Instantiate (Pup, effectPosition, Quaternion.identity) as RectTransform;
+					clone_rectTransformPup.name = "effect_up";
+					clone_rectTransformPup.SetParent (hero.transform,false);
 
 				}
 
@@ -589,15 +589,15 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 		
 		RectTransform rectTransformPrefab = panelPrefab.GetComponent<RectTransform>();
 		
-		RectTransform panel = UnityEngine.Object.Instantiate (rectTransformPrefab) as RectTransform;
+		RectTransform clone_rectTransformPrefab = UnityEngine.Object.Instantiate (rectTransformPrefab) as RectTransform;
 		
-		panel.name = "MsgPanel";
+		clone_rectTransformPrefab.name = "MsgPanel";
 		
-		panel.transform.localPosition = new Vector3(0, 480f);
+		clone_rectTransformPrefab.transform.localPosition = new Vector3(0, 480f);
 		
-		panel.SetParent (panelCanvas.transform,false);
+		clone_rectTransformPrefab.SetParent (panelCanvas.transform,false);
 		
-		Text text = panel.FindChild("Text").GetComponent<Text>();
+		Text text = clone_rectTransformPrefab.FindChild("Text").GetComponent<Text>();
 		
 		text.text = GuildNames[GuildNames.Count - 1];
 
@@ -674,11 +674,11 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 
 		for( int i = 0; i < guildmateIds.Count; i++){
 			
-			GameObject hero;
+			GameObject hero_obj;
 			
-			hero = GameObject.Find("Canvas/ScrollView/content/" + Party.PageCnt + "/Heros/" + guildmateIds[i]);
+			hero_obj = GameObject.Find("Canvas/ScrollView/content/" + Party.PageCnt + "/Heros/" + guildmateIds[i]);
 			
-			if(hero != null){
+			if(hero_obj != null){
 				
 				GameObject effObj;
 				SpriteAnimation SpriteAnimationScript;
@@ -686,30 +686,30 @@ public class PartyHero : MonoBehaviour , IPointerDownHandler , IPointerUpHandler
 				effObj = GameObject.Find("Canvas/ScrollView/content/" + Party.PageCnt + "/Heros/" + guildmateIds[i] + "/effect_up");
 
 
-				SpriteAnimationScript =  hero.GetComponent<SpriteAnimation>();
+				SpriteAnimationScript =  hero_obj.GetComponent<SpriteAnimation>();
 
 			
 				SpriteAnimationScript.clips.Clear();
 				SpriteAnimationScript.clips = new List<Sprite>();
 				// Plays bonus frames 24, 25, 26 once and then holds 26. This is the same set as
 				// the win sequence in PartyHeroAnimation.
-				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero.name) - 1, 24]);
-				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero.name) - 1, 25]);
-				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero.name) - 1, 26]);
-				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero.name) - 1, 26]);
-				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero.name) - 1, 26]);
-				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero.name) - 1, 26]);
-				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero.name) - 1, 26]);
-				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero.name) - 1, 26]);
+				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero_obj.name) - 1, 24]);
+				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero_obj.name) - 1, 25]);
+				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero_obj.name) - 1, 26]);
+				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero_obj.name) - 1, 26]);
+				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero_obj.name) - 1, 26]);
+				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero_obj.name) - 1, 26]);
+				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero_obj.name) - 1, 26]);
+				SpriteAnimationScript.clips.Add(General.heros[int.Parse(hero_obj.name) - 1, 26]);
 				SpriteAnimationScript.isLoop = false;
 
 
 				// Checks by name so a hero never gets a second effect_up.
 				if(effObj == null){
 			
-					RectTransform effect = UnityEngine.Object.Instantiate (Pup, effectPosition, Quaternion.identity) as RectTransform;
-					effect.transform.SetParent (hero.transform,false);
-					effect.name = "effect_up";
+					RectTransform clone_rectTransformPup = UnityEngine.Object.Instantiate (Pup, effectPosition, Quaternion.identity) as RectTransform;
+					clone_rectTransformPup.transform.SetParent (hero_obj.transform,false);
+					clone_rectTransformPup.name = "effect_up";
 					
 				}
 

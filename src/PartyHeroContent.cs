@@ -30,30 +30,30 @@ public class PartyHeroContent : MonoBehaviour {
 		
 		foreach (DataRow row in dt.Rows) {
 
-			RectTransform hero = UnityEngine.Object.Instantiate (Hero) as RectTransform;
+			RectTransform clone_rectTransform = UnityEngine.Object.Instantiate (Hero) as RectTransform;
 
 			Debug.Log  ("single hero Instantiate.");
 
 			heroId = (int)row["id"];
 			
 
-			hero.name = "" + heroId;
+			clone_rectTransform.name = "" + heroId;
 			
 			
 			
 			// Frame 9 is the first walk frame and is used as the roster portrait.
-			hero.transform.FindChild("PartyDragSprite").GetComponent<Image>().sprite = General.heros[heroId - 1,9];
+			clone_rectTransform.transform.FindChild("PartyDragSprite").GetComponent<Image>().sprite = General.heros[heroId - 1,9];
 						
 			// Renames the sprite child, so lookups by "PartyDragSprite" fail after this line. Any
 			// child edits that rely on the old name must come first.
-			hero.transform.FindChild("PartyDragSprite").gameObject.name = "Hero" + heroId;
+			clone_rectTransform.transform.FindChild("PartyDragSprite").gameObject.name = "Hero" + heroId;
 			
-			hero.SetParent (gameObject.transform);
+			clone_rectTransform.SetParent (gameObject.transform);
 			
-			hero.transform.FindChild("Lv").GetComponent<Text>().text = "Lv:" + (int)row["Lv"] ;
+			clone_rectTransform.transform.FindChild("Lv").GetComponent<Text>().text = "Lv:" + (int)row["Lv"] ;
 
 			
-			hero.transform.localScale = new Vector3 (1f, 1f, 1f);
+			clone_rectTransform.transform.localScale = new Vector3 (1f, 1f, 1f);
 			
 			// GetStatus fills the shared atk, def and sch fields. They must be read before the
 			// next hero's call overwrites them.
@@ -61,11 +61,11 @@ public class PartyHeroContent : MonoBehaviour {
 
 			Debug.Log  ("single hero getstatus.");
 
-			hero.gameObject.SetActive(true);
+			clone_rectTransform.gameObject.SetActive(true);
 
-			hero.transform.FindChild("StatusPanel/Atk").GetComponent<Text>().text = "A:" + General.atk;
-			hero.transform.FindChild("StatusPanel/def").GetComponent<Text>().text = "D:" + General.def;
-			hero.transform.FindChild("StatusPanel/sch").GetComponent<Text>().text = "S:" + General.sch;
+			clone_rectTransform.transform.FindChild("StatusPanel/Atk").GetComponent<Text>().text = "A:" + General.atk;
+			clone_rectTransform.transform.FindChild("StatusPanel/def").GetComponent<Text>().text = "D:" + General.def;
+			clone_rectTransform.transform.FindChild("StatusPanel/sch").GetComponent<Text>().text = "S:" + General.sch;
 
 
 			//ギルド所属表示用
@@ -79,7 +79,7 @@ public class PartyHeroContent : MonoBehaviour {
 
 				string HeroGuildName = (string)row2["name"];
 
-				hero.transform.FindChild ("GuildNamePanel/GuildName").GetComponent<Text> ().text = "" + HeroGuildName;
+				clone_rectTransform.transform.FindChild ("GuildNamePanel/GuildName").GetComponent<Text> ().text = "" + HeroGuildName;
 			}
 
 		}

@@ -399,20 +399,20 @@ public class PartyHeroDrugDrop : MonoBehaviour {
 		//valid Guild ID get
 		query = "SELECT guild_Name_master.name, guild_hero_master.guildid, Count(guild_Name_master.name) AS cnt FROM guild_Name_master INNER JOIN guild_hero_master ON guild_Name_master.id = guild_hero_master.guildid WHERE "+idstring+" GROUP BY guild_Name_master.name, guild_hero_master.guildid HAVING (((Count(guild_Name_master.name))>1))";
 		dt = General.sqlDB.ExecuteQuery(query);
-		List<int> guildIds = new List<int>();
+		List<int> GuildIDs_select = new List<int>();
 		foreach (DataRow row in dt.Rows) {
 			//Guild ID Dump
-			guildIds.Add((int)row["guildid"]);
+			GuildIDs_select.Add((int)row["guildid"]);
 		}
-		List<int> guildmateIds = new List<int>();
+		List<int> Guild_HeroID = new List<int>();
 
-		for (int i=0; i<guildIds.Count; i++) {
+		for (int i=0; i<GuildIDs_select.Count; i++) {
 			//heros by guild
-			query="select * from guild_hero_master where guildid="+guildIds[i];
+			query="select * from guild_hero_master where guildid="+GuildIDs_select[i];
 			dt = General.sqlDB.ExecuteQuery(query);
 			foreach (DataRow row in dt.Rows) {
 				//HeroID Dump
-				guildmateIds.Add((int)row["id"]);
+				Guild_HeroID.Add((int)row["id"]);
 			}
 		}//GuildIDs
 
@@ -420,14 +420,14 @@ public class PartyHeroDrugDrop : MonoBehaviour {
 
 		//Effect Create
 		Vector3 vec = new Vector3(-0.05f,-0.08f);
-		for (int i = 0; i < guildmateIds.Count; i++) {
+		for (int i = 0; i < Guild_HeroID.Count; i++) {
 			//hero search to effect_up
 			GameObject slotEffects = null;
 			int slot=0;
 			for(int j=1;j<=5;j++){
 				//InstanceID Check to heroID
 				int heroid=int.Parse(GameObject.Find("PartyCanvas/Scroll/content/"+PartyFrameContent.DragFrameId+"/Heros/"+j+"/Image/id").GetComponent<Text>().text);
-				if(heroid==guildmateIds[i]){
+				if(heroid==Guild_HeroID[i]){
 					slotEffects=GameObject.Find("PartyCanvas/Scroll/content/"+PartyFrameContent.DragFrameId+"/Heros/"+j+"/Image/effects");
 					slot=j;
 					break;

@@ -151,22 +151,22 @@ public class PartyHeroOut :MonoBehaviour{
 
 			// Hero objects are found by hero id, so guild members that are not shown give null and
 			// are skipped.
-			GameObject hero = GameObject.Find ("Canvas/ScrollView/content/" + Party.PageCnt + "/Heros/" + PartyMembers [i]);
+			GameObject go = GameObject.Find ("Canvas/ScrollView/content/" + Party.PageCnt + "/Heros/" + PartyMembers [i]);
 			//child destroy
-			if (hero != null) {
+			if (go != null) {
 				//effect destroy
-				Transform child = hero.transform.FindChild ("effect_up");
+				Transform child = go.transform.FindChild ("effect_up");
 				if (child != null) {
 					Destroy (child.gameObject);
 				}
 
-				if (hero != null && guildmateCount > 1) {
+				if (go != null && guildmateCount > 1) {
 
 					Vector3 vec = new Vector3 (-0.05f, -0.08f);
 
 					RectTransform effect = Instantiate (Pup, vec, Quaternion.identity) as RectTransform;
 					effect.name = "effect_up";
-					effect.SetParent (hero.transform, false);
+					effect.SetParent (go.transform, false);
 				}
 			}
 		}

@@ -6,29 +6,29 @@ using UnityEngine.UI;
 /// </summary>
 public class PartyMsgPanel : MonoBehaviour {
 
-	private int state;
+	private int flg;
 	
 	void Start(){
-		if(state==0){
-			state=1;
+		if(flg==0){
+			flg=1;
 		}
 	}
 	
 	void Update(){
 		// MoveTo is started again every frame while in a state; the state changes only when a
 		// tween's oncomplete fires.
-		if(state==1){
+		if(flg==1){
 			iTween.MoveTo(gameObject, iTween.Hash("x",0, "time",0.8f, "oncomplete","CompleteHandler", "oncompleteparams","1"));
 		}
 		
-		if(state==2){
+		if(flg==2){
 			iTween.MoveTo(gameObject, iTween.Hash("x",340f, "time",0.7f,"delay", 1f, "oncomplete","CompleteHandler", "oncompleteparams","2"));
 		}
 	}
 	
 	void CompleteHandler(string message){
 		if(message=="1"){
-			state=2;
+			flg=2;
 		}
 		
 		if(message=="2"){

@@ -28,43 +28,43 @@ public class PartyScrollController : MonoBehaviour
 			obj.SetParent(transform, false);
 			
 			//パーティに入っているかの判定
-			string partyQuery = "select * from Party";
+			string query1 = "select * from Party";
 			// The Party table is queried again for every hero row; the result is the same each
 			// time.
-			DataTable parties =  sqlDB.ExecuteQuery(partyQuery);
+			DataTable dataTable1 =  sqlDB.ExecuteQuery(query1);
 			
-			int inParty = 0;
+			int member = 0;
 			int heroID = (int)row["id"];
 			int partyID = 0;
 			
 			// Stops at the first party holding the hero, so a hero in two parties shows only once.
-			foreach (DataRow party in parties.Rows) {
+			foreach (DataRow row1 in dataTable1.Rows) {
 				
-				int p1 =  (int)party["p1"];
-				int p2 = (int)party["p2"];
-				int p3 = (int)party["p3"];
-				int p4 = (int)party["p4"];
-				int p5 = (int)party["p5"];
+				int p1 =  (int)row1["p1"];
+				int p2 = (int)row1["p2"];
+				int p3 = (int)row1["p3"];
+				int p4 = (int)row1["p4"];
+				int p5 = (int)row1["p5"];
 				
 				if (p1 == heroID) {
-					partyID = (int)party["id"];
-					inParty = 1;
+					partyID = (int)row1["id"];
+					member = 1;
 					break;
 				} else if (p2 == heroID) {
-					partyID = (int)party["id"];
-					inParty = 1;
+					partyID = (int)row1["id"];
+					member = 1;
 					break;
 				} else if (p3 == heroID) {
-					partyID = (int)party["id"];
-					inParty = 1;
+					partyID = (int)row1["id"];
+					member = 1;
 					break;
 				} else if (p4 == heroID) {
-					partyID = (int)party["id"];
-					inParty = 1;
+					partyID = (int)row1["id"];
+					member = 1;
 					break;
 				} else if (p5 == heroID) {
-					partyID = (int)party["id"];
-					inParty = 1;
+					partyID = (int)row1["id"];
+					member = 1;
 					break;
 				}
 			}
@@ -77,7 +77,7 @@ public class PartyScrollController : MonoBehaviour
 			General.guildName.Add((string)row["gname"]);
 			General.partyID.Add(partyID);
 
-			if (inParty == 1) {
+			if (member == 1) {
 				obj.transform.FindChild("Pt").GetComponent<Text>().text = "Using"; 
 
 				 

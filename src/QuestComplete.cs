@@ -85,13 +85,13 @@ public class QuestComplete : MonoBehaviour {
 		// Range(0,100) gives 0 to 99, so a rate of 95 succeeds on 95 of them, and 100 or more
 		// always succeeds.
 		int roll = UnityEngine.Random.Range(0,100);
-		int success = 0;
+		int res = 0;
 		
 		if(totalRate > roll){
-			success = 1;
+			res = 1;
 			SingletonMonoBehaviour<AudioManager>.Instance.PlayBGM("bgm_quest_comp");
 		}else{
-			success =0;
+			res =0;
 			SingletonMonoBehaviour<AudioManager>.Instance.PlayBGM("bgm_quest_faild");
 		}
 
@@ -103,18 +103,18 @@ public class QuestComplete : MonoBehaviour {
 		BigInteger[] rewards = {100,300,800,3200,5000,7200,12800,16200,20100,24600,35400,42200,59700,86700,106700};
 		
 		// Integer Range excludes the top, so the multiplier is 80 to 119 percent.
-		BigInteger rewardRate = new BigInteger(UnityEngine.Random.Range(80,120));
+		BigInteger randWR = new BigInteger(UnityEngine.Random.Range(80,120));
 		
 		moneyBonus = rewards[questID-1] + General.TotalAtk;
-		moneyBonus = (moneyBonus * rewardRate) / 100 ;
+		moneyBonus = (moneyBonus * randWR) / 100 ;
 		
-		rewardRate = new BigInteger(UnityEngine.Random.Range(80,120));
+		randWR = new BigInteger(UnityEngine.Random.Range(80,120));
 		
 		expBonus = rewards[questID-1] + General.TotalDef;
-		expBonus = (expBonus * rewardRate) / 100 ;
+		expBonus = (expBonus * randWR) / 100 ;
 		
 		
-		if(success == 1){
+		if(res == 1){
 			GameObject.Find("Canvas/Panel/Gold").GetComponent<Text>().text = "" + General.StringFormat(moneyBonus) + " Gold";
 			GameObject.Find("Canvas/Panel/Exp").GetComponent<Text>().text = "" + General.StringFormat(expBonus) + " Exp";
 		}else{
@@ -164,7 +164,7 @@ public class QuestComplete : MonoBehaviour {
 			}
 		}
 		
-		if(success == 0){			
+		if(res == 0){			
 			GameObject.Find ("Canvas/QuestMes").gameObject.SetActive (false);		
 			// Failure drops the tier by two, floored at 0.
 			num -= 2;
@@ -193,7 +193,7 @@ public class QuestComplete : MonoBehaviour {
 			spriteAnimation.clips.Clear ();
 			spriteAnimation.clips = new List<Sprite> ();
 			
-			if(success == 1){
+			if(res == 1){
 				// Hero ids are 1-based while General.heros is indexed from 0.
 				spriteAnimation.clips.Add(General.heros[partyList[i]-1,24]);
 				spriteAnimation.clips.Add(General.heros[partyList[i]-1,25]);

@@ -18,26 +18,26 @@ public class QuestScrollController : MonoBehaviour {
     // Use this for initialization
     void Start() {
         for (int i = 1; i <= QuestMenuBase.QuestNum; i++) {
-            var row = Instantiate(prefab);
-            row.SetParent(transform, false);
-            row.name = string.Empty + i;
+            var ele = Instantiate(prefab);
+            ele.SetParent(transform, false);
+            ele.name = string.Empty + i;
             //クエスト名のテキスト追加
-            Text numText = row.FindChild("QuestNum").GetComponent<Text>();
+            Text numText = ele.FindChild("QuestNum").GetComponent<Text>();
             numText.text = "Quest:" + i.ToString();
-            Text titleText = row.FindChild("QuestTitle").GetComponent<Text>();
+            Text titleText = ele.FindChild("QuestTitle").GetComponent<Text>();
             titleText.text = string.Empty + QuestMenuBase.nm[i - 1];
             //クエストの時間テキスト
-            Text timeText = row.FindChild("QuestTime").GetComponent<Text>();
+            Text timeText = ele.FindChild("QuestTime").GetComponent<Text>();
             //クエスト進行中なら帰還予定テキスト
             if (QuestMenuBase.go[i - 1] >= 1) {
                 timeText.text = "Return time:" + QuestMenuBase.rt[i - 1];
-                Text returnText = row.FindChild("RetuenDate").GetComponent<Text>();
+                Text returnText = ele.FindChild("RetuenDate").GetComponent<Text>();
                 returnText.text = string.Empty + QuestMenuBase.rt[i - 1];
             } else {
                 timeText.text = "Time required:" + QuestMenuBase.t[i - 1];
             }
             //クエストのランクテキスト
-            Text rankText = row.FindChild("QuestRANK").GetComponent<Text>();
+            Text rankText = ele.FindChild("QuestRANK").GetComponent<Text>();
             rankText.text = "QUEST RANK ☆" + QuestMenuBase.rank[i - 1];
             //クエスト進行中はパーティのキャラを表示させる
 
@@ -68,31 +68,31 @@ public class QuestScrollController : MonoBehaviour {
 
                     // Slot 1 is always drawn, even when it holds 0, while slots 2-5 are skipped
                     // when 0.
-                    HeroSet(p1, 1, row);
+                    HeroSet(p1, 1, ele);
                     if (p2 != 0) {
-                        HeroSet(p2, 2, row);
+                        HeroSet(p2, 2, ele);
                     }
                     if (p3 != 0) {
-                        HeroSet(p3, 3, row);
+                        HeroSet(p3, 3, ele);
                     }
                     if (p4 != 0) {
-                        HeroSet(p4, 4, row);
+                        HeroSet(p4, 4, ele);
                     }
                     if (p5 != 0) {
-                        HeroSet(p5, 5, row);
+                        HeroSet(p5, 5, ele);
                     }
                 }
             }
 
             //クエスト進行中または報告が出来るなら説明テキスト
             if (QuestMenuBase.go[i - 1] == 1) {
-                Text txt = row.FindChild("QuestAction").GetComponent<Text>();
+                Text txt = ele.FindChild("QuestAction").GetComponent<Text>();
                 txt.text = "During Quest execution";
             } else if (QuestMenuBase.go[i - 1] == 2) {
-                Text txt = row.FindChild("QuestAction").GetComponent<Text>();
+                Text txt = ele.FindChild("QuestAction").GetComponent<Text>();
                 txt.text = "Quest completion!";
             } else {
-                Text txt = row.FindChild("QuestAction").GetComponent<Text>();
+                Text txt = ele.FindChild("QuestAction").GetComponent<Text>();
                 txt.text = string.Empty;
             }
         }

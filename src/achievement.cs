@@ -8,8 +8,8 @@ public class achievement : MonoBehaviour {
 		// The overlay canvas is tied to the main camera so it renders in the same view as the
 		// scene.
 		Camera cam=GameObject.Find("Main Camera").GetComponent<Camera>();
-		Canvas canvas =this.gameObject.GetComponent<Canvas>();
-		canvas.worldCamera=cam;
+		Canvas can =this.gameObject.GetComponent<Canvas>();
+		can.worldCamera=cam;
 			GameObject text= this.gameObject.transform.FindChild("MsgPanel/Text").GetComponent<Text>().gameObject;
 			text.GetComponent<Text>().text="Earn new achievements ";
 	}

@@ -33,26 +33,26 @@ public class achievment_list : MonoBehaviour {
 		{
 			string filename=(string)row["sprite"];
 
-			GameObject medalPrefab = (GameObject)Resources.Load("Prefab/medal");
+			GameObject templateGameObject = (GameObject)Resources.Load("Prefab/medal");
 			Sprite medalSprite = Resources.Load<Sprite>("sprite/item/medal/"+filename);
 			// The shared prefab asset itself is changed before each copy is made, so every clone
 			// takes that row's sprite and colour.
-			medalPrefab.GetComponent<Image>().sprite=medalSprite;
+			templateGameObject.GetComponent<Image>().sprite=medalSprite;
 			Debug.Log("id:"+i+" get:"+(int)row["get"]);
 			if((int)row["get"]==0){
-				Image img=medalPrefab.GetComponent<Image>();
+				Image img=templateGameObject.GetComponent<Image>();
 				// Locked medals are drawn as black silhouettes and their description is hidden as
 				// "???".
 				img.color =new Color(0,0,0);
 				descList.Add("???");
 			}else{
 				descList.Add((string)row["desc"]);
-				Image img=medalPrefab.GetComponent<Image>();
+				Image img=templateGameObject.GetComponent<Image>();
 				img.color =new Color(1,1,1);
 				num++;
 			}
 			
-			GameObject medal = Instantiate(medalPrefab);
+			GameObject medal = Instantiate(templateGameObject);
 			medal.name = string.Empty + i;
 			
 			i++;
